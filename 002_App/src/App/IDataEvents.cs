@@ -1,0 +1,13 @@
+using System;
+
+namespace App
+{
+    /// <summary>
+    /// Raised when a user confirms or cancels a pending prompt.
+    /// </summary>
+    public interface IDataEvents
+    {
+        event System.EventHandler<UserInitiatedEventArgs> UserConfirmed;
+        event System.EventHandler<UserInitiatedEventArgs> UserCancelled;
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace App
+{
+    /// <summary>
+    /// Error entries keyed by message code.
+    /// </summary>
+    public interface IErrorCatalog
+    {
+        Dictionary<int, IErrorInfo> Errors
+        {
+            get;
+        }
+
+
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace App
+{
+    public interface IValueHolder<T>
+    {
+        T Value
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Callbacks get no arguments; a subscriber reads Value itself.
+        /// </summary>
+        void Subscribe(Action callback);
+
+        void Reset();
+
+        void Refresh();
+    }
+}

@@ -1,0 +1,12 @@
+namespace App
+{
+    /// <summary>
+    /// Numeric values are fixed explicitly, so they can be stored or sent as integers.
+    /// </summary>
+    public enum ToolState
+    {
+        Idle = 0,
+
+        Active = 1,
+    }
+}

@@ -1,0 +1,196 @@
+using System;
+using System.Runtime.Serialization;
+
+using SoloController;
+
+namespace SoloController
+{
+    /// <summary>
+    /// The shared material information
+    /// </summary>
+    [DataContract]
+    public sealed class MaterialInfo
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MaterialInfo"/> class.
+        /// </summary>
+        public MaterialInfo()
+        {
+        }
+
+        #region Material info
+        /// <summary>
+        /// Gets or sets a value indicating whether this instance is part.
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if this instance is part; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool IsPart { get; set; }
+
+        /// <summary>
+        /// Gets or sets the short name.
+        /// </summary>
+        /// <value>
+        /// The short name.
+        /// </value>
+        [DataMember]
+        public String ShortName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the full name.
+        /// </summary>
+        /// <value>
+        /// The full name.
+        /// </value>
+        [DataMember]
+        public String FullName { get; set; }
+
+        /// <summary>
+        /// Gets or sets the tip size.
+        /// </summary>
+        /// <value>
+        /// The tip size.
+        /// </value>
+        [DataMember]
+        public String TipSize { get; set; }
+
+        /// <summary>
+        /// Gets or sets the MFG date.
+        /// </summary>
+        /// <value>
+        /// The MFG date.
+        /// </value>
+        [DataMember]
+        public DateTime MfgDate { get; set; }
+
+        /// <summary>
+        /// Gets or sets the MFG lot.
+        /// </summary>
+        /// <value>
+        /// The MFG lot.
+        /// </value>
+        [DataMember]
+        public String MfgLot { get; set; }
+
+        /// <summary>
+        /// Gets or sets the serial number.
+        /// </summary>
+        /// <value>
+        /// The serial number.
+        /// </value>
+        [DataMember]
+        public String SerialNumber { get; set; }
+
+        /// <summary>
+        /// Gets or sets the initial volume.
+        /// </summary>
+        /// <value>
+        /// The initial volume.
+        /// </value>
+        [DataMember]
+        public double InitialVolume { get; set; }
+
+        /// <summary>
+        /// Gets or sets the remaining volume.
+        /// </summary>
+        /// <value>
+        /// The remaining volume.
+        /// </value>
+        [DataMember]
+        public double RemainingVolume { get; set; }
+
+        /// <summary>
+        /// Gets or sets the first use date.
+        /// </summary>
+        /// <value>
+        /// The first use date.
+        /// </value>
+        [DataMember]
+        public DateTime FirstUseDate { get; set; }
+        #endregion
+
+        #region Fluid system (FS) info
+        /// <summary>
+        /// Gets or sets a value indicating whether [FS is connected].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [FS is connected]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool FSIsConnected { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [FS is enabled].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [FS is enabled]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool FSIsEnabled { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [FS is tube present].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [FS is tube present]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool FSIsTubePresent { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [FS is filament present].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [FS is filament present]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool FSIsFilamentPresent { get; set; }
+
+        /// <summary>
+        /// Gets or sets the FS source.
+        /// </summary>
+        /// <value>
+        /// The FS source.
+        /// </value>
+        [DataMember]
+        public int FSSource { get; set; }
+
+        /// <summary>
+        /// Gets or sets the FS detector.
+        /// </summary>
+        /// <value>
+        /// The FS detector.
+        /// </value>
+        [DataMember]
+        public int FSDetector { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether [FS is cr present].
+        /// </summary>
+        /// <value>
+        ///   <c>true</c> if [FS is cr present]; otherwise, <c>false</c>.
+        /// </value>
+        [DataMember]
+        public bool FSIsCRPresent { get; set; }
+
+        /// <summary>
+        /// Gets or sets the FS serial number.
+        /// </summary>
+        /// <value>
+        /// The FS serial number.
+        /// </value>
+        [DataMember]
+        public String FSSerialNumber { get; set; }
+
+        /// <summary>
+        /// Gets or sets the FS remaining volume.
+        /// </summary>
+        /// <value>
+        /// The FS remaining volume.
+        /// </value>
+        [DataMember]
+        public double FSRemainingVolume { get; set; }
+        #endregion
+    }
+}

@@ -58,7 +58,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 		   }
 
 			// signal the UI element associated with the CMB pool that there is new CMB info
-			RaisePropertyChanged("CMBPoolList");
+			RaisePropertyChanged("CMBPoolItems");
 		}
 
 		public void AddCMB(PrintableCMBFile printableCMBFile)
@@ -70,7 +70,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 			cmbPoolItems.Add(printableCMBItem);
 
 			// signal the UI element associated with the CMB pool that there is new CMB info
-			RaisePropertyChanged("CMBPoolList");
+			RaisePropertyChanged("CMBPoolItems");
 		}
 
 		public void RemoveCMB(string removedFilename)
@@ -101,7 +101,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 				System.Diagnostics.Trace.WriteLine(string.Format("** MojoControlPanel, CMBPool, RemoveCMBItem: {0}; exception: {1}", removedFilename, e.Message));
 			}
 			if (updated)
-				RaisePropertyChanged("CMBPoolList");
+				RaisePropertyChanged("CMBPoolItems");
 		}
 
 		#region Property Changed

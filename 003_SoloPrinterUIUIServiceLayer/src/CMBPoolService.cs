@@ -25,6 +25,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 		}
 
 		private Thread cmbPoolMonitorThread;
+		private FileSystemWatcher fileWatcher;
 		private CMBPoolItem cmbPoolItem;
 
 		/// <summary>
@@ -64,7 +65,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
 			// The list item is removed only when the pool reports a successful delete, so a failed
 			// delete leaves the job visible and the user gets a message instead.
-			if (cmbPoolItem.theCMBPool.DeleteCMB(printableCMBFile, out errorMessage))
+			if (cmbPoolItem.theCMBPool.DeleteCMB(printableCMBFile, ref errorMessage))
 				cmbPoolItem.CMBPoolItems.Remove(printableCMBItem);
 			else
 			{
@@ -210,7 +211,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 		private void cmbPoolMonitorThreadMain()
 		{
 			// monitor the CMB pool folder
-			var fileWatcher = new FileSystemWatcher(CMBPoolFolder, "*.cmb*");
+			fileWatcher = new FileSystemWatcher(CMBPoolFolder, "*.cmb*");
 
 			// add a new one to the pool
 			fileWatcher.Created += OnCreated;

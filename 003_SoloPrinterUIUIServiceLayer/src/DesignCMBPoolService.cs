@@ -58,7 +58,7 @@ namespace Solo.PrinterUI.UIServiceLayer
             string errMsg = "";
             // The list entry is removed only when the file delete succeeds. On failure both the
             // list and the error text are left as they were.
-            if (cmbPoolItem.theCMBPool.DeleteCMB(printableCMB, out errMsg))
+            if (cmbPoolItem.theCMBPool.DeleteCMB(printableCMB, ref errMsg))
             {
                 cmbPoolItem.CMBPoolItems.Remove(printableCMBItem);
                 return true;

@@ -5,7 +5,6 @@ using System.Windows.Media.Imaging;
 using Solo.PrinterUI.PrinterUIModel;
 using Solo.PrinterUI.UIServiceLayer.Properties;
 using System.Text;
-using Telnedex.Units;
 
 namespace Solo.PrinterUI.UIServiceLayer
 {

@@ -81,7 +81,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
             printer = soloPrinter;
             printer.PropertyChanged += new PropertyChangedEventHandler(printer_PropertyChanged);
-            Telnedex.Units.UnitUtil.GetUnits.PropertyChanged += new PropertyChangedEventHandler(Units_PropertyChanged);
+            UnitUtil.GetUnits.PropertyChanged += new PropertyChangedEventHandler(Units_PropertyChanged);
 
             ConfirmingCancel = false;
             LastPrintedCMB = null;
@@ -129,7 +129,7 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if (printer.PrinterState == PrinterStates.Offline)
+                if (printer.PrinterState == PrinterStates.Disconnected)
                 {
                     return string.Format(Properties.Resources.UIMainWindowTitle2, PrinterStatusLabel);
                 }
@@ -187,15 +187,15 @@ namespace Solo.PrinterUI.UIServiceLayer
             {
                 if ((!printer.Connected) ||
                     (printer.PrinterState == PrinterStates.Connecting) ||
-                    (printer.PrinterState == PrinterStates.Offline) ||
-                    (printer.PrinterState == PrinterStates.TopOpenError) ||
-                    (printer.PrinterState == PrinterStates.PrintFailure) ||
+                    (printer.PrinterState == PrinterStates.Disconnected) ||
+                    (printer.PrinterState == PrinterStates.Error) ||
+                    (printer.PrinterState == PrinterStates.Fault) ||
                     (printer.PrinterState == PrinterStates.Idle) ||
-                    (printer.PrinterState == PrinterStates.POST) ||
+                    (printer.PrinterState == PrinterStates.IdlePartNeedsRemoval) ||
                     (printer.PrinterState == PrinterStates.Initializing) ||
-                    (printer.PrinterState == PrinterStates.PartCanceled) ||
-                    (printer.PrinterState == PrinterStates.PrintSuccess) ||
-                    (printer.PrinterState == PrinterStates.PartWarp))
+                    (printer.PrinterState == PrinterStates.PartAborted) ||
+                    (printer.PrinterState == PrinterStates.PartDone) ||
+                    (printer.PrinterState == PrinterStates.PrinterRebooted))
                 {
                     return false;
                 }
@@ -214,11 +214,11 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if (((printer.PrinterState == PrinterStates.Offline) && (!printer.BuildStarted)) ||
+                if (((printer.PrinterState == PrinterStates.Disconnected) && (!printer.BuildStarted)) ||
                     (printer.PrinterState == PrinterStates.Idle) ||
                     (printer.PrinterState == PrinterStates.Initializing) ||
                     (printer.PrinterState == PrinterStates.Connecting) ||
-                    (printer.PrinterState == PrinterStates.FirmwareUpdate))
+                    (printer.PrinterState == PrinterStates.Updating))
                 {
                     return true;
                 }
@@ -361,22 +361,22 @@ namespace Solo.PrinterUI.UIServiceLayer
 
             switch (printer.PrinterState)
             {
-                case PrinterStates.Offline:
+                case PrinterStates.Disconnected:
                     return StatusIconOfflineImage;
 
                 case PrinterStates.Connecting:
                 case PrinterStates.Initializing:
                     return StatusIconWarningImage;
 
-                case PrinterStates.PrintFailure:
-                case PrinterStates.TopOpenError:
-                case PrinterStates.PartWarp:
+                case PrinterStates.Fault:
+                case PrinterStates.Error:
+                case PrinterStates.PrinterRebooted:
                     return StatusIconErrorImage;
 
                 // A pause caused by empty or missing material shows the out-of-material icon
                 // instead of the plain paused icon.
-                case PrinterStates.PauseNeedsCloseCover:
-                case PrinterStates.Paused:
+                case PrinterStates.Paused_Machine:
+                case PrinterStates.Paused_User:
                 case PrinterStates.PausePending:
                     if ((NeedPartMaterial) || (NeedSupportMaterial))
                     {
@@ -384,11 +384,11 @@ namespace Solo.PrinterUI.UIServiceLayer
                     }
                     return StatusIconPausedImage;
 
-                case PrinterStates.FirmwareUpdate:
-                case PrinterStates.Paving:
-                case PrinterStates.Printing:
-                case PrinterStates.PostPrintCleanup:
-                case PrinterStates.Resuming:
+                case PrinterStates.Updating:
+                case PrinterStates.Prebuild:
+                case PrinterStates.Building:
+                case PrinterStates.Cooldown:
+                case PrinterStates.Busy:
                     return StatusIconPrintingImage;
 
                 // In Idle, material problems take precedence over an open door or hood, because
@@ -404,11 +404,11 @@ namespace Solo.PrinterUI.UIServiceLayer
                     }
                     return StatusIconIdleImage;
 
-                case PrinterStates.PartCanceled:
+                case PrinterStates.PartAborted:
                 case PrinterStates.CancelPending:
                     return StatusIconPartCanceledImage;
 
-                case PrinterStates.PrintSuccess:
+                case PrinterStates.PartDone:
                     return StatusIconPartDoneImage;
 
                 default:
@@ -634,15 +634,15 @@ namespace Solo.PrinterUI.UIServiceLayer
                 
                 switch (printer.PrinterState)
                 {
-                    case PrinterStates.TopOpenError:
+                    case PrinterStates.Error:
                         printerInfo = PrinterCodes.Instance.GetInfo( printer.GetSWErrorCode() );
                         break;
 
-                    case PrinterStates.PauseNeedsCloseCover:
+                    case PrinterStates.Paused_Machine:
                         printerInfo = PrinterCodes.Instance.GetInfo( printer.GetPrinterPauseCode() );
                         break;
 
-                    case PrinterStates.PrintFailure:
+                    case PrinterStates.Fault:
                         printerInfo = PrinterCodes.Instance.GetInfo( printer.GetPrinterFaultCode() );
                         break;
 
@@ -674,7 +674,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
                 switch (printer.PrinterState)
                 {
-                    case PrinterStates.TopOpenError:
+                    case PrinterStates.Error:
                         StringBuilder errorText = new StringBuilder();
                         if ((printer.CurrentCMB != null) && (printer.CurrentCMB.FinishTime > dateTimeForComparisons))
                         {
@@ -713,7 +713,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
                         return errorText.ToString();
 
-                    case PrinterStates.PrintFailure:
+                    case PrinterStates.Fault:
                         StringBuilder errorText1 = new StringBuilder();
                         if ((printer.CurrentCMB != null) && (printer.CurrentCMB.FinishTime > dateTimeForComparisons))
                         {
@@ -758,7 +758,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
                         return errorText1.ToString();
 
-                    case PrinterStates.PauseNeedsCloseCover:
+                    case PrinterStates.Paused_Machine:
                         StringBuilder pauseText = new StringBuilder();
 
                         if ((printer.CurrentCMB != null) && (printer.CurrentCMB.FinishTime > dateTimeForComparisons))
@@ -810,7 +810,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                         pauseText.AppendLine(Properties.Resources.PrinterTextPausedPressResume);
                         return pauseText.ToString();
 
-                    case PrinterStates.Paused:
+                    case PrinterStates.Paused_User:
                         StringBuilder pauseText1 = new StringBuilder();
                         if ((printer.CurrentCMB != null) && (printer.CurrentCMB.FinishTime > dateTimeForComparisons))
                         {
@@ -851,10 +851,10 @@ namespace Solo.PrinterUI.UIServiceLayer
                     case PrinterStates.Initializing:
                         return Properties.Resources.PrinterTextInitalizing;
 
-                    case PrinterStates.PostPrintCleanup:
+                    case PrinterStates.Cooldown:
                         return Properties.Resources.PrinterTextCooldown;
 
-                    case PrinterStates.PartCanceled:
+                    case PrinterStates.PartAborted:
                         StringBuilder cancelText = new StringBuilder();
                         if ((printer.CurrentCMB != null) && (printer.CurrentCMB.FinishTime > dateTimeForComparisons))
                         {
@@ -876,11 +876,11 @@ namespace Solo.PrinterUI.UIServiceLayer
                     case PrinterStates.CancelPending:
                         return Properties.Resources.PrinterTextCancelPending;
 
-                    case PrinterStates.FirmwareUpdate:
-                    case PrinterStates.Paving:
+                    case PrinterStates.Updating:
+                    case PrinterStates.Prebuild:
                         return Properties.Resources.PrinterTextPrebuild;
 
-                    case PrinterStates.PrintSuccess:
+                    case PrinterStates.PartDone:
                         if (printer.PartNeedsRemoval)
                         {
                             return Properties.Resources.PrinterTextPartDone;
@@ -895,7 +895,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                     case PrinterStates.Connecting:
                         return Properties.Resources.PrinterTextConnecting;
 
-                    case PrinterStates.Printing:
+                    case PrinterStates.Building:
                         StringBuilder loopText = new StringBuilder();
                         if (printer.CurrentCMB == null)
                         {
@@ -908,13 +908,13 @@ namespace Solo.PrinterUI.UIServiceLayer
 
                         return loopText.ToString();
 
-                    case PrinterStates.Restarting:
+                    case PrinterStates.Maintenance:
                         return Properties.Resources.PleaseWait;
 
-                    case PrinterStates.PartWarp:
+                    case PrinterStates.PrinterRebooted:
                         return Properties.Resources.PrinterTextRebooted;
 
-                    case PrinterStates.Resuming:
+                    case PrinterStates.Busy:
                         return Properties.Resources.PleaseWait;
 
                     default:
@@ -953,7 +953,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                 }
             }
             
-            if (printer.PrinterState != PrinterStates.Offline)
+            if (printer.PrinterState != PrinterStates.Disconnected)
             {
                 if (!printer.PartEngineAttached)
                 {
@@ -1033,7 +1033,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 
         private double VolumeAmount(double volumeCubicInches)
         {
-            return Telnedex.Units.UnitUtil.GetUnits.VolumeAmount(volumeCubicInches);
+            return UnitUtil.GetUnits.VolumeAmount(volumeCubicInches);
         }
 
         /// <summary>
@@ -1045,7 +1045,7 @@ namespace Solo.PrinterUI.UIServiceLayer
             StringBuilder label = new StringBuilder(prefix);
             label.Append(": ");
             label.AppendFormat("{0:0.0} ", VolumeAmount(remainingVolume));
-            label.Append(Telnedex.Units.UnitUtil.GetUnits.VolumeUnits);
+            label.Append(UnitUtil.GetUnits.VolumeUnits);
 
             return label.ToString();
         }
@@ -1197,8 +1197,8 @@ namespace Solo.PrinterUI.UIServiceLayer
                     RaisePropertyChanged("DurationEstimateLabel"); 
                     RaisePropertyChanged("PartMaterialEstimateLabel");
                     RaisePropertyChanged("SupportMaterialEstimateLabel");
-                    RaisePropertyChanged("BuildProgress");
-                    RaisePropertyChanged("BuildProgressMaximum");
+                    RaisePropertyChanged("CurrentLayer");
+                    RaisePropertyChanged("PartNumLayers");
                     RaisePropertyChanged("PrintActionExecutable");
                     RaisePropertyChanged("PrinterInitiatedText");
                 }
@@ -1221,8 +1221,8 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if ((printer.PrinterState == PrinterStates.Paving) ||
-                    ((printer.PrinterState == PrinterStates.Printing) && (printer.CurrentLayer == 0)))
+                if ((printer.PrinterState == PrinterStates.Prebuild) ||
+                    ((printer.PrinterState == PrinterStates.Building) && (printer.CurrentLayer == 0)))
                 {
                     return (int)Math.Round(printer.GetPreBuildProgress() * PartNumLayers);
                 }
@@ -1231,7 +1231,7 @@ namespace Solo.PrinterUI.UIServiceLayer
             set
             {
                 printer.CurrentLayer = value;
-                RaisePropertyChanged("BuildProgress");
+                RaisePropertyChanged("CurrentLayer");
             }
         }
 
@@ -1239,7 +1239,7 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if (printer.PrinterState == PrinterStates.Paving)
+                if (printer.PrinterState == PrinterStates.Prebuild)
                 {
                     return Properties.Resources.PreparingToPrint;
                 }
@@ -1358,18 +1358,18 @@ namespace Solo.PrinterUI.UIServiceLayer
                     }
                 }
 
-                if ((printer.PrinterState == PrinterStates.PauseNeedsCloseCover) || (printer.PrinterState == PrinterStates.Paused))
+                if ((printer.PrinterState == PrinterStates.Paused_Machine) || (printer.PrinterState == PrinterStates.Paused_User))
                 {
                     return EstTimeRemainingLabel;
                 }
-                else if ((printer.PrinterState == PrinterStates.PrintSuccess) || (printer.PrinterState == PrinterStates.POST))
+                else if ((printer.PrinterState == PrinterStates.PartDone) || (printer.PrinterState == PrinterStates.IdlePartNeedsRemoval))
                 {
                     return CompleteLabel(Properties.Resources.CompletedTime);
                 }
-                else if ((printer.PrinterState == PrinterStates.TopOpenError) ||
-                     (printer.PrinterState == PrinterStates.PrintFailure) ||
-                     (printer.PrinterState == PrinterStates.PartCanceled) ||
-                     (printer.PrinterState == PrinterStates.PartWarp))
+                else if ((printer.PrinterState == PrinterStates.Error) ||
+                     (printer.PrinterState == PrinterStates.Fault) ||
+                     (printer.PrinterState == PrinterStates.PartAborted) ||
+                     (printer.PrinterState == PrinterStates.PrinterRebooted))
                 {
                     if (printer.PartNeedsRemoval)
                     {
@@ -1390,24 +1390,24 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if ((printer.PrinterState == PrinterStates.Printing) ||
-                    printer.PrinterState == PrinterStates.FirmwareUpdate ||
+                if ((printer.PrinterState == PrinterStates.Building) ||
+                    printer.PrinterState == PrinterStates.Updating ||
                     printer.PrinterState == PrinterStates.CancelPending ||
                     printer.PrinterState == PrinterStates.Connecting ||
-                    printer.PrinterState == PrinterStates.Offline ||
+                    printer.PrinterState == PrinterStates.Disconnected ||
                     printer.PrinterState == PrinterStates.Idle ||
                     printer.PrinterState == PrinterStates.Initializing ||
-                    printer.PrinterState == PrinterStates.PauseNeedsCloseCover ||
-                    printer.PrinterState == PrinterStates.Paused ||
+                    printer.PrinterState == PrinterStates.Paused_Machine ||
+                    printer.PrinterState == PrinterStates.Paused_User ||
                     printer.PrinterState == PrinterStates.PausePending ||
-                    printer.PrinterState == PrinterStates.Paving ||
-                    printer.PrinterState == PrinterStates.Resuming ||
-                    printer.PrinterState == PrinterStates.Restarting)
+                    printer.PrinterState == PrinterStates.Prebuild ||
+                    printer.PrinterState == PrinterStates.Busy ||
+                    printer.PrinterState == PrinterStates.Maintenance)
                 {
                     return true;
                 }
-                else if ((printer.PrinterState == PrinterStates.TopOpenError) ||
-                         (printer.PrinterState == PrinterStates.PrintFailure))
+                else if ((printer.PrinterState == PrinterStates.Error) ||
+                         (printer.PrinterState == PrinterStates.Fault))
                 {
                     if (printer.PartNeedsRemoval)
                     {
@@ -1502,13 +1502,13 @@ namespace Solo.PrinterUI.UIServiceLayer
                     if (UseEstimate)
                     {
                         StringBuilder estimate = new StringBuilder(Properties.Resources.EstimatedPartMaterial);
-                        estimate.AppendFormat("{0:0.##} {1}", Telnedex.Units.UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.PartMaterialEstimate), Telnedex.Units.UnitUtil.GetUnits.VolumeUnits);
+                        estimate.AppendFormat("{0:0.##} {1}", UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.PartMaterialEstimate), UnitUtil.GetUnits.VolumeUnits);
                         return estimate.ToString();
                     }
                     else
                     {
                         StringBuilder estimate = new StringBuilder(Properties.Resources.PartMaterialUsed);
-                        estimate.AppendFormat("{0:0.##} {1}", Telnedex.Units.UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.PartMaterialUsed), Telnedex.Units.UnitUtil.GetUnits.VolumeUnits);
+                        estimate.AppendFormat("{0:0.##} {1}", UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.PartMaterialUsed), UnitUtil.GetUnits.VolumeUnits);
                         return estimate.ToString();
                     }
                 }
@@ -1629,13 +1629,13 @@ namespace Solo.PrinterUI.UIServiceLayer
                     if (UseEstimate)
                     {
                         StringBuilder estimate = new StringBuilder(Properties.Resources.EstimatedSupportMaterial);
-                        estimate.AppendFormat("{0:0.##} {1}", Telnedex.Units.UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.SupportMaterialEstimate), Telnedex.Units.UnitUtil.GetUnits.VolumeUnits);
+                        estimate.AppendFormat("{0:0.##} {1}", UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.SupportMaterialEstimate), UnitUtil.GetUnits.VolumeUnits);
                         return estimate.ToString();
                     }
                     else
                     {
                         StringBuilder estimate = new StringBuilder(Properties.Resources.SupportMaterialUsed);
-                        estimate.AppendFormat("{0:0.##} {1}", Telnedex.Units.UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.SupportMaterialUsed), Telnedex.Units.UnitUtil.GetUnits.VolumeUnits);
+                        estimate.AppendFormat("{0:0.##} {1}", UnitUtil.GetUnits.VolumeAmount(printer.CurrentCMB.SupportMaterialUsed), UnitUtil.GetUnits.VolumeUnits);
                         return estimate.ToString();
                     }
                 }
@@ -1775,11 +1775,11 @@ namespace Solo.PrinterUI.UIServiceLayer
                 }
                 return printer.BeginPrinting;
             }
-            else if (printer.PrinterState == PrinterStates.Paving || printer.PrinterState == PrinterStates.Printing)
+            else if (printer.PrinterState == PrinterStates.Prebuild || printer.PrinterState == PrinterStates.Building)
             {
                 return printer.PausePrinting;
             }
-            else if (printer.PrinterState == PrinterStates.Paused || printer.PrinterState == PrinterStates.PauseNeedsCloseCover)
+            else if (printer.PrinterState == PrinterStates.Paused_User || printer.PrinterState == PrinterStates.Paused_Machine)
             {
                 return printer.ResumePrinting;
             }
@@ -1799,12 +1799,12 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             switch (printer.PrinterState)
             {
-                case PrinterStates.Paving:
-                case PrinterStates.Printing:
+                case PrinterStates.Prebuild:
+                case PrinterStates.Building:
                 case PrinterStates.PausePending:
                     return Properties.Resources.Pause;
-                case PrinterStates.Paused:
-                case PrinterStates.PauseNeedsCloseCover:
+                case PrinterStates.Paused_User:
+                case PrinterStates.Paused_Machine:
                     return Properties.Resources.Resume;
                 default:
                     return Properties.Resources.Print;
@@ -1852,6 +1852,7 @@ namespace Solo.PrinterUI.UIServiceLayer
         public void PrintCancel()
         {
             ConfirmingCancel = true;
+            RaisePropertyChanged("ConfirmationPrompt");
             RaisePropertyChanged("ConfirmationActive");
         }
 
@@ -1865,13 +1866,13 @@ namespace Solo.PrinterUI.UIServiceLayer
             if (ConfirmingCancel)
             {
                 ConfirmingCancel = false;
-                // ConfirmationActive is not raised here. The UI is expected to refresh through the
-                // printer's state change after CancelPrinting.
+                RaisePropertyChanged("ConfirmationActive");
                 printer.CancelPrinting();
             }
             else if (prompting)
             {
                 prompting = false;
+                RaisePropertyChanged("ConfirmationActive");
                 printer.PartRemoved = true;
                 printer.ReinitializeCleared = true;
             }
@@ -1886,6 +1887,7 @@ namespace Solo.PrinterUI.UIServiceLayer
             if (ConfirmingCancel)
             {
                 ConfirmingCancel = false;
+                RaisePropertyChanged("ConfirmationActive");
             }
             else if (prompting)
             {
@@ -1907,7 +1909,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                 bool actionRequired = false;
                 try
                 {
-                    if (printer.PrinterState == PrinterStates.PauseNeedsCloseCover)
+                    if (printer.PrinterState == PrinterStates.Paused_Machine)
                     {
                         PrinterCodeInformation pauseInfo = PrinterCodes.Instance.GetInfo(printer.GetPrinterPauseCode());
 
@@ -1968,7 +1970,7 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if (printer.PrinterState == PrinterStates.Printing)
+                if (printer.PrinterState == PrinterStates.Building)
                 {
                     return true;
                 }
@@ -1980,7 +1982,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                         return true;
                     }
                 }
-                else if (((printer.PrinterState == PrinterStates.Paused) || (printer.PrinterState == PrinterStates.PauseNeedsCloseCover) ))
+                else if (((printer.PrinterState == PrinterStates.Paused_User) || (printer.PrinterState == PrinterStates.Paused_Machine) ))
                 {
                     if (!printer.ErrorConditionsExist)
                     {
@@ -2003,10 +2005,10 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if ((printer.PrinterState == PrinterStates.Paving) ||
-                    (printer.PrinterState == PrinterStates.Printing) ||
-                    (printer.PrinterState == PrinterStates.Paused) ||
-                    (printer.PrinterState == PrinterStates.PauseNeedsCloseCover ) )
+                if ((printer.PrinterState == PrinterStates.Prebuild) ||
+                    (printer.PrinterState == PrinterStates.Building) ||
+                    (printer.PrinterState == PrinterStates.Paused_User) ||
+                    (printer.PrinterState == PrinterStates.Paused_Machine ) )
                 {
                     if ((printer.CurrentCMB != null) && (!printer.CancelIsPending))
                     {
@@ -2047,9 +2049,9 @@ namespace Solo.PrinterUI.UIServiceLayer
             get
             {
                 if (printer.PrinterState == PrinterStates.Idle ||
-                    printer.PrinterState == PrinterStates.TopOpenError ||
-                    printer.PrinterState == PrinterStates.PrintFailure ||
-                    printer.PrinterState == PrinterStates.PartWarp)
+                    printer.PrinterState == PrinterStates.Error ||
+                    printer.PrinterState == PrinterStates.Fault ||
+                    printer.PrinterState == PrinterStates.PrinterRebooted)
                 {
                     return true;
                 }
@@ -2092,7 +2094,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                 }
                 
                 if (printer.PrinterState == PrinterStates.Idle ||
-                    printer.PrinterState == PrinterStates.PartWarp)
+                    printer.PrinterState == PrinterStates.PrinterRebooted)
                 {
                     return true;
                 }
@@ -2126,7 +2128,7 @@ namespace Solo.PrinterUI.UIServiceLayer
                 }
                 
                 if (printer.PrinterState == PrinterStates.Idle ||
-                    printer.PrinterState == PrinterStates.PartWarp)
+                    printer.PrinterState == PrinterStates.PrinterRebooted)
                 {
                     return true;
                 }
@@ -2160,9 +2162,9 @@ namespace Solo.PrinterUI.UIServiceLayer
         {
             get
             {
-                if (printer.PrinterState == PrinterStates.TopOpenError ||
-                    printer.PrinterState == PrinterStates.PrintFailure ||
-                    printer.PrinterState == PrinterStates.PartCanceled)
+                if (printer.PrinterState == PrinterStates.Error ||
+                    printer.PrinterState == PrinterStates.Fault ||
+                    printer.PrinterState == PrinterStates.PartAborted)
                 {
                     return true;
                 }
@@ -2230,14 +2232,14 @@ namespace Solo.PrinterUI.UIServiceLayer
                 RaisePropertyChanged("PrinterImagePartMaterial");
                 RaisePropertyChanged("PrinterImageSupportMaterial");
                 RaisePropertyChanged("PrinterStatusIcon");
-                RaisePropertyChanged("JobsEnabled");
+                RaisePropertyChanged("AllowJobSelection");
                 RaisePropertyChanged("PrinterStatusLabel");
                 RaisePropertyChanged("PrintActionLabel");
                 RaisePropertyChanged("PrintActionExecutable");
                 RaisePropertyChanged("PrintCancelExecutable");
                 RaisePropertyChanged("PrinterStateTest");
-                RaisePropertyChanged("BuildProgress");
-                RaisePropertyChanged("PrinterUIMainWindowTitle");
+                RaisePropertyChanged("CurrentLayer");
+                RaisePropertyChanged("PrinterNameTitle");
                 raiseEventHere = false;
             }
             else if (propertyName.Equals("MaterialState"))
@@ -2279,13 +2281,19 @@ namespace Solo.PrinterUI.UIServiceLayer
                 if (!prompting)
                 {
                     prompting = true;
+                    RaisePropertyChanged("ConfirmationPrompt");
                     RaisePropertyChanged("ConfirmationActive");
                 }
                 raiseEventHere = false;
             }
+            else if (propertyName.Equals("BuildProgress"))
+            {
+                RaisePropertyChanged("CurrentLayer");
+                raiseEventHere = false;
+            }
             else if (propertyName.Equals("PrinterName"))
             {
-                RaisePropertyChanged("PrinterUIMainWindowTitle");
+                RaisePropertyChanged("PrinterNameTitle");
                 raiseEventHere = false;
             }
 

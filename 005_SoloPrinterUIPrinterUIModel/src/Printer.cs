@@ -444,8 +444,6 @@ namespace Solo.PrinterUI.PrinterUIModel
             m_readerWriterLock.EnterReadLock();
             try
             {
-                // Note that GetLogFiles uses TempLogFileName for the job log copy too. This
-                // overwrites that copy before the two are combined.
                 File.Copy(SoloConstants.SoloSystemLogFileName, systemLogCopy, true);
             }
             finally
@@ -512,7 +510,7 @@ namespace Solo.PrinterUI.PrinterUIModel
             {
                 try
                 {
-                    fileNameWithJobLogs = SoloConstants.TempLogFileName;
+                    fileNameWithJobLogs = SoloConstants.TempLogFileName + ".job";
                     JobLog.Instance.Copy(fileNameWithJobLogs);                    
                 }
                 catch (Exception e)

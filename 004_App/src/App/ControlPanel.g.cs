@@ -1,7 +1,6 @@
     #pragma warning disable 1591
 
-namespace App {
-    using Solo.Controls.Themes;
+namespace ControlPanel {
     using Solo.ControlsLibrary.Controls;
     using Solo.RESX;
     using StatisticsViewer;
@@ -34,9 +33,9 @@ namespace App {
         public MainWindow(bool showNormal) {
             this.InitializeComponent();
             Utilities.CenterWindowOnScreen(this); // Center the dialog
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Toggle>(
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<MainWindowOperation>(
                 this, mainWindowOperation => {
-                    if (mainWindowOperation == Toggle.ShutDown) {
+                    if (mainWindowOperation == MainWindowOperation.ShutDown) {
                         DispatcherHelper.CheckBeginInvokeOnUI(new Action(ConfirmAndClose));
                     }
                 });

@@ -1,4 +1,4 @@
-namespace App
+namespace ControlPanel
 {
     /// <summary>
     /// A three-state switch value.

@@ -1,6 +1,6 @@
     #pragma warning disable 1591
 
-namespace App {
+namespace ControlPanel {
     using System;
     using System.Diagnostics;
     using System.Windows;

@@ -26,27 +26,27 @@ namespace CommServer.SoloController {
         }
         
         public int CompileCMB(string CMBFilePathIn, string BinFilePathOut) {
-            return App.Shared.Marker213.bvm(App.Shared.Marker214.bvo(this), CMBFilePathIn, BinFilePathOut);
+            return base.Channel.CompileCMB(CMBFilePathIn, BinFilePathOut);
         }
         
         public int ExecuteCMB(string CMBFilePathIn, string BinFilePathOut) {
-            return App.Shared.Marker215.bvq(App.Shared.Marker214.bvo(this), CMBFilePathIn, BinFilePathOut);
+            return base.Channel.ExecuteCMB(CMBFilePathIn, BinFilePathOut);
         }
         
         public int ExecuteBin(string BinFilePath, bool DisableChecks) {
-            return App.Shared.Marker099.bmi(App.Shared.Marker214.bvo(this), BinFilePath, DisableChecks);
+            return base.Channel.ExecuteBin(BinFilePath, DisableChecks);
         }
         
         public int AbortBuild() {
-            return App.Shared.Marker234.bxg(App.Shared.Marker214.bvo(this));
+            return base.Channel.AbortBuild();
         }
         
         public int Pause() {
-            return App.Shared.Marker235.bxi(App.Shared.Marker214.bvo(this));
+            return base.Channel.Pause();
         }
         
         public int Resume() {
-            return App.Shared.Marker236.bxk(App.Shared.Marker214.bvo(this));
+            return base.Channel.Resume();
         }
     }
 }

@@ -25,43 +25,43 @@ namespace CommServer.SoloController {
         }
         
         public int OpenLatch() {
-            return App.Shared.Marker194.bua(App.Shared.Marker195.buc(this));
+            return base.Channel.OpenLatch();
         }
         
         public int CloseLatch() {
-            return App.Shared.Marker196.bue(App.Shared.Marker195.buc(this));
+            return base.Channel.CloseLatch();
         }
         
         public int EnableOvenBlower() {
-            return App.Shared.Marker197.bug(App.Shared.Marker195.buc(this));
+            return base.Channel.EnableOvenBlower();
         }
         
         public int DisableOvenBlower() {
-            return App.Shared.Marker143.bpy(App.Shared.Marker195.buc(this));
+            return base.Channel.DisableOvenBlower();
         }
         
         public int EnablePartLiqFan() {
-            return App.Shared.Marker187.btm(App.Shared.Marker195.buc(this));
+            return base.Channel.EnablePartLiqFan();
         }
         
         public int DisablePartLiqFan() {
-            return App.Shared.Marker231.bxa(App.Shared.Marker195.buc(this));
+            return base.Channel.DisablePartLiqFan();
         }
         
         public int EnableSupportLiqFan() {
-            return App.Shared.Marker275.cao(App.Shared.Marker195.buc(this));
+            return base.Channel.EnableSupportLiqFan();
         }
         
         public int DisableSupportLiqFan() {
-            return App.Shared.Marker319.cea(App.Shared.Marker195.buc(this));
+            return base.Channel.DisableSupportLiqFan();
         }
         
         public int EnableVacuum() {
-            return App.Shared.Marker198.bui(App.Shared.Marker195.buc(this));
+            return base.Channel.EnableVacuum();
         }
         
         public int DisableVacuum() {
-            return App.Shared.Marker199.buk(App.Shared.Marker195.buc(this));
+            return base.Channel.DisableVacuum();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace CommServer.SoloController {
                 System.ComponentModel.PropertyChangedEventHandler updated = default(System.ComponentModel.PropertyChangedEventHandler);
                 do {
                     original = current;
-                    updated = (System.ComponentModel.PropertyChangedEventHandler)(App.Shared.Marker162.brk(original, value));
+                    updated = (System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(original, value));
                     current = System.Threading.Interlocked.CompareExchange(ref propertyChangedField, updated, original);
                 }
                 while ((object)current != (object)original);
@@ -41,7 +41,7 @@ namespace CommServer.SoloController {
                 System.ComponentModel.PropertyChangedEventHandler updated = default(System.ComponentModel.PropertyChangedEventHandler);
                 do {
                     original = current;
-                    updated = (System.ComponentModel.PropertyChangedEventHandler)(App.Shared.Marker163.brm(original, value));
+                    updated = (System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(original, value));
                     current = System.Threading.Interlocked.CompareExchange(ref propertyChangedField, updated, original);
                 }
                 while ((object)current != (object)original);
@@ -63,9 +63,9 @@ namespace CommServer.SoloController {
                 return this.fValueField;
             }
             set {
-                if ((App.Shared.Marker169.bry(ref this.fValueField, value) == false)) {
+                if ((this.fValueField.Equals(value) == false)) {
                     this.fValueField = value;
-                    App.Shared.Marker168.brw(ref this, App.Shared.k.aat(2839));
+                    this.RaisePropertyChanged(App.Shared.k.aat(2839));
                 }
             }
         }
@@ -76,9 +76,9 @@ namespace CommServer.SoloController {
                 return this.iValueField;
             }
             set {
-                if ((App.Shared.Marker160.brg(ref this.iValueField, value) == false)) {
+                if ((this.iValueField.Equals(value) == false)) {
                     this.iValueField = value;
-                    App.Shared.Marker168.brw(ref this, App.Shared.k.aat(2852));
+                    this.RaisePropertyChanged(App.Shared.k.aat(2852));
                 }
             }
         }
@@ -89,9 +89,9 @@ namespace CommServer.SoloController {
                 return this.uValueField;
             }
             set {
-                if ((App.Shared.Marker170.bsa(ref this.uValueField, value) == false)) {
+                if ((this.uValueField.Equals(value) == false)) {
                     this.uValueField = value;
-                    App.Shared.Marker168.brw(ref this, App.Shared.k.aat(2865));
+                    this.RaisePropertyChanged(App.Shared.k.aat(2865));
                 }
             }
         }
@@ -99,7 +99,7 @@ namespace CommServer.SoloController {
         private void RaisePropertyChanged(string propertyName) {
             System.ComponentModel.PropertyChangedEventHandler handler = this.propertyChangedField;
             if ((handler != null)) {
-                App.Shared.Marker164.bro(handler, this, App.Shared.Marker165.brq(propertyName));
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
     }

@@ -52,7 +52,7 @@ namespace CommServer.SoloController {
                 System.ComponentModel.PropertyChangedEventHandler updated = default(System.ComponentModel.PropertyChangedEventHandler);
                 do {
                     original = current;
-                    updated = (System.ComponentModel.PropertyChangedEventHandler)(App.Shared.Marker162.brk(original, value));
+                    updated = (System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Combine(original, value));
                     current = System.Threading.Interlocked.CompareExchange(ref propertyChangedField, updated, original);
                 }
                 while ((object)current != (object)original);
@@ -63,7 +63,7 @@ namespace CommServer.SoloController {
                 System.ComponentModel.PropertyChangedEventHandler updated = default(System.ComponentModel.PropertyChangedEventHandler);
                 do {
                     original = current;
-                    updated = (System.ComponentModel.PropertyChangedEventHandler)(App.Shared.Marker163.brm(original, value));
+                    updated = (System.ComponentModel.PropertyChangedEventHandler)(System.Delegate.Remove(original, value));
                     current = System.Threading.Interlocked.CompareExchange(ref propertyChangedField, updated, original);
                 }
                 while ((object)current != (object)original);
@@ -86,7 +86,7 @@ namespace CommServer.SoloController {
                 return this.FirstUseDateField;
             }
             set {
-                if ((App.Shared.Marker029.bgm(ref this.FirstUseDateField, value) == false)) {
+                if ((this.FirstUseDateField.Equals(value) == false)) {
                     this.FirstUseDateField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2878));
                 }
@@ -99,7 +99,7 @@ namespace CommServer.SoloController {
                 return this.FullNameField;
             }
             set {
-                if ((App.Shared.Marker158.brc(this.FullNameField, value) == false)) {
+                if ((object.ReferenceEquals(this.FullNameField, value) == false)) {
                     this.FullNameField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2903));
                 }
@@ -112,7 +112,7 @@ namespace CommServer.SoloController {
                 return this.InitialVolumeField;
             }
             set {
-                if ((App.Shared.Marker161.bri(ref this.InitialVolumeField, value) == false)) {
+                if ((this.InitialVolumeField.Equals(value) == false)) {
                     this.InitialVolumeField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2920));
                 }
@@ -125,7 +125,7 @@ namespace CommServer.SoloController {
                 return this.IsPartField;
             }
             set {
-                if ((App.Shared.Marker098.bmg(ref this.IsPartField, value) == false)) {
+                if ((this.IsPartField.Equals(value) == false)) {
                     this.IsPartField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2947));
                 }
@@ -138,7 +138,7 @@ namespace CommServer.SoloController {
                 return this.MfgDateField;
             }
             set {
-                if ((App.Shared.Marker029.bgm(ref this.MfgDateField, value) == false)) {
+                if ((this.MfgDateField.Equals(value) == false)) {
                     this.MfgDateField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2960));
                 }
@@ -151,7 +151,7 @@ namespace CommServer.SoloController {
                 return this.MfgLotField;
             }
             set {
-                if ((App.Shared.Marker158.brc(this.MfgLotField, value) == false)) {
+                if ((object.ReferenceEquals(this.MfgLotField, value) == false)) {
                     this.MfgLotField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2975));
                 }
@@ -164,7 +164,7 @@ namespace CommServer.SoloController {
                 return this.RemainingVolumeField;
             }
             set {
-                if ((App.Shared.Marker161.bri(ref this.RemainingVolumeField, value) == false)) {
+                if ((this.RemainingVolumeField.Equals(value) == false)) {
                     this.RemainingVolumeField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(2988));
                 }
@@ -177,7 +177,7 @@ namespace CommServer.SoloController {
                 return this.SerialNumberField;
             }
             set {
-                if ((App.Shared.Marker158.brc(this.SerialNumberField, value) == false)) {
+                if ((object.ReferenceEquals(this.SerialNumberField, value) == false)) {
                     this.SerialNumberField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(3019));
                 }
@@ -190,7 +190,7 @@ namespace CommServer.SoloController {
                 return this.ShortNameField;
             }
             set {
-                if ((App.Shared.Marker158.brc(this.ShortNameField, value) == false)) {
+                if ((object.ReferenceEquals(this.ShortNameField, value) == false)) {
                     this.ShortNameField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(3044));
                 }
@@ -203,7 +203,7 @@ namespace CommServer.SoloController {
                 return this.TipSizeField;
             }
             set {
-                if ((App.Shared.Marker158.brc(this.TipSizeField, value) == false)) {
+                if ((object.ReferenceEquals(this.TipSizeField, value) == false)) {
                     this.TipSizeField = value;
                     this.RaisePropertyChanged(App.Shared.k.aat(3063));
                 }
@@ -213,7 +213,7 @@ namespace CommServer.SoloController {
         protected void RaisePropertyChanged(string propertyName) {
             System.ComponentModel.PropertyChangedEventHandler handler = this.propertyChangedField;
             if ((handler != null)) {
-                App.Shared.Marker164.bro(handler, this, App.Shared.Marker165.brq(propertyName));
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
     }

@@ -26,51 +26,51 @@ namespace CommServer.SoloController {
         }
         
         public int MoveToXY_p(double XPosInches, double YPosInches) {
-            return App.Shared.Marker200.bum(App.Shared.Marker201.buo(this), XPosInches, YPosInches);
+            return base.Channel.MoveToXY_p(XPosInches, YPosInches);
         }
         
         public int MoveToXY(double XPosInches, double YPosInches, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker202.buq(App.Shared.Marker201.buo(this), XPosInches, YPosInches, Vel, Acc, Jerk);
+            return base.Channel.MoveToXY(XPosInches, YPosInches, Vel, Acc, Jerk);
         }
         
         public int MoveToZ_p(double ZPosInches) {
-            return App.Shared.Marker203.bus(App.Shared.Marker201.buo(this), ZPosInches);
+            return base.Channel.MoveToZ_p(ZPosInches);
         }
         
         public int MoveToZ(double ZPosInches, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker204.buu(App.Shared.Marker201.buo(this), ZPosInches, Vel, Acc, Jerk);
+            return base.Channel.MoveToZ(ZPosInches, Vel, Acc, Jerk);
         }
         
         public int TogglePart_p(double TPosInches) {
-            return App.Shared.Marker205.buw(App.Shared.Marker201.buo(this), TPosInches);
+            return base.Channel.TogglePart_p(TPosInches);
         }
         
         public int TogglePart(double TPosInches, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker206.buy(App.Shared.Marker201.buo(this), TPosInches, Vel, Acc, Jerk);
+            return base.Channel.TogglePart(TPosInches, Vel, Acc, Jerk);
         }
         
         public int ToggleSupport_p(double TPosInches) {
-            return App.Shared.Marker207.bva(App.Shared.Marker201.buo(this), TPosInches);
+            return base.Channel.ToggleSupport_p(TPosInches);
         }
         
         public int ToggleSupport(double TPosInches, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker208.bvc(App.Shared.Marker201.buo(this), TPosInches, Vel, Acc, Jerk);
+            return base.Channel.ToggleSupport(TPosInches, Vel, Acc, Jerk);
         }
         
         public int ExtrudePart_p(double VolMic) {
-            return App.Shared.Marker209.bve(App.Shared.Marker201.buo(this), VolMic);
+            return base.Channel.ExtrudePart_p(VolMic);
         }
         
         public int ExtrudePart(double VolMic, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker210.bvg(App.Shared.Marker201.buo(this), VolMic, Vel, Acc, Jerk);
+            return base.Channel.ExtrudePart(VolMic, Vel, Acc, Jerk);
         }
         
         public int ExtrudeSupport_p(double VolMic) {
-            return App.Shared.Marker211.bvi(App.Shared.Marker201.buo(this), VolMic);
+            return base.Channel.ExtrudeSupport_p(VolMic);
         }
         
         public int ExtrudeSupport(double VolMic, double Vel, double Acc, double Jerk) {
-            return App.Shared.Marker212.bvk(App.Shared.Marker201.buo(this), VolMic, Vel, Acc, Jerk);
+            return base.Channel.ExtrudeSupport(VolMic, Vel, Acc, Jerk);
         }
     }
 }

@@ -67,6 +67,9 @@ namespace CommServer.SoloController {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Updating = 14,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Maintenance = 15,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
@@ -251,7 +254,7 @@ namespace CommServer.SoloController {
         int SetConditionDataCaptureInterval(uint interval);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDebug/SetSystemData", ReplyAction="http://tempuri.org/IDebug/SetSystemDataResponse")]
-        int SetSystemData(uint serialNumber, uint extraData);
+        int SetSystemData(uint serialNumber, int gender, uint extraData);
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -259,6 +262,9 @@ namespace CommServer.SoloController {
         
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/FlashLoadComplete")]
         void FlashLoadComplete();
+        
+        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/POSTOperationComplete")]
+        void POSTOperationComplete();
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

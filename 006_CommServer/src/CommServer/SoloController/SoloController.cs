@@ -99,8 +99,8 @@ namespace CommServer.SoloController {
             return base.Channel.SetConditionDataCaptureInterval(interval);
         }
         
-        public int SetSystemData(uint serialNumber, uint extraData) {
-            return base.Channel.SetSystemData(serialNumber, extraData);
+        public int SetSystemData(uint serialNumber, int gender, uint extraData) {
+            return base.Channel.SetSystemData(serialNumber, gender, extraData);
         }
     }
     

@@ -26,15 +26,15 @@ namespace CommServer.SoloController {
         }
         
         public int SetPartTemp(int TempC) {
-            return App.Shared.Marker190.bts(App.Shared.Marker191.btu(this), TempC);
+            return base.Channel.SetPartTemp(TempC);
         }
         
         public int SetSupportTemp(int TempC) {
-            return App.Shared.Marker192.btw(App.Shared.Marker191.btu(this), TempC);
+            return base.Channel.SetSupportTemp(TempC);
         }
         
         public int SetOvenTemp(int TempC) {
-            return App.Shared.Marker193.bty(App.Shared.Marker191.btu(this), TempC);
+            return base.Channel.SetOvenTemp(TempC);
         }
     }
 }

@@ -1,0 +1,23 @@
+namespace ModelServerTypes
+{
+    /// <summary>
+    /// A modeler (printer) whose job log is fetched.
+    /// </summary>
+    public class Modeler
+    {
+        public string Name { get; set; }
+        public string IPAddress { get; set; }
+        public string SerialNumber { get; set; }
+        public string Model { get; set; }
+    }
+
+    /// <summary>
+    /// A modeler on the phone-home list: its name, address and how far its job log has been read.
+    /// </summary>
+    public class PHModelerHWM
+    {
+        public string ModelerName { get; set; }
+        public string ModelerIP { get; set; }
+        public int JobLogHighWaterMark { get; set; }
+    }
+}

@@ -26,7 +26,12 @@ namespace App
         Channel12 = 12,
         Channel13 = 13,
         Channel14 = 14,
-        Channel15 = 15
+        Channel15 = 15,
+        eInstanceHandle = Channel0,
+        eOpcodeOrEventCode = Channel1,
+        eErrorCode = Channel2,
+        eWparm = Channel3,
+        eLparm = Channel4
     }
 
     public enum LevelIndex
@@ -46,7 +51,19 @@ namespace App
         Level12 = 12,
         Level13 = 13,
         Level14 = 14,
-        Level15 = 15
+        Level15 = 15,
+        eInstanceHandle = Level0,
+        eOpcodeOrEventCode = Level1,
+        eErrorCode = Level2,
+        DataStart = Level4
+    }
+
+    /// <summary>
+    /// The kind of an unsolicited packet, sent in its instance-handle word.
+    /// </summary>
+    public enum EventType
+    {
+        eBackgroundConditional = 1
     }
 
     public enum ToggleState

@@ -9,7 +9,7 @@ namespace App
     /// Tracks a tip offset calibration run and blocks reactivation until its state is back at
     /// Inactive.
     /// </summary>
-    public sealed class CalibrateXYZTipOffsetsItem : ControllerBase
+    public sealed partial class CalibrateXYZTipOffsetsItem : ControllerBase
     { 
         #region Variables
 

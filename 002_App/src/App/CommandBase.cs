@@ -6,7 +6,7 @@ namespace App
     /// <summary>
     /// Provides a description of a queue packet interface
     /// </summary>
-    public abstract class CommandBase
+    public abstract partial class CommandBase
     {
         /// <summary>
         /// Holds the number of ACK notifications required for this packet

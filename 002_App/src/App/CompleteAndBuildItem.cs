@@ -14,7 +14,7 @@ namespace App
     /// <summary>
     /// CompleteAndBuildItem class keepts track of everything that happens while a build is running.
     /// </summary>
-    public sealed class CompleteAndBuildItem : ControllerBase, IDeviceInfo
+    public sealed partial class CompleteAndBuildItem : ControllerBase, IDeviceInfo
     {
         #region Variables
 

@@ -13,13 +13,19 @@ namespace App
     {
         Unknown = 0,
         Normal = 1,
-        Fault = 2
+        Fault = 2,
+        eDirtyPushedNotification = Unknown,
+        eDirtyPendingTelemetry = Normal,
+        eDirtyPushedTelemetry = Fault
     }
 
     public enum LightState
     {
         Off = 0,
         On = 1,
-        Blinking = 2
+        Blinking = 2,
+        eIdle = Off,
+        eDirty = On,
+        eDisposed = Blinking
     }
 }

@@ -9,7 +9,7 @@ namespace App
     /// <summary>
     /// FindHomeItem class keepts track of everything that happens while a FindHome is running.
     /// </summary>
-    public sealed class FindHomeItem : ControllerBase
+    public sealed partial class FindHomeItem : ControllerBase
     {
         #region Variables
         /// <summary>

@@ -8,7 +8,7 @@ namespace App
 	/// <summary>
 	/// FindZHomeItem class keepts track of everything that happens while a FindZHome is running.
 	/// </summary>
-	public sealed class FindZHomeItem : ControllerBase
+	public sealed partial class FindZHomeItem : ControllerBase
 	{
         #region Variables
 

@@ -10,7 +10,7 @@ namespace App
     /// <summary>
     /// FlashLoadItem class keepts track of everything that happens while a FlashLoad action is being performed.
     /// </summary>
-    public sealed class FlashLoadItem : ControllerBase, IFlashTarget
+    public sealed partial class FlashLoadItem : ControllerBase, IFlashTarget
     {
         /// <summary>
         /// Overall state of the FlashLoad item.

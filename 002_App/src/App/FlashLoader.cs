@@ -124,15 +124,15 @@ namespace App
         {
             get
             {
-                // Any state other than None, Complete or Failed counts as loading.
+                // Any state other than Inactive, Complete or Failed counts as loading.
                 bool bInProgress = true;
 
                 lock( LockObj )
                 {
                     switch( m_FlashLoadState )
                     {
-                    case FlashLoadState.None:
-                        // In the None state a load counts as started once it has been prepared, so
+                    case FlashLoadState.Inactive:
+                        // In the Inactive state a load counts as started once it has been prepared, so
                         // the setters below are blocked from that point on.
                         bInProgress = m_bLoadPrepared;
                         break;

@@ -7,7 +7,7 @@ namespace App
     /// </summary>
     public interface IDataEvents
     {
-        event System.EventHandler<UserInitiatedEventArgs> UserConfirmed;
-        event System.EventHandler<UserInitiatedEventArgs> UserCancelled;
+        event System.EventHandler<UserInitiatedEventArgs> UserPaused;
+        event System.EventHandler<UserInitiatedEventArgs> UserResumed;
     }
 }

@@ -7,7 +7,7 @@ namespace App
     /// </summary>
     public interface IErrorCatalog
     {
-        Dictionary<int, IErrorInfo> Errors
+        Dictionary<int, IErrorInfo> ErrorTable
         {
             get;
         }

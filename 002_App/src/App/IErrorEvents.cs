@@ -7,11 +7,11 @@ namespace App
     /// </summary>
     public interface IErrorEvents
     {
-        event EventHandler<MessageEventArgs> ErrorOccurred;
-        event EventHandler<MessageEventArgs> WarningOccurred;
+        event EventHandler<MessageEventArgs> ErrorRaised;
+        event EventHandler<MessageEventArgs> WarningRaised;
 
-        event EventHandler<MessageEventArgs> RetryRequested;
+        event EventHandler<MessageEventArgs> FaultRaised;
 
-        event EventHandler<MessageEventArgs> WriteRetryRequested;
+        event EventHandler<MessageEventArgs> MessageRaised;
     }
 }

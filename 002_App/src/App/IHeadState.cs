@@ -5,33 +5,33 @@ namespace App
     /// </summary>
     public interface IHeadState
     {
-        bool IsReady
+        bool IsLoading
         {
             get;
         }
 
-        bool IsCancelled
+        bool HasFailed
         {
             get;
         }
 
-        SoloController.SoloErrorCode Result
+        SoloController.SoloErrorCode LastErrorCode
         {
             get;
         }
-        SoloController.FlashRegion Region
+        SoloController.FlashRegion CurrentRegion
         {
             get;
             set;
         }
 
-        string ImagePath
+        string DirectoryPath
         {
             get;
             set;
         }
 
-        bool IsFlashable
+        bool AutoLoad
         {
             get;
             set;

@@ -7,9 +7,9 @@ namespace App
     /// </summary>
     public interface IMachineEvents
     {
-        event System.EventHandler Started;
+        event System.EventHandler StorageChanged;
 
-        event System.EventHandler Completed;
+        event System.EventHandler BuildTimeChanged;
 
         event System.EventHandler Failed;
     }

@@ -8,56 +8,56 @@ namespace App
     /// </summary>
     public interface IMachineSettings
     {
-        bool ModelEnabled
+        bool Enabled
         {
             get;
             set;
         }
-        bool SupportEnabled
+        bool Locked
         {
             get;
             set;
         }
-        bool ModelHeaterEnabled
-        {
-            get;
-            set;
-        }
-
-        bool SupportHeaterEnabled
-        {
-            get;
-            set;
-        }
-        bool ModelValveOpen
+        bool LatchState
         {
             get;
             set;
         }
 
-        bool SupportValveOpen
+        bool LatchEnabled
         {
             get;
             set;
         }
-        bool LowLevelInterlock
-        {
-            get;
-            set;
-        }
-
-        bool ModelLoading
+        bool PartFanState
         {
             get;
             set;
         }
 
-        bool SupportLoading
+        bool PartFanEnabled
         {
             get;
             set;
         }
-        bool PreheatIncluded
+        bool SuppFanState
+        {
+            get;
+            set;
+        }
+
+        bool SuppFanEnabled
+        {
+            get;
+            set;
+        }
+
+        bool OvenFanState
+        {
+            get;
+            set;
+        }
+        bool OvenFanEnabled
         {
             get;
             set;
@@ -66,19 +66,19 @@ namespace App
         /// PreheatTimer, PreheatTimeout and the elapsed values are floats; only Timeout is gated by
         /// PreheatTimeoutEnabled.
         /// </summary>
-        float PreheatTimer
+        float PartHeatPower
         {
             get;
             set;
         }
 
-        bool PreheatTimeoutEnabled
+        bool PartHeatAllowed
         {
             get;
             set;
         }
 
-        float PreheatTimeout
+        float SuppHeatPower
         {
             get;
             set;
@@ -87,13 +87,13 @@ namespace App
         /// <summary>
         /// SetbackTemperature applies only while SetbackEnabled is true.
         /// </summary>
-        bool SetbackEnabled
+        bool SuppHeatAllowed
         {
             get;
             set;
         }
 
-        float SetbackTemperature
+        float OvenHeatPower
         {
             get;
             set;
@@ -103,109 +103,109 @@ namespace App
         /// Started and Elapsed pairs follow a running preheat or setback, separate from the
         /// enabling options.
         /// </summary>
-        bool PreheatStarted
+        bool OvenHeatAllowed
         {
             get;
             set;
         }
 
-        float PreheatElapsed
+        float PartTogMtrSpeed
         {
             get;
             set;
         }
 
-        bool SetbackStarted
+        bool PartTogMtrEnabled
         {
             get;
             set;
         }
 
-        float SetbackElapsed
+        float SuppTogMtrSpeed
         {
             get;
             set;
         }
 
-        bool PreheatTimerRunning
+        bool SuppTogMtrEnabled
         {
             get;
             set;
         }
 
-        string LastTemperatureText
+        string ProgramName
         {
             get;
             set;
         }
 
-        int LastMaterialNumber
+        int RetryCount
         {
             get;
             set;
         }
 
-        bool BubblesDetected
+        bool ProgramNameSet
         {
             get;
             set;
         }
 
-        bool LevelLoadError
+        bool Validated
         {
             get;
             set;
         }
 
-        bool BathBubblesDetected
+        bool Dirty
         {
             get;
             set;
         }
 
-        bool LoadError
+        bool Paused
         {
             get;
             set;
         }
 
-        bool MediaTypeMatches
+        bool Stopped
         {
             get;
             set;
         }
 
-        bool HeatingEnabled
+        bool Aborted
         {
             get;
             set;
         }
 
-        bool IsCalibrated
+        bool IsReady
         {
             get;
             set;
         }
 
-        SoloController.SoloErrorCode PreheatErrorCode
+        SoloController.SoloErrorCode LastError
         {
             get;
             set;
         }
 
-        bool HasFocus
+        bool Homed
         {
             get;
             set;
         }
 
-        uint SavedLevel
+        uint StartTick
         {
             get;
             set;
         }
 
-        uint LoaderState
+        uint StopTick
         {
             get;
             set;
@@ -214,36 +214,36 @@ namespace App
         /// <summary>
         /// Loaded time, loaded amount and used amount are kept separately for each material.
         /// </summary>
-        System.DateTime ModelLoadedTime
+        System.DateTime StartTime
         {
             get;
             set;
         }
-        double ModelLoadedAmount
-        {
-            get;
-            set;
-        }
-
-        double ModelUsedAmount
+        double MinTemperature
         {
             get;
             set;
         }
 
-        System.DateTime SupportLoadedTime
+        double MaxTemperature
         {
             get;
             set;
         }
 
-        double SupportLoadedAmount
+        System.DateTime LastCalibrationTime
         {
             get;
             set;
         }
 
-        double SupportUsedAmount
+        double PartTargetTemp
+        {
+            get;
+            set;
+        }
+
+        double SuppTargetTemp
         {
             get;
             set;
@@ -258,7 +258,7 @@ namespace App
             set;
         }
 
-        double HoursSinceService
+        double OvenTargetTemp
         {
             get;
             set;
@@ -272,19 +272,19 @@ namespace App
 
         void SaveOnlineSettings();
 
-        double ModelHeaterOffset
+        double LowLimit
         {
             get;
             set;
         }
 
-        double SupportHeaterOffset
+        double Offset
         {
             get;
             set;
         }
 
-        double ChamberHeaterOffset
+        double Gain
         {
             get;
             set;
@@ -293,46 +293,46 @@ namespace App
         /// <summary>
         /// Int results report status; index picks the calibration or coefficient entry.
         /// </summary>
-        int SetCalibrationValue(int index, uint value);
+        int EdictUInt(int index, uint value);
 
-        int SetCoefficient(int index, int value);
-        int SetCoefficientFactor(int index, float value);
-        int GetCoefficient(int count);
+        int EdictSInt(int index, int value);
+        int EdictFloat(int index, float value);
+        int ClearEdict(int count);
 
         /// <summary>
         /// Field descriptions come back through out arrays and the int is a status.
         /// </summary>
-        int GetConfigFields(out SoloController.VLIWFieldInfo[] fields);
+        int GetVLIWFieldsList(out SoloController.VLIWFieldInfo[] fields);
 
-        int GetCalibrationFields(out SoloController.VLIWFieldInfo[] fields);
+        int GetVLCWFieldsList(out SoloController.VLIWFieldInfo[] fields);
 
-        int GetCoefficients(out System.Collections.Generic.KeyValuePair<int, double>[] coefficients);
+        int GetEdictsList(out System.Collections.Generic.KeyValuePair<int, double>[] coefficients);
 
-        bool IsModelHeaterReady
+        bool Calibrated
         {
             get;
             set;
         }
 
-        bool IsSupportHeaterReady
+        bool Tuned
         {
             get;
             set;
         }
 
-        bool IsChamberHeaterReady
+        bool Sealed
         {
             get;
             set;
         }
 
-        string FirmwarePath
+        string Label
         {
             get;
             set;
         }
 
-        SoloController.FlashRegion FirmwareRegion
+        SoloController.FlashRegion FlashTarget
         {
             get;
             set;
@@ -342,67 +342,67 @@ namespace App
         /// Pending, running, failed and succeeded are separate flags, so they are not mutually
         /// exclusive by type.
         /// </summary>
-        bool FirmwareUpdatePending
+        bool AutoRestart
         {
             get;
             set;
         }
 
-        bool FirmwareUpdateRunning
+        bool Overridden
         {
             get;
             set;
         }
 
-        bool FirmwareUpdateFailed
+        bool Inverted
         {
             get;
             set;
         }
 
-        bool FirmwareUpdateSucceeded
+        bool Bypassed
         {
             get;
             set;
         }
 
-        SoloController.SoloErrorCode FirmwareErrorCode
+        SoloController.SoloErrorCode PendingError
         {
             get;
             set;
         }
 
-        bool ModelSensorPresent
+        bool Primed
         {
             get;
             set;
         }
 
-        bool SupportSensorPresent
+        bool Latched
         {
             get;
             set;
         }
 
-        bool ModelSensorValid
+        bool Flagged
         {
             get;
             set;
         }
 
-        bool SupportSensorValid
+        bool Polled
         {
             get;
             set;
         }
 
-        uint ModelSensorValue
+        uint Cycles
         {
             get;
             set;
         }
 
-        uint ModelSensorThreshold
+        uint TimeoutMs
         {
             get;
             set;
@@ -411,43 +411,43 @@ namespace App
         /// <summary>
         /// Sensor history arrays are replaced as a whole through the setter.
         /// </summary>
-        uint[] ModelSensorHistory
+        uint[] Samples
         {
             get;
             set;
         }
 
-        bool SupportSensorEnabled
+        bool SamplesReady
         {
             get;
             set;
         }
 
-        uint SupportSensorValue
+        uint MinSample
         {
             get;
             set;
         }
 
-        uint SupportSensorThreshold
+        uint MaxSample
         {
             get;
             set;
         }
 
-        uint[] SupportSensorHistory
+        uint[] Histogram
         {
             get;
             set;
         }
 
-        bool IsModelSensorCalibrated
+        bool Accepted
         {
             get;
             set;
         }
 
-        bool IsSupportSensorCalibrated
+        bool Rejected
         {
             get;
             set;
@@ -457,20 +457,20 @@ namespace App
         /// Reads heater state and three coefficients through ref; SetHeaterCoefficients writes them
         /// and persists only when persist is true.
         /// </summary>
-        int GetHeaterCoefficients(ref bool enabled, ref double a, ref double b, ref double k);
-        int SetHeaterCoefficients(bool enabled, double a, double b, double k, bool persist);
-        bool IsZCalibrated
+        int GetXYZOffsets(ref bool enabled, ref double a, ref double b, ref double k);
+        int SetXYZOffsets(bool enabled, double a, double b, double k, bool persist);
+        bool Reset
         {
             get;
             set;
         }
 
-        uint DepositionState
+        uint RetryDelayMs
         {
             get;
             set;
         }
-        SoloController.CalibrationType CalibrationKind
+        SoloController.CalibrationType CalibrationMode
         {
             get;
             set;
@@ -479,102 +479,102 @@ namespace App
         /// <summary>
         /// Read-only; derived by the implementation, not set directly.
         /// </summary>
-        bool IsCalibrationRequired
+        bool CalibrationDone
         {
             get;
         }
 
-        uint CalibrationCount
-        {
-            get;
-            set;
-        }
-
-        SoloCommon.MachineGender MachineGender
+        uint Revision
         {
             get;
             set;
         }
 
-        bool UseTipShield
+        SoloCommon.MachineGender Gender
         {
             get;
             set;
         }
 
-        bool UseTallTip
+        bool Exists
         {
             get;
             set;
         }
 
-        bool UseTeflonShield
+        bool Recording
         {
             get;
             set;
         }
 
-        bool UseAutoLevel
+        bool Sampling
         {
             get;
             set;
         }
 
-        bool UseAutoPurge
+        bool Verified
         {
             get;
             set;
         }
 
-        bool UseAutoCalibrate
+        bool Loaded
         {
             get;
             set;
         }
 
-        bool UseDoorLock
+        bool Logged
         {
             get;
             set;
         }
 
-        bool UseLidLock
+        bool Muted
         {
             get;
             set;
         }
 
-        bool UseChamberHeater
+        bool Pinned
         {
             get;
             set;
         }
 
-        bool UseSupport
+        bool Hidden
         {
             get;
             set;
         }
 
-        bool UseRaft
+        bool Tracking
         {
             get;
             set;
         }
 
-        bool UseQuietMode
+        bool Verbose
         {
             get;
             set;
         }
 
-        bool UseEcoMode
+        bool FlagOne
         {
             get;
             set;
         }
 
-        uint SettingsVersion
+        bool FlagTwo
+        {
+            get;
+            set;
+        }
+
+        uint SerialNumber
         {
             get;
             set;
@@ -599,43 +599,43 @@ namespace App
 
         bool HasField(int id);
 
-        int FieldCount
+        int VliwCount
         {
             get;
         }
 
         void SetFlashed(bool value);
 
-        bool IsCalibrationFlashed
+        bool FlagThree
         {
             get;
             set;
         }
-        bool IsModelPurged
-        {
-            get;
-            set;
-        }
-
-        bool IsSupportPurged
+        bool FlagFour
         {
             get;
             set;
         }
 
-        bool IsHeadCleaned
+        bool FlagFive
         {
             get;
             set;
         }
 
-        bool IsTrayCleaned
+        bool FlagSix
         {
             get;
             set;
         }
 
-        bool IsWasteEmptied
+        bool FlagSeven
+        {
+            get;
+            set;
+        }
+
+        bool FlagEight
         {
             get;
             set;
@@ -650,25 +650,25 @@ namespace App
 
         bool SaveConfig();
 
-        bool IsModelAutoLoad
+        bool FlagNine
         {
             get;
             set;
         }
 
-        bool IsSupportAutoLoad
+        bool FlagTen
         {
             get;
             set;
         }
 
-        uint ModelLoadCount
+        uint Channel
         {
             get;
             set;
         }
 
-        uint SupportLoadCount
+        uint BaseChannel
         {
             get;
             set;
@@ -682,19 +682,19 @@ namespace App
 
         bool SetSupportAutoLoad(bool value);
 
-        bool SetAutoPurge(bool value);
+        bool StartPurge(bool value);
 
-        uint DispenserVolume
+        uint Counter
         {
             get;
         }
 
-        uint SupplyVolume
+        uint Rate
         {
             get;
         }
 
-        IConfigSink ConfigSink
+        IConfigSink Transport
         {
             get;
         }
@@ -706,25 +706,25 @@ namespace App
         void SetModelMaterial(SoloController.MaterialCode material);
         bool LockModelMaterial(bool value);
 
-        bool HasModelSensor
+        bool FlagEleven
         {
             get;
             set;
         }
 
-        SoloController.MaterialCode ModelMaterial
+        SoloController.MaterialCode PrimaryMaterial
         {
             get;
         }
 
         void SetModelSensor(bool value);
-        bool IsModelMaterialLocked
+        bool Throttled
         {
             get;
             set;
         }
 
-        bool IsSupportMaterialLocked
+        bool Filtered
         {
             get;
             set;
@@ -733,7 +733,7 @@ namespace App
         /// <summary>
         /// Read-only; computed from the model and support material state.
         /// </summary>
-        bool IsMaterialMismatch
+        bool Scaled
         {
             get;
         }
@@ -741,13 +741,13 @@ namespace App
         void SetSupportMaterial(SoloController.MaterialCode material);
         bool LockSupportMaterial(bool value);
 
-        bool HasSupportSensor
+        bool Clamped
         {
             get;
             set;
         }
 
-        SoloController.MaterialCode SupportMaterial
+        SoloController.MaterialCode SecondaryMaterial
         {
             get;
         }
@@ -755,13 +755,131 @@ namespace App
         /// <summary>
         /// Applies a whole toggle state; Toggle flips one value and returns a bool result.
         /// </summary>
-        void ApplyToggleState(ToggleState state);
+        void SetChamberLED(ToggleState state);
 
-        ToggleState CurrentToggleState
+        ToggleState DataSink
         {
             get;
         }
 
         bool Toggle(bool value);
+        System.DateTime FirstStamp
+        {
+            get;
+            set;
+        }
+        System.DateTime SecondStamp
+        {
+            get;
+            set;
+        }
+        System.DateTime ThirdStamp
+        {
+            get;
+            set;
+        }
+        double FirstModelSeconds
+        {
+            get;
+            set;
+        }
+        double FirstSupportSeconds
+        {
+            get;
+            set;
+        }
+        double SecondModelSeconds
+        {
+            get;
+            set;
+        }
+        double SecondSupportSeconds
+        {
+            get;
+            set;
+        }
+        double ModelBaselineSeconds
+        {
+            get;
+            set;
+        }
+        double SupportBaselineSeconds
+        {
+            get;
+            set;
+        }
+        double ThirdModelSeconds
+        {
+            get;
+            set;
+        }
+        double ThirdSupportSeconds
+        {
+            get;
+            set;
+        }
+        SoloController.SoloErrorCode Result
+        {
+            get;
+            set;
+        }
+        bool IsCompleted
+        {
+            get;
+            set;
+        }
+        bool IsCanceled
+        {
+            get;
+            set;
+        }
+        bool PartFilamentSensorEnabled
+        {
+            get;
+            set;
+        }
+        bool SupportFilamentSensorEnabled
+        {
+            get;
+            set;
+        }
+        bool PartFilamentSensorChanged
+        {
+            get;
+            set;
+        }
+        bool SupportFilamentSensorChanged
+        {
+            get;
+            set;
+        }
+        uint PartTankVolume
+        {
+            get;
+        }
+        uint SupportTankVolume
+        {
+            get;
+        }
+        bool ResetPending
+        {
+            get;
+            set;
+        }
+        bool VacPumpState
+        {
+            get;
+            set;
+        }
+        bool VacPumpEnabled
+        {
+            get;
+            set;
+        }
+        IUploadCommands Uploads
+        {
+            get;
+            set;
+        }
     }
 }

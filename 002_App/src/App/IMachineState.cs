@@ -6,33 +6,33 @@ namespace App
     public interface IMachineState
     {
         void Refresh();
-        void Reset();
-        bool IsInitialized
+        void StartSimulation();
+        bool IsReady
         {
             get;
         }
 
-        bool IsModelTransparent
+        bool IsDegraded
         {
             get;
         }
 
-        bool IsModelLoaded
+        bool IsAlarmActive
         {
             get;
         }
 
-        bool IsSupportLoaded
+        bool IsInRange
         {
             get;
         }
 
-        bool IsModelFilled
+        bool IsLimitExceeded
         {
             get;
         }
 
-        bool IsSupportFilled
+        bool IsWarning
         {
             get;
         }
@@ -40,27 +40,27 @@ namespace App
         /// <summary>
         /// Set when either material is filled.
         /// </summary>
-        bool IsAnyFilled
+        bool IsNearTarget
         {
             get;
         }
 
-        bool IsModelInstalled
+        bool IsNearZero
         {
             get;
         }
 
-        bool IsSupportInstalled
+        bool IsManualOff
         {
             get;
         }
 
-        bool IsModelLow
+        bool IsAutoOff
         {
             get;
         }
 
-        bool IsSupportLow
+        bool IsStandby
         {
             get;
         }
@@ -68,23 +68,23 @@ namespace App
         /// <summary>
         /// Set when either material is used up.
         /// </summary>
-        bool IsAnyDepleted
+        bool IsReserved
         {
             get;
         }
 
-        bool IsHumiditySensorOk
+        bool IsOverThreshold
         {
             get;
         }
 
-        bool IsTipShieldMounted
+        bool IsEnabled
         {
             get;
         }
 
 
-        float ModelTemperature
+        float PartTemperature
         {
             get;
         }
@@ -92,71 +92,71 @@ namespace App
         {
             get;
         }
-        float ChamberTemperature
+        float OvenTemperature
         {
             get;
         }
-        int ModelSlot
+        int StatusCode
         {
             get;
         }
-        int SupportSlot
+        int ErrorCount
         {
             get;
         }
-        int LayerIndex
+        int Rpm
         {
             get;
         }
-        bool IsDoorOpen
+        bool IsPending
         {
             get;
         }
-        bool IsLidOpen
+        bool IsLocked
         {
             get;
         }
-        bool IsDoorLocked
+        bool IsCalibrated
         {
             get;
         }
-        bool IsLidLocked
+        bool IsSynchronized
         {
             get;
         }
-        bool IsModelHeaterOn
+        bool HasValidData
         {
             get;
         }
-        bool IsSupportHeaterOn
+        bool IsInOperatingWindow
         {
             get;
         }
-        bool IsChamberHeaterOn
+        bool IsInSecondWindow
         {
             get;
         }
-        bool IsModelFanOn
+        bool IsInAnyWindow
         {
             get;
         }
-        bool IsSupportFanOn
+        bool IsInFirstBand
         {
             get;
         }
-        bool IsChamberFanOn
+        bool IsInSecondBand
         {
             get;
         }
-        bool IsHomed
+        bool IsInThirdBand
         {
             get;
         }
-        bool IsPrinting
+        bool IsInAnyBand
         {
             get;
         }
-        bool IsPaused
+        bool IsFaulted
         {
             get;
         }
@@ -164,145 +164,145 @@ namespace App
         {
             get;
         }
-        bool HasFault
+        bool IsInLowerBand
         {
             get;
         }
-        bool IsPressureCheckAvailable
+        bool IsInMidBand
         {
             get;
         }
-        float ModelPressure
+        float Speed
         {
             get;
         }
-        float SupportPressure
+        float Heading
         {
             get;
         }
-        float ChamberPressure
+        float Altitude
         {
             get;
         }
-        double ModelVolume
+        double Distance
         {
             get;
         }
-        double SupportVolume
+        double Displacement
         {
             get;
         }
-        float ModelTargetTemperature
+        float Latitude
         {
             get;
         }
-        float SupportTargetTemperature
+        float Longitude
         {
             get;
         }
-        float ChamberTargetTemperature
+        float Bearing
         {
             get;
         }
         /// <summary>
         /// Remaining, capacity and usage are unsigned counts of material per side.
         /// </summary>
-        uint ModelRemaining
+        uint LatestCount
         {
             get;
         }
-        uint SupportRemaining
+        uint Counter
         {
             get;
         }
-        uint ModelCapacity
+        uint Tally
         {
             get;
         }
-        uint SupportCapacity
+        uint RecentCount
         {
             get;
         }
-        uint ModelUsage
+        uint RecentTotal
         {
             get;
         }
-        uint SupportUsage
+        uint Total
         {
             get;
         }
-        float HeadTemperature
+        float Ratio
         {
             get;
         }
-        uint TotalLayers
+        uint Mask
         {
             get;
         }
-        uint CurrentLayer
+        uint Flags
         {
             get;
         }
         /// <summary>
         /// Elapsed time of the current job, kept as an unsigned 64-bit count.
         /// </summary>
-        ulong ElapsedTime
+        ulong CombinedId
         {
             get;
         }
-        bool HasJob
+        bool IsNotMode
         {
             get;
         }
-        uint JobId
+        uint Mode
         {
             get;
         }
-        bool IsJobComplete
+        bool IsExtended
         {
             get;
         }
-        uint ModelErrorCount
+        uint ExtendedFlags
         {
             get;
         }
-        uint SupportErrorCount
+        uint Identifier
         {
             get;
         }
-        uint MotionErrorCount
+        uint Revision
         {
             get;
         }
-        uint ThermalErrorCount
+        uint Serial
         {
             get;
         }
-        float SupplyVoltage
+        float Weight
         {
             get;
         }
-        uint ModelLotNumber
+        uint MajorIndex
         {
             get;
         }
-        uint SupportLotNumber
+        uint Offset
         {
             get;
         }
-        uint ModelSerial
+        uint Interval
         {
             get;
         }
-        uint SupportSerial
+        uint Period
         {
             get;
         }
-        uint ModelExpiry
+        uint Index
         {
             get;
         }
-        uint SupportExpiry
+        uint Limit
         {
             get;
         }
@@ -310,48 +310,83 @@ namespace App
         {
             get;
         }
-        uint TrayId
+        uint MinorIndex
         {
             get;
         }
-        uint TrayCycles
+        uint PatchIndex
         {
             get;
         }
-        bool IsTrayPresent
+        bool IsOlderThanRequired
         {
             get;
         }
-        bool IsTrayValid
+        bool IsSupported
         {
             get;
         }
         /// <summary>
         /// Indexed accessors; valid ranges for index are set by the implementation.
         /// </summary>
-        uint GetCounter(int index);
-        int GetStatus(int index);
-        float GetSensorValue(int index);
+        uint GetVLCWFieldUInt(int index);
+        int GetVLCWFieldInt(int index);
+        float GetVLCWFieldFloat(int index);
         /// <summary>
         /// Firmware major, minor and build are separate from the hardware revision.
         /// </summary>
-        uint FirmwareMajor
+        uint PrimaryStatus
         {
             get;
         }
-        uint FirmwareMinor
+        uint SecondaryStatus
         {
             get;
         }
-        uint FirmwareBuild
+        uint CachedPrimaryStatus
         {
             get;
         }
-        uint HardwareRevision
+        uint CachedSecondaryStatus
         {
             get;
         }
 
-
+        bool IsBusy
+        {
+            get;
+        }
+        bool IsPartReady
+        {
+            get;
+        }
+        bool IsSupportReady
+        {
+            get;
+        }
+        uint PartEngineConditions
+        {
+            get;
+        }
+        uint SupportEngineConditions
+        {
+            get;
+        }
+        uint PartMaterialUsed
+        {
+            get;
+        }
+        uint SupportMaterialUsed
+        {
+            get;
+        }
+        bool FirmwareJustUpdated
+        {
+            get;
+        }
+        bool BootloaderJustUpdated
+        {
+            get;
+        }
     }
 }

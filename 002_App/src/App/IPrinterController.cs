@@ -2,16 +2,15 @@ namespace App
 {
     /// <summary>
     /// Commands return an int status or nothing and finish through their callback; the state flags
-    /// are read-only, except IsBusy and the fan and tool states.
+    /// are read-only, except the fan and tool states.
     /// </summary>
     public interface IPrinterController
     {
-        int Connect(bool force, System.Action callback);
+        int SetBuildMode(bool force, System.Action callback);
         int LoadFile(string path, System.Action callback, ref string message, bool overwrite);
         bool IsBusy
         {
             get;
-            set;
         }
 
         bool IsConnected
@@ -104,7 +103,7 @@ namespace App
             get;
         }
 
-        SoloController.SoloErrorCode LastError
+        SoloController.SoloErrorCode ErrorCode
         {
             get;
         }
@@ -201,7 +200,7 @@ namespace App
         void PurgeModel(System.Action callback);
         void PurgeSupport(System.Action callback);
 
-        double GetProgress();
+        double GetPreBuildProgress();
         FanState CoolingFanState
         {
             get; set;

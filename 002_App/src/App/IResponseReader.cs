@@ -7,29 +7,29 @@ namespace App
     /// </summary>
     public interface IResponseReader : IDisposable
     {
-        int ReadCode();
+        int GetSoftwareErrorCode();
 
         string ReadText();
 
-        int ReadStatus();
+        int GetFaultCode();
 
         string ReadStatusText();
 
-        int ReadError();
+        int GetPauseCode();
 
         string ReadErrorText();
 
-        bool IsCancelled
+        bool IsRecoverable
         {
             get;
         }
 
-        bool HasResult
+        bool IsFatal
         {
             get;
         }
 
-        int ReadVersion();
+        int GetErrorCode();
 
         string ReadVersionText();
 
@@ -38,13 +38,13 @@ namespace App
         /// <summary>
         /// Errors can be looked up from a code, a reply buffer or raw bytes.
         /// </summary>
-        IErrorInfo GetError(int code);
-        IErrorInfo GetError(MessageBuffer buffer);
-        IErrorInfo GetError(byte[] data);
+        IErrorInfo TranslateError(int code);
+        IErrorInfo TranslateError(MessageBuffer buffer);
+        IErrorInfo TranslateError(byte[] data);
 
-        void ReportError(IErrorInfo error);
-        void ReportError(MessageBuffer buffer);
-        void ReportError(byte[] data);
+        void SetError(IErrorInfo error);
+        void SetError(MessageBuffer buffer);
+        void SetError(byte[] data);
 
         int ReadLength();
 
@@ -75,14 +75,28 @@ namespace App
         /// <summary>
         /// Reset, Flush, Clear, Open and Close manage the reader's own state and channel.
         /// </summary>
-        void Reset();
+        void ClearErrorCode();
 
-        void Flush();
+        void ClearFaultCode();
 
-        void Clear();
+        void ClearPauseCode();
 
-        void Open();
+        void ClearError();
 
-        void Close();
+        void ClearFault();
+
+        bool IsSystemFault
+        {
+            get;
+        }
+
+        bool IsMachineStopped
+        {
+            get;
+        }
+
+        IErrorInfo ReturnSimulateErrorHex(int code);
+
+        void BroadcastError(IErrorInfo error);
     }
 }

@@ -4,7 +4,7 @@ namespace App
 {
     public interface IValueHolder<T>
     {
-        T Value
+        T Value2
         {
             get;
             set;

@@ -34,6 +34,8 @@ namespace App
 				throw new ArgumentNullException( "taskFactory" ) ;
 			}
 
+			this.m_settings = taskFactory;
+
 			// Create all the objects that manage the operations.
 			this.m_readinessWatcher = new ObjectValueWatcher( machineInterface, timeouts, taskFactory ) ;
 			this.m_dispatchWatcher = new StatusValueWatcher( machineInterface, timeouts, taskFactory ) ;
@@ -62,6 +64,11 @@ namespace App
 			this.m_postItem = new PostItem( machineInterface, taskFactory ) ;
 			this.m_maintenancePurgeItem = new MaintenancePurgeItem( machineInterface, timeouts, taskFactory, this ) ;
 			this.m_preBuildItem = new PreBuildItem( machineInterface, timeouts, taskFactory, this ) ;
+
+			// The job items run their parts themselves.
+			this.m_completeAndBuildItem.SetParts( this.m_compileItem, this.m_buildItem ) ;
+			this.m_buildItem.SetParts( this.m_preBuildItem ) ;
+			this.m_preBuildItem.SetParts( this.m_findHomeItem, this.m_findZHomeItem ) ;
 		}
 
 		private ItemCoordinator()
@@ -521,13 +528,6 @@ namespace App
 			}
 			set
 			{
-				if ( value )
-				{
-					// Setting the cancel flag also marks readiness as Cancelled before the flag is
-					// written. Clearing the flag leaves readiness as it is.
-					this.m_readinessWatcher.Value2 = ToolState.Cancelled;
-				}
-
 				this.m_cancelWatcher.Value2 = value;
 			}
 		}

@@ -70,5 +70,92 @@ namespace App
                 }
             }
         }
+
+        /// <summary>
+        /// Opens the log file in the install folder; the previous log is kept as the backup.
+        /// </summary>
+        public static void Write()
+        {
+            lock (m_lock)
+            {
+                if (m_logger != null)
+                {
+                    return;
+                }
+
+                String logPath = System.IO.Path.Combine(InstallPaths.BaseDirectory, m_logName);
+                String backupPath = System.IO.Path.Combine(InstallPaths.BaseDirectory, m_backup);
+
+                try
+                {
+                    if (System.IO.File.Exists(logPath))
+                    {
+                        System.IO.File.Copy(logPath, backupPath, true);
+                    }
+
+                    m_log = new System.IO.FileStream(logPath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read);
+                    m_logger = new TextWriterTraceListener(m_log);
+                }
+                catch (Exception)
+                {
+                    // no log file: the entries go nowhere
+                    m_log = null;
+                    m_logger = null;
+                }
+
+                m_seq = 0;
+            }
+        }
+
+        /// <summary>
+        /// Writes one entry when its category is enabled.
+        /// </summary>
+        public static void Write(Category category, String message)
+        {
+            lock (m_lock)
+            {
+                if ((m_logger == null) || !m_categories[category])
+                {
+                    return;
+                }
+
+                m_seq++;
+                m_logger.WriteLine(String.Format("{0:D6} {1:yyyy-MM-dd HH:mm:ss.fff} {2} {3}", m_seq, DateTime.Now, category, message));
+                m_logger.Flush();
+            }
+        }
+
+        /// <summary>
+        /// Enables or disables the output of a category.
+        /// </summary>
+        public static void Write(Category category, bool enable)
+        {
+            lock (m_lock)
+            {
+                m_categories[category] = enable;
+            }
+        }
+
+        /// <summary>
+        /// Flushes and closes the log file.
+        /// </summary>
+        public static void Shutdown()
+        {
+            lock (m_lock)
+            {
+                if (m_logger != null)
+                {
+                    m_logger.Flush();
+                    m_logger.Close();
+                    m_logger = null;
+                }
+
+                if (m_log != null)
+                {
+                    m_log.Dispose();
+                    m_log = null;
+                }
+            }
+        }
     }
 }

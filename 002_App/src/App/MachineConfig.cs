@@ -178,21 +178,21 @@ namespace App
         /// implementations below, so subscribers must hold the object as IMachineEvents.
         /// </summary>
         private event System.EventHandler stateChanged;
-        event System.EventHandler IMachineEvents.ery
+        event System.EventHandler IMachineEvents.StorageChanged
         {
             add { stateChanged += value; }
             remove { stateChanged -= value; }
         }
 
         private event System.EventHandler configChanged;
-        event System.EventHandler IMachineEvents.erz
+        event System.EventHandler IMachineEvents.BuildTimeChanged
         {
             add { configChanged += value; }
             remove { configChanged -= value; }
         }
 
         private event System.EventHandler statusChanged;
-        event System.EventHandler IMachineEvents.esa
+        event System.EventHandler IMachineEvents.Failed
         {
             add { statusChanged += value; }
             remove { statusChanged -= value; }

@@ -145,7 +145,7 @@ namespace App
             int rev = ValueHolder384.ddh(version);
             revisionText = ValueHolder235.crv(ref rev);
 
-            bwp = IBuildCallbackSink.__n4bf5122f344554c53bde2ebb;
+            bwp = IBuildCallbackSink.Instance;
             // The reader must exist first: it serves as both the status source and the control
             // channel that the dispatcher wraps.
             chunkReader = new FileChunkReader(BufferSize);

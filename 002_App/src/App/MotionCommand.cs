@@ -7,7 +7,7 @@ namespace App
     /// <summary>
     /// This class represents a motion item, which is something that causes motion to occur.
     /// </summary>
-    public sealed class MotionItem : ControllerBase, IMotionAxes
+    public sealed partial class MotionItem : ControllerBase, IMotionAxes
     {
         #region public constructors
         /// <summary>
@@ -595,7 +595,7 @@ namespace App
                     // and Failed are after. Any other motion state keeps CanStart true, whatever
                     // IsActive says.
                     if  (
-                            (motionState == SoloController.MotionItemState.PreMotion) ||
+                            (motionState == SoloController.MotionItemState.Inactive) ||
                             (motionState == SoloController.MotionItemState.Complete) ||
                             (motionState == SoloController.MotionItemState.Failed)
                         )
@@ -664,7 +664,7 @@ namespace App
                     if (
                             !base.IsActive &&
                             value &&
-                            (motionState != SoloController.MotionItemState.PreMotion)
+                            (motionState != SoloController.MotionItemState.Inactive)
                         )
                     {
                         throw new ApplicationException(
@@ -707,7 +707,7 @@ namespace App
         /// <summary>
         /// A new item starts in PreMotion, the only state from which IsActive may be switched on.
         /// </summary>
-        private SoloController.MotionItemState motionState = SoloController.MotionItemState.PreMotion;
+        private SoloController.MotionItemState motionState = SoloController.MotionItemState.Inactive;
         private IMachineState machineState_;
         private IMachineSettings machineSettings_;
         private ProcessRunner motionSettings_;
@@ -847,7 +847,7 @@ namespace App
                     // Aborted counts as idle here as well, so an aborted compile accepts changes
                     // once it is inactive.
                     if  (
-                            (compileState == SoloController.CompileItemState.PreBuild) ||
+                            (compileState == SoloController.CompileItemState.Inactive) ||
                             (compileState == SoloController.CompileItemState.Complete) ||
                             (compileState == SoloController.CompileItemState.Aborted) ||
                             (compileState == SoloController.CompileItemState.Failed)
@@ -942,7 +942,7 @@ namespace App
                             throw new ApplicationException(c_PhaseNameNotSetMessage);
                         }
                         if  (
-                                (compileState != SoloController.CompileItemState.PreBuild)
+                                (compileState != SoloController.CompileItemState.Inactive)
                             )
                         {
                             throw new ApplicationException(c_CannotActivateMessage);
@@ -976,7 +976,7 @@ namespace App
         /// <summary>
         /// A new compile item starts in PreBuild, the only state from which it can be activated.
         /// </summary>
-        private SoloController.CompileItemState compileState = SoloController.CompileItemState.PreBuild;
+        private SoloController.CompileItemState compileState = SoloController.CompileItemState.Inactive;
         private bool debugBuild_;
         private Stopwatch compileStopWatch_;
         private IMachineSettings machineSettings_;
@@ -988,7 +988,7 @@ namespace App
     /// <summary>
     /// This class represents an item to build a layer.
     /// </summary>
-    public sealed class BuildItem : ControllerBase, IConnectionFlags
+    public sealed partial class BuildItem : ControllerBase, IConnectionFlags
     {
         #region public constructors
         /// <summary>

@@ -11,7 +11,7 @@ namespace App
     /// <summary>
     /// PreBuildItem class keepts track of everything that happens while a prebuild is running.
     /// </summary>
-    public sealed class PreBuildItem : ControllerBase
+    public sealed partial class PreBuildItem : ControllerBase
     {
         #region Variables
 

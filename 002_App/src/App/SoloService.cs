@@ -13,10 +13,16 @@ namespace App
         private SoloHost m_host;
 
         /// <summary>
+        /// The name the service is registered under.
+        /// </summary>
+        internal const string SoloServiceName = "SoloController";
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="SoloService"/> class.
         /// </summary>
         public SoloService()
         {
+            ServiceName = SoloServiceName;
             m_host = new SoloHost();
         }
 

@@ -9,7 +9,7 @@ namespace App
     /// Tracks a spool lock detection run and blocks reactivation until its state is back at
     /// Inactive.
     /// </summary>
-    public sealed class SpoolLockDetectItem : ControllerBase
+    public sealed partial class SpoolLockDetectItem : ControllerBase
     {
         #region Variables
 

@@ -63,7 +63,7 @@ namespace App
                     fullname = Enum.GetName(ek, state);
 
                     // the state type
-                    Type type = Type.GetType(String.Concat(ResourceStrings.Get(637), fullname));
+                    Type type = Type.GetType(String.Concat(ResourceStrings.Get(637), fullname)) ?? FindStateType(fullname);
 
                     // instantiate
                     SoloStateBase istance = (SoloStateBase)Activator.CreateInstance(type, args);

@@ -7,7 +7,7 @@ namespace App
 	/// Status item for the power-on self-test. Its state fields are read and written only under
 	/// SyncLock, so a caller always sees one consistent state.
 	/// </summary>
-	public sealed class PostItem : ControllerBase, IAdvancedOptions
+	public sealed partial class PostItem : ControllerBase, IAdvancedOptions
 	{
 		#region Constructors
 
@@ -31,9 +31,9 @@ namespace App
 			}
 			set {
 				lock (SyncLock) {
-					// Activation changes only when CanStart is false and the item has left
-					// Inactive; in every other state the assignment is dropped with no error.
-					if (!CanStart && m_currentPOSTItemState != POSTItemState.Inactive) {
+					// Activation changes only when CanStart is false and the item is still
+					// Disconnected; in every other state the assignment is dropped with no error.
+					if (!CanStart && m_currentPOSTItemState == POSTItemState.Disconnected) {
 						base.IsActive = value;
 					}
 				}
@@ -152,7 +152,7 @@ namespace App
 	/// Status item for the maintenance purge. A purge cannot be activated until a material code
 	/// below eMaterialCodeCount has been set.
 	/// </summary>
-	public sealed class MaintenancePurgeItem : ControllerBase
+	public sealed partial class MaintenancePurgeItem : ControllerBase
 	{
 		#region Declarations
 

@@ -8,7 +8,7 @@ namespace App
     /// <summary>
     /// Thread-safe statistics counters.
     /// </summary>
-    public sealed class StatisticsCounters : IVersioned
+    public sealed partial class StatisticsCounters : IVersioned
     {
         //
         // Member variables

@@ -59,6 +59,7 @@ namespace App {
             // buffer, so the read must come first.
             ringBuffer.Read(block, true);
             channelTable.Load(block);
+            StartReload();
         }
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace App {
         /// This is an explicit interface implementation. Handlers are attached to the private field
         /// and are reachable only through IDataEvents.
         /// </summary>
-        event System.EventHandler<UserInitiatedEventArgs> IDataEvents.Refreshed {
+        event System.EventHandler<UserInitiatedEventArgs> IDataEvents.UserPaused {
             add {
                 refreshed += value;
             }
@@ -98,7 +99,7 @@ namespace App {
         /// <summary>
         /// As with Refreshed, subscribers reach this event only through IDataEvents.
         /// </summary>
-        event System.EventHandler<UserInitiatedEventArgs> IDataEvents.StatusChanged {
+        event System.EventHandler<UserInitiatedEventArgs> IDataEvents.UserResumed {
             add {
                 statusChanged += value;
             }
@@ -421,15 +422,21 @@ namespace App {
         }
 
         /// <summary>
-        /// Gets a value indicating whether this <see cref="TelemetryReader" /> is long freeze step strategy unsupported.
+        /// Gets a value indicating whether the vacuum pump runs (bit 0x1000 of CONTROLREQ).
         /// </summary>
-        /// <value>
-        ///   Always <c>false</c>.
-        /// </value>
         public bool IsReserved {
             get {
-                // This always returns false. Nothing is read from the block.
                 var fifteenIdentifier = false;
+                var taken = false;
+                try {
+                    System.Threading.Monitor.Enter(syncRoot, ref taken);
+                    var bitField = (uint)channelTable.GetValue("CONTROLREQ");
+                    fifteenIdentifier = (bitField & 0x1000) != 0;
+                } finally {
+                    if (taken)
+                        System.Threading.Monitor.Exit(syncRoot);
+                }
+
                 return fifteenIdentifier;
             }
         }
@@ -1702,7 +1709,7 @@ namespace App {
                     // property decodes it separately, so Major, Minor and Patch can come from
                     // different reads.
                     var firmware = new FirmwareInfo(rawVersion);
-                    majorIndex = firmware.Major;
+                    majorIndex = firmware.FirmwareVersionMajor;
                 } finally {
                     if (taken)
                         System.Threading.Monitor.Exit(syncRoot);
@@ -1860,7 +1867,7 @@ namespace App {
                     // The minor part comes from the same decoding as MajorIndex, but from its own
                     // read.
                     var firmware = new FirmwareInfo(rawVersion);
-                    minorIndex = firmware.Minor;
+                    minorIndex = firmware.FirmwareVersionMinor;
                 } finally {
                     if (taken)
                         System.Threading.Monitor.Exit(syncRoot);
@@ -1886,7 +1893,7 @@ namespace App {
                     // The patch part is compared against the service build number in the version
                     // checks.
                     var firmware = new FirmwareInfo(rawVersion);
-                    patchIndex = firmware.Patch;
+                    patchIndex = firmware.FirmwareVersionBuild;
                 } finally {
                     if (taken)
                         System.Threading.Monitor.Exit(syncRoot);

@@ -8,5 +8,9 @@ namespace App
         Idle = 0,
 
         Active = 1,
+
+        Open = 2,
+
+        Closed = 3,
     }
 }

@@ -96,7 +96,7 @@ namespace App
 			}
 		}
 	}
-	public sealed class DeviceConfig : IFileTransfer, IQueryCallbacks, IUploadCommands
+	public sealed partial class DeviceConfig : IFileTransfer, IQueryCallbacks, IUploadCommands
 	{
 		private const int DefaultLimit = 100;
 
@@ -121,7 +121,7 @@ namespace App
 			}
 		}
 	}
-	public sealed class PollingChannel
+	public sealed partial class PollingChannel
 	{
 		private readonly ResultCallback callback;
 
@@ -181,8 +181,8 @@ namespace App
 			// The channel order is fixed: index 0 and index 1 pair each query callback with its
 			// own handler, and code indexing bcv depends on that pairing.
 			PollingChannel[] channels = new PollingChannel[2];
-			channels[0] = new PollingChannel(new ResultCallback(bct.__n01ba4719c80b6fe911b091a7), new System.Action<MessageBuffer>(bdf));
-			channels[1] = new PollingChannel(new ResultCallback(bct.__ne7cf46a078fed4fafd0b5e3a), new System.Action<MessageBuffer>(bdh));
+			channels[0] = new PollingChannel(new ResultCallback(bct.QueryStatus), new System.Action<MessageBuffer>(bdf));
+			channels[1] = new PollingChannel(new ResultCallback(bct.QueryConfig), new System.Action<MessageBuffer>(bdh));
 			bcv = channels;
 			// The notifier is optional. Without one, status changes are not pushed to bdf.
 			if (bcs != null)
@@ -345,7 +345,7 @@ namespace App
 
 		private System.Timers.Timer beo = null;
 
-		private ReadMode bep = ReadMode.Normal;
+		private ReadMode bep = ReadMode.Buffered;
 
 		private bool beq = false;
 
@@ -357,7 +357,7 @@ namespace App
 
 		private uint beu = 0u;
 
-		private PreHeatManager.Materials bev = null;
+		private PreHeatManager bev = null;
 
 		private int bew;
 
@@ -367,7 +367,7 @@ namespace App
 
 		public TrajectoryTask(string path, DeviceConfig config, int id, ReadMode mode, bool primaryOption, bool secondaryOption)
 		{
-			bdq = App.__n3fdcec7127c292721142649c.__n4bf5122f344554c53bde2ebb(path);
+			bdq = System.IO.Path.GetFullPath(path);
 			bdr = SingletonHolder192.dub(bdq);
 			bds = ValueHolder220.cqr(bdr, ResourceStrings.afm(20594));
 			bdu = config;

@@ -15,7 +15,7 @@ namespace App
         /// "_@_" in the name. For example, "Part_@_(owner=ann)(ver=3).cmb" gives JobName "Part",
         /// Owner "ann" and Version "3".
         /// </summary>
-        private const string FileNamePattern = @"(?<JobName>([\w\W]+))_@_\(owner=(?<Owner>([\w\W]+))\)\(ver=(?<Version>(\d+))\)(.cmb.gz|.cmb)";
+        private static readonly string FileNamePattern = @"(?<" + ResourceStrings.Get(37761) + @">([\w\W]+))_@_\(owner=(?<Owner>([\w\W]+))\)\(ver=(?<" + ResourceStrings.Get(37776) + @">(\d+))\)(.cmb.gz|.cmb)";
         private static int instanceCount = 0;
         
         private readonly string filePath;
@@ -113,7 +113,7 @@ namespace App
                 sideEdgesEstimateTicks = (double)reader.Header["MapSideEdgesEstimateLengthTicks"];
                 waypointSearchTicks = (double)reader.Header["MapAreaMinimumWaypointsSearchDurationTicks"];
                 patternMatchTime = (double)reader.Header["MapConfigAndProcessWaypoints"];
-                processTime = (double)reader.Header["SupportMagnitude"];
+                processTime = (double)reader.Header["MaxZ"];
                 owner = (string)reader.Header["JobOwner"];
                 batchName = (string)reader.Header["JobName"];
                 entries = reader.Entries;
@@ -261,14 +261,14 @@ namespace App
         }
 
         /// <summary>
-        /// SecondStamp is the end of the span used by ElapsedTime and is reported in local time.
+        /// ThirdStamp is the end of the span used by ElapsedTime and is reported in local time.
         /// MinValue passes through unchanged to mean "not set".
         /// </summary>
         public DateTime EndTime
         {
             get
             {
-                DateTime stamp = settings != null ? settings.SecondStamp : DateTime.MinValue;
+                DateTime stamp = settings != null ? settings.ThirdStamp : DateTime.MinValue;
                 if (stamp != DateTime.MinValue)
                 {
                     stamp = stamp.ToLocalTime();
@@ -361,13 +361,13 @@ namespace App
         }
 
         /// <summary>
-        /// StartTime comes from ThirdStamp, the same stamp that ElapsedTime uses as its end point.
+        /// StartTime comes from SecondStamp, the same stamp that ElapsedTime uses as its start point.
         /// </summary>
         public DateTime StartTime
         {
             get
             {
-                DateTime stamp = settings != null ? settings.ThirdStamp : DateTime.MinValue;
+                DateTime stamp = settings != null ? settings.SecondStamp : DateTime.MinValue;
                 if (stamp != DateTime.MinValue)
                 {
                     stamp = stamp.ToLocalTime();

@@ -73,6 +73,10 @@ namespace SoloController
   public enum EventCode
   {
     /// <summary>
+    /// Stands for a received event code that is no member below.
+    /// </summary>
+    eUnknown = 0,
+    /// <summary>
     /// eFirstEvent shares 86 with the first real event and eLastEvent equals 102, giving the
     /// inclusive range 86 to 102, 17 codes. A new event appended after eFindZHomeEvent must also
     /// move eLastEvent.

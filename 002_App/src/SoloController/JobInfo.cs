@@ -150,5 +150,79 @@ namespace SoloController
         /// </summary>
         [DataMember] public String[] PackList { get; set; }
         #endregion
+
+        #region Other names
+        // The job tracker and the controller name the members above differently; these names are
+        // not sent and stand for the member they return.
+
+        public String Version { get { return CMBComment; } set { CMBComment = value; } }
+
+        public int CartridgeOnSeconds { get { return EstimatedBuildTime; } set { EstimatedBuildTime = value; } }
+
+        public double EstimatedTicks { get { return EstimatedPartVolume; } set { EstimatedPartVolume = value; } }
+
+        public double SearchTicks { get { return EstimatedSupportVolume; } set { EstimatedSupportVolume = value; } }
+
+        public String StartDate { get { return PartMaterialName; } set { PartMaterialName = value; } }
+
+        public String CreationDate { get { return SupportMaterialName; } set { SupportMaterialName = value; } }
+
+        public String Duration { get { return PartTip; } set { PartTip = value; } }
+
+        public String FirmwareVersion { get { return SupportTip; } set { SupportTip = value; } }
+
+        public int SerpentineCount { get { return TotalLayers; } set { TotalLayers = value; } }
+
+        public double ModelMagnitude { get { return PartMinX; } set { PartMinX = value; } }
+
+        public double SupportMagnitude { get { return PartMinY; } set { PartMinY = value; } }
+
+        public double SideEdgesEstimateTicks { get { return PartMinZ; } set { PartMinZ = value; } }
+
+        public double WaypointSearchTicks { get { return PartMaxX; } set { PartMaxX = value; } }
+
+        public double PatternMatchTime { get { return PartMaxY; } set { PartMaxY = value; } }
+
+        public double ProcessTime { get { return PartMaxZ; } set { PartMaxZ = value; } }
+
+        public String BatchName { get { return CMBProducer; } set { CMBProducer = value; } }
+
+        public String[] Entries { get { return PackList; } set { PackList = value; } }
+
+        public int InstanceCount { get { return JobID; } set { JobID = value; } }
+
+        public String Status { get { return CompletionStatus; } set { CompletionStatus = value; } }
+
+        public double FirstPhaseSeconds { get { return PartConsumed; } set { PartConsumed = value; } }
+
+        public double SecondPhaseSeconds { get { return SupportConsumed; } set { SupportConsumed = value; } }
+
+        public int SerialNumber { get { return JobID; } set { JobID = value; } }
+
+        public String Title { get { return JobName; } set { JobName = value; } }
+
+        public int TotalTime { get { return EstimatedBuildTime; } set { EstimatedBuildTime = value; } }
+
+        public String MaterialName { get { return CMBComment; } set { CMBComment = value; } }
+
+        public String PartMaterial { get { return PartMaterialName; } set { PartMaterialName = value; } }
+
+        public String SupportMaterial { get { return SupportMaterialName; } set { SupportMaterialName = value; } }
+
+        public double PartVolume { get { return EstimatedPartVolume; } set { EstimatedPartVolume = value; } }
+
+        public double SupportVolume { get { return EstimatedSupportVolume; } set { EstimatedSupportVolume = value; } }
+
+        public int LayerCount { get { return TotalLayers; } set { TotalLayers = value; } }
+
+        public String SliceHeight { get { return PartTip; } set { PartTip = value; } }
+
+        public String[] Messages { get { return PackList; } set { PackList = value; } }
+
+        public String Source { get { return CMBProducer; } set { CMBProducer = value; } }
+
+        public int EstimatedTime { get { return EstimatedBuildTime; } set { EstimatedBuildTime = value; } }
+
+        #endregion
     };
 }

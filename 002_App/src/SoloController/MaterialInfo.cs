@@ -192,5 +192,47 @@ namespace SoloController
         [DataMember]
         public double FSRemainingVolume { get; set; }
         #endregion
+
+        #region Other names
+        // The controller fills the members above under these names; they are not sent and stand
+        // for the member they return.
+
+        public bool IsPartMaterial { get { return IsPart; } set { IsPart = value; } }
+
+        public String LotNumber { get { return MfgLot; } set { MfgLot = value; } }
+
+        public String HardwareCode { get { return SerialNumber; } set { SerialNumber = value; } }
+
+        public String MaterialType { get { return ShortName; } set { ShortName = value; } }
+
+        public String MaterialNumber { get { return FullName; } set { FullName = value; } }
+
+        public DateTime LastUsed { get { return FirstUseDate; } set { FirstUseDate = value; } }
+
+        public DateTime ManufactureDate { get { return MfgDate; } set { MfgDate = value; } }
+
+        public double PercentRemaining { get { return InitialVolume; } set { InitialVolume = value; } }
+
+        public double MaterialVolume { get { return RemainingVolume; } set { RemainingVolume = value; } }
+
+        public bool MotionMotorPower { get { return FSIsConnected; } set { FSIsConnected = value; } }
+
+        public bool HeaterPower { get { return FSIsEnabled; } set { FSIsEnabled = value; } }
+
+        public bool Latch { get { return FSIsTubePresent; } set { FSIsTubePresent = value; } }
+
+        public bool CoverSensor { get { return FSIsFilamentPresent; } set { FSIsFilamentPresent = value; } }
+
+        public int SDCardSlotDetect { get { return FSSource; } set { FSSource = value; } }
+
+        public int SDCardDetect { get { return FSDetector; } set { FSDetector = value; } }
+
+        public bool TransportError { get { return FSIsCRPresent; } set { FSIsCRPresent = value; } }
+
+        public String TransportErrorMsg { get { return FSSerialNumber; } set { FSSerialNumber = value; } }
+
+        public double MetersRemaining { get { return FSRemainingVolume; } set { FSRemainingVolume = value; } }
+
+        #endregion
     }
 }

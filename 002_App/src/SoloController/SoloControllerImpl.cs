@@ -11,6 +11,7 @@ using System.Timers;
 
 using App;
 using SoloCommon;
+using SoloController.Properties;
 
 namespace SoloController
 {
@@ -187,16 +188,21 @@ namespace SoloController
                     _StatusNotifier.StatusChanged -= Communication_Event;
                 }
 
-                if (_CurrentJob != null)
-                {
-                    _CurrentJob.Dispose();
-                    _CurrentJob = null;
-                }
-
                 if (_DBVarUpdateTimer != null)
                 {
                     _DBVarUpdateTimer.Enabled = false;
                     _DBVarUpdateTimer.Dispose();
+                }
+
+                // Taken after the timer is stopped, so a tick that is still running finishes
+                // before the job is released.
+                lock (_padlock)
+                {
+                    if (_CurrentJob != null)
+                    {
+                        _CurrentJob.Dispose();
+                        _CurrentJob = null;
+                    }
                 }
 
                 if (_StateFactory != null)
@@ -683,13 +689,19 @@ namespace SoloController
             }
             else if (isLeftBay)
             {
-                CollectMaterialConditions(BaySelect, ref _ModelEngineMaterialInfo);
-                MatInfo = _ModelEngineMaterialInfo;
+                lock (_padlock)
+                {
+                    CollectMaterialConditions(BaySelect, ref _ModelEngineMaterialInfo);
+                    MatInfo = _ModelEngineMaterialInfo;
+                }
             }
             else
             {
-                CollectMaterialConditions(BaySelect, ref _SupportEngineMaterialInfo);
-                MatInfo = _SupportEngineMaterialInfo;
+                lock (_padlock)
+                {
+                    CollectMaterialConditions(BaySelect, ref _SupportEngineMaterialInfo);
+                    MatInfo = _SupportEngineMaterialInfo;
+                }
             }
 
             return (int)ret;
@@ -2133,13 +2145,13 @@ namespace SoloController
         /// details change only here. Calibration, version and Z-home packets are only logged,
         /// except that calibration also stores the tip offsets.
         /// </summary>
-        void Communication_Event(object sender, DataReceivedEventArgs e)
+        void Communication_Event(object sender, App.DataReceivedEventArgs e)
         {
             MessageBuffer dataPacket = new MessageBuffer(e.Data);
             byte[] handShake = null;
             byte[] fieldData = null;
             bool wasEnginePresent = false;
-            bool isPrinterAttached = _Session.HasPendingC;
+            bool isPrinterAttached = _Session.HasPendingA;
             uint status = 0;
             bool lockTaken = false;
 
@@ -2165,10 +2177,9 @@ namespace SoloController
                                 Log.Write(Log.Category.eInfo, ResourceStrings.Get(21966));
                                 LogMaterialInfo(_ModelEngineMaterialInfo, status);
 
-                                // isPrinterAttached is sampled once at entry from HasPendingC, not
-                                // from HasPendingA as IsPrinterAttached uses. Clients hear about
-                                // material only while that flag is set, but the presence state is
-                                // always updated.
+                                // isPrinterAttached is sampled once at entry. Clients hear about
+                                // material only while the printer is attached, but the presence
+                                // state is always updated.
                                 if (isPrinterAttached)
                                 {
                                     _BuildCallbackSink.MaterialConfigured(_ModelEngineMaterialInfo.HardwareCode,
@@ -2412,14 +2423,12 @@ namespace SoloController
             if (Enum.IsDefined(typeof(PartMaterial), (int)type) && type >= 401)
             {
                 MatInfo.MaterialType = ((PartMaterial)(int)type).ToString();
-                // MaterialNumber is built from MaterialName, which this method does not set. It
-                // therefore reflects whatever name the MaterialInfo already held.
-                MatInfo.MaterialNumber = ResourceStrings.Get(23061) + MatInfo.MaterialName.Trim();
+                MatInfo.MaterialNumber = ResourceStrings.Get(23061) + MatInfo.MaterialType.Trim();
             }
             else if (Enum.IsDefined(typeof(SupportMaterial), (int)type) && type >= 400)
             {
                 MatInfo.MaterialType = ((SupportMaterial)(int)type).ToString();
-                MatInfo.MaterialNumber = MatInfo.MaterialName.Trim();
+                MatInfo.MaterialNumber = MatInfo.MaterialType.Trim();
             }
 
             materialData = BitConverter.GetBytes(dataPacket[LevelIndex.DataStart + 4]);
@@ -2506,23 +2515,23 @@ namespace SoloController
 
         private void Error_Event(object sender, MessageEventArgs e)
         {
-            _BuildCallbackSink.SendError(e.Message, e.Code.ToString());
+            _BuildCallbackSink.SendError(e.Message, e.MessageCode.ToString());
         }
 
         private void Warning_Event(object sender, MessageEventArgs e)
         {
-            _BuildCallbackSink.SendWarning(e.Message, e.Code.ToString());
+            _BuildCallbackSink.SendWarning(e.Message, e.MessageCode.ToString());
         }
 
         private void Fault_Event(object sender, MessageEventArgs e)
         {
-            _BuildCallbackSink.SendError(e.Message, e.Code.ToString());
+            _BuildCallbackSink.SendError(e.Message, e.MessageCode.ToString());
         }
 
         private void BuildMessage_Event(object sender, MessageEventArgs e)
         {
             // Messages with code 500 are never forwarded to clients.
-            if (e.Code != 500)
+            if (e.MessageCode != 500)
             {
                 int layer = (int)_Telemetry.RecentCount;
                 // This uses the same offset as GetBuildInfo so clients see matching toolpath
@@ -2603,8 +2612,8 @@ namespace SoloController
                 {
                     info = _CurrentJob.JobInfo;
                     currentBuildTime = _CurrentJob.ElapsedTime;
-                    firstStageSeconds = _CurrentJob.FirstStageSeconds;
-                    secondStageSeconds = _CurrentJob.SecondStageSeconds;
+                    firstStageSeconds = _CurrentJob.FirstPhaseSeconds;
+                    secondStageSeconds = _CurrentJob.SecondPhaseSeconds;
                 }
             }
             finally
@@ -2642,10 +2651,10 @@ namespace SoloController
             {
                 try
                 {
-                    // InitialStateCode is read before GetState. The comparison below then detects
+                    // FinalStateCode is read before GetState. The comparison below then detects
                     // the transition into PartAborted or PartDone, so SendJobFinished fires once
                     // per finish rather than on every 250 ms tick.
-                    SoloStateCode previousState = _StateFactory.InitialStateCode;
+                    SoloStateCode previousState = _StateFactory.FinalStateCode;
                     _CurrentStatePart = _StateFactory.GetState();
 
                     // While the state is still the default value, nothing is sent and the

@@ -118,6 +118,10 @@ namespace SoloController
 		/// member.
 		/// </summary>
 		eLastCommand = eSetChamberLed,	/* ALWAYS KEEP THIS ONE LAST.  It is used as an end bound. */
+		/// <summary>
+		/// Stands for a received opcode that is no member above.
+		/// </summary>
+		eReserved = -1,
 	}
 
 	// Trace categories.

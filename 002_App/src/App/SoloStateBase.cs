@@ -1,0 +1,181 @@
+using System;
+
+using SoloController;
+
+namespace App
+{
+    /// <summary>
+    /// The kind of a state of the controller.
+    /// </summary>
+    public enum StateKind
+    {
+        /// <summary>
+        /// No printer yet, or the printer is being brought up.
+        /// </summary>
+        Startup,
+
+        /// <summary>
+        /// The printer takes commands.
+        /// </summary>
+        Ready,
+
+        /// <summary>
+        /// A job runs.
+        /// </summary>
+        Running,
+
+        /// <summary>
+        /// A job is paused.
+        /// </summary>
+        Paused,
+
+        /// <summary>
+        /// A job has ended.
+        /// </summary>
+        Finished,
+
+        /// <summary>
+        /// The printer stopped on an error, a fault or an update.
+        /// </summary>
+        Halted
+    }
+
+    /// <summary>
+    /// The base of the controller's states. StateFactory keeps one object per SoloStateCode and
+    /// steps from one to the next through GetNextState; the previous and the current state are
+    /// process-wide.
+    /// </summary>
+    public abstract class SoloStateBase
+    {
+        //
+        // fields
+        //
+        private static SoloStateCode s_previousCode = SoloStateCode.Disconnected;
+        private static SoloStateCode s_currentCode = SoloStateCode.Disconnected;
+
+        private readonly SoloStateCode m_code;
+        private readonly StateKind m_kind;
+
+        // set by StopBuildProcess, taken by StopCmdAlreadyIssued
+        private bool m_stopIssued;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SoloStateBase"/> class.
+        /// </summary>
+        protected SoloStateBase(SoloStateCode code, IPrinterController controller, IMachineSettings settings, IViewState view, IMachineState machine, IResponseReader reader, StateKind kind)
+        {
+            m_code = code;
+            m_kind = kind;
+            Printer = controller;
+            Settings = settings;
+            View = view;
+            Machine = machine;
+            Reader = reader;
+        }
+
+        #region Properties
+        /// <summary>
+        /// The state left by the last transition.
+        /// </summary>
+        public static SoloStateCode PreviousCode
+        {
+            get { return s_previousCode; }
+        }
+
+        public static String PreviousName
+        {
+            get { return s_previousCode.ToString(); }
+        }
+
+        /// <summary>
+        /// The state the controller is in.
+        /// </summary>
+        public static SoloStateCode CurrentCode
+        {
+            get { return s_currentCode; }
+        }
+
+        public static String CurrentName
+        {
+            get { return s_currentCode.ToString(); }
+        }
+
+        public SoloStateCode Code
+        {
+            get { return m_code; }
+        }
+
+        public StateKind Kind
+        {
+            get { return m_kind; }
+        }
+
+        protected IPrinterController Printer { get; private set; }
+
+        protected IMachineSettings Settings { get; private set; }
+
+        protected IViewState View { get; private set; }
+
+        protected IMachineState Machine { get; private set; }
+
+        protected IResponseReader Reader { get; private set; }
+        #endregion
+
+        /// <summary>
+        /// Records a transition from one state to another.
+        /// </summary>
+        internal static void Transit(SoloStateCode from, SoloStateCode to)
+        {
+            s_previousCode = from;
+            s_currentCode = to;
+        }
+
+        /// <summary>
+        /// Called when the controller enters this state; the argument is the state it comes from.
+        /// </summary>
+        public virtual void OnEnter(SoloStateCode nextstate)
+        {
+            m_stopIssued = false;
+        }
+
+        /// <summary>
+        /// Called when the controller leaves this state; the argument is the state it goes to.
+        /// </summary>
+        public virtual void OnLeave(SoloStateCode preState)
+        {
+        }
+
+        /// <summary>
+        /// The state to go to. A printer that is no longer attached ends every state in
+        /// Disconnected; otherwise the state stays.
+        /// </summary>
+        public virtual SoloStateCode GetNextState()
+        {
+            if ((m_code != SoloStateCode.Disconnected) && !View.IsEnabled)
+            {
+                return SoloStateCode.Disconnected;
+            }
+
+            return m_code;
+        }
+
+        /// <summary>
+        /// Stops the running build process and leaves the build mode, once per visit.
+        /// </summary>
+        protected void StopBuildProcess()
+        {
+            Printer.Cancel(null);
+            m_stopIssued = true;
+        }
+
+        /// <summary>
+        /// True once after StopBuildProcess issued the stop.
+        /// </summary>
+        protected bool StopCmdAlreadyIssued()
+        {
+            bool issued = m_stopIssued;
+            m_stopIssued = false;
+            return issued;
+        }
+    }
+}

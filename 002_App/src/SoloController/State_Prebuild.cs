@@ -1,0 +1,58 @@
+using App;
+
+namespace SoloController
+{
+    /// <summary>
+    /// The job is compiled and the printer prepared (homing, heating, calibration).
+    /// </summary>
+    public sealed class State_Prebuild : SoloStateBase
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="State_Prebuild"/> class.
+        /// </summary>
+        /// <param name="controller">the printer controller</param>
+        /// <param name="settings">the machine settings</param>
+        /// <param name="view">the view state</param>
+        /// <param name="machine">the machine state</param>
+        /// <param name="reader">the response reader</param>
+        public State_Prebuild(IPrinterController controller, IMachineSettings settings, IViewState view, IMachineState machine, IResponseReader reader)
+            : base(SoloStateCode.Prebuild, controller, settings, view, machine, reader, StateKind.Running)
+        {
+        }
+
+        /// <summary>
+        /// Building starts when the pre-build is over; an aborted job ends in PartAborted.
+        /// </summary>
+        public override SoloStateCode GetNextState()
+        {
+            SoloStateCode retVal = base.GetNextState();
+
+            // still in Prebuild
+            if (retVal == SoloStateCode.Prebuild)
+            {
+                if (Machine.IsFaulted)
+                {
+                    retVal = SoloStateCode.Fault;
+                }
+                else if (Printer.HasError)
+                {
+                    // The error is handed to the reader before the switch so that the Error state
+                    // finds it set.
+                    Reader.SetError(Reader.TranslateError((int)Printer.ErrorCode));
+
+                    retVal = SoloStateCode.Error;
+                }
+                else if (Printer.IsCancelled || !Printer.IsPrinting)
+                {
+                    retVal = SoloStateCode.PartAborted;
+                }
+                else if (!Printer.IsHeating)
+                {
+                    retVal = SoloStateCode.Building;
+                }
+            }
+
+            return retVal;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the Windows device-interface notification (RegisterDeviceNotification for an
+// interface GUID) that tells FileChunkReader when the printer arrives, leaves or changes state.
+// It listens to the in-process simulated printer (SimulatedPrinter).
+using System;
+
+namespace App
+{
+    public sealed class DeviceNotifier : IDisposable
+    {
+        private readonly Guid interfaceGuid;
+        private SimulatedPrinter printer;
+
+        public DeviceNotifier(Guid interfaceGuid)
+        {
+            this.interfaceGuid = interfaceGuid;
+            printer = SimulatedPrinter.Find(interfaceGuid);
+            if (printer != null)
+            {
+                printer.StateChanged += OnPrinterStateChanged;
+            }
+        }
+
+        public event EventHandler StateChanged;
+
+        /// <summary>
+        /// True while a device offering the interface is attached.
+        /// </summary>
+        public bool IsPresent
+        {
+            get { return printer != null; }
+        }
+
+        /// <summary>
+        /// The device's run state (FileChunkReader.ControllerState values).
+        /// </summary>
+        public int State
+        {
+            get { return printer != null ? printer.RunState : 0; }
+        }
+
+        private void OnPrinterStateChanged(object sender, EventArgs e)
+        {
+            EventHandler handler = StateChanged;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (printer != null)
+            {
+                printer.StateChanged -= OnPrinterStateChanged;
+                printer = null;
+            }
+        }
+    }
+}

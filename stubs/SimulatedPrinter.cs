@@ -20,6 +20,10 @@ namespace App
     {
         private const int PacketSize = 64;
         private const int TickMs = 200;
+        /// <summary>
+        /// A running toolpath advances one layer per second.
+        /// </summary>
+        private const int TicksPerLayer = 5;
         private const int EepromSize = 256;
         private const int ConditionHeaderSize = 64;
 
@@ -60,6 +64,7 @@ namespace App
         private double buildSeconds;
         private uint sequence;
         private uint statusBitsL;
+        private int layerTicks;
         private DateTime lastTick = DateTime.UtcNow;
 
         private SimulatedPrinter()
@@ -165,7 +170,6 @@ namespace App
                 bulkOut = null;
                 bool readsData;
                 result = Execute(command, payload, data, out readsData);
-                if (Environment.GetEnvironmentVariable("SIMTRACE") != null && command[1] != (uint)OpCode.eGetConditionDataSector && command[1] != (uint)OpCode.eGetLastCompleteConditionDataSectorIndex) Console.Error.WriteLine(DateTime.Now.ToString("ss.fff") + " SIM " + (OpCode)(int)command[1] + " " + command[3] + " " + command[4] + " -> " + result + " run=" + runningRecord);
                 replies = payload != null ? 4 : (readsData ? 1 : 3);
                 UpdateStatus();
             }
@@ -306,6 +310,18 @@ namespace App
                     {
                         QueueEngineStatus(wparm == (uint)EventCode.eModelEngineStatusUpdate ? 0 : 1);
                     }
+                    else if (wparm >= (uint)EventCode.eFirstEvent && wparm <= (uint)EventCode.eLastEvent)
+                    {
+                        // Any other event is sent back as asked, with the given data words.
+                        bool background = wparm == (uint)EventCode.eBackgroundConditionalTestFault || wparm == (uint)EventCode.eBackgroundConditionalTestWarning;
+                        uint[] words = new uint[11];
+                        for (int i = 0; i < words.Length; ++i) words[i] = command[4 + i];
+                        QueueEvent((EventCode)(int)wparm, background ? (uint)EventType.eBackgroundConditional : 0u, words);
+                    }
+                    else
+                    {
+                        return ErrorCode.eInvalidArgument;
+                    }
                     break;
                 case OpCode.eVerifyEngines:
                     QueueEngineStatus(0);
@@ -347,8 +363,6 @@ namespace App
                 case OpCode.eLoadFlashRegion:
                     if (!flash.ContainsKey(wparm)) return ErrorCode.eFlashError;
                     flashLoads[wparm] = LoadsOf((FlashRegion)wparm) + 1;
-                    // 0x1 firmware just updated
-                    statusBitsL |= 0x1u;
                     break;
                 case OpCode.eGetFlashMemory:
                     readsData = true;
@@ -374,6 +388,7 @@ namespace App
                     if (runningRecord >= 0) return ErrorCode.eAgain;
                     runningToolpath = wparm;
                     runningRecord = 0;
+                    layerTicks = 0;
                     paused = false;
                     runState = (int)FileChunkReader.ControllerState.Running;
                     break;
@@ -425,7 +440,11 @@ namespace App
                 if (runningRecord >= 0 && !paused)
                 {
                     buildSeconds += seconds;
-                    StepToolpath();
+                    if (++layerTicks >= TicksPerLayer)
+                    {
+                        layerTicks = 0;
+                        StepToolpath();
+                    }
                 }
                 for (int i = pendingEvents.Count - 1; i >= 0; --i)
                 {

@@ -482,6 +482,7 @@ namespace App
         bool CalibrationDone
         {
             get;
+            set;
         }
 
         uint Revision

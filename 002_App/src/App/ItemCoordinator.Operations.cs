@@ -133,7 +133,6 @@ namespace App
 				}
 
 				this.m_pauseRequested = false;
-				Log.Write( Log.Category.eInfo, "DBG sim " + path + " idle=" + this.IsIdle );
 				this.m_completeAndBuildItem.TargetPath = path;
 				return this.StartItem( this.m_completeAndBuildItem, callback );
 			}
@@ -326,7 +325,6 @@ namespace App
 
 			foreach ( ControllerBase item in this.Items )
 			{
-				if ( item.IsActive ) Log.Write( Log.Category.eInfo, "DBG active " + item.GetType().Name + " " + item.CanStart + item.CanStop + item.CanPause + item.CanResume );
 				item.Refresh();
 			}
 		}

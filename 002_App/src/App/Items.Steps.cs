@@ -253,7 +253,7 @@ namespace App
 
         public override void Initialize()
         {
-            lock (SyncLock) { buildState = BuildItemState.PreBuild; abortRequested_ = false; LastError = SoloErrorCode.Success; }
+            lock (SyncLock) { buildState = BuildItemState.PreBuild; abortRequested_ = false; flushBuffer_ = false; LastError = SoloErrorCode.Success; }
         }
 
         /// <summary>
@@ -309,6 +309,9 @@ namespace App
                             machineSettings_.IsCompleted = result.Value == SoloErrorCode.Success;
                             machineSettings_.IsCanceled = result.Value == SoloErrorCode.AbortRequested;
                             machineSettings_.Result = result.Value;
+                            // The printer reported the end of the toolpath, so nothing of it is
+                            // left in its buffer.
+                            flushBuffer_ = result.Value == SoloErrorCode.Success;
                             buildState = result.Value == SoloErrorCode.Success ? BuildItemState.Complete
                                        : result.Value == SoloErrorCode.AbortRequested ? BuildItemState.Aborted : BuildItemState.Failed;
                         }

@@ -196,7 +196,8 @@ namespace App
         }
 
         /// <summary>
-        /// Stores the tip offsets; when store is set they are also marked for saving on the printer.
+        /// Stores the tip offsets; when store is set they are also marked (Tuned) for the session
+        /// to send to the printer.
         /// </summary>
         public int SetXYZOffsets(bool valid, double x, double y, double z, bool store)
         {
@@ -206,7 +207,7 @@ namespace App
                 this.xOffset = x;
                 this.yOffset = y;
                 this.zOffset = z;
-                if (store) this.calibrationDone = true;
+                if (store) this.tuned = true;
             }
             return 0;
         }

@@ -147,7 +147,6 @@ namespace App
                     machineSettings.Homed = true;
                     break;
                 case EventCode.eToolpathComplete:
-                    if (Environment.GetEnvironmentVariable("SIMTRACE") != null) Console.Error.WriteLine("DBG toolpath complete event " + (trajectoryTask == null ? "no task" : trajectoryTask.State.ToString()));
                     TrajectoryTask task = trajectoryTask;
                     if (task != null) task.OnEvent(message);
                     break;
@@ -286,7 +285,7 @@ namespace App
 
         /// <summary>
         /// Calibration and homing (Rejected, by CalibrationMode), the condition-data capture
-        /// interval (CalibrationDone, Revision) and clearing the printer's faults (FlagThree).
+        /// interval (CalibrationDone, Revision), storing the tip offsets (Tuned) and clearing the printer's faults (FlagThree).
         /// </summary>
         private void ServeCalibration()
         {
@@ -308,11 +307,24 @@ namespace App
                 ((MachineConfig)machineSettings).CalibrationDone = false;
                 deviceConfig.Command(OpCode.eSetConditionDataCaptureInterval, null, machineSettings.Revision);
             }
+            if (machineSettings.Tuned)
+            {
+                machineSettings.Tuned = false;
+                bool valid = false;
+                double x = 0, y = 0, z = 0;
+                machineSettings.GetXYZOffsets(ref valid, ref x, ref y, ref z);
+                deviceConfig.Command(OpCode.eSetXYZTipOffsets, null, Bits((float)x), Bits((float)y), Bits((float)z));
+            }
             if (machineSettings.FlagThree)
             {
                 machineSettings.FlagThree = false;
                 deviceConfig.Command(OpCode.eClearStatusBit, null, uint.MaxValue);
             }
+        }
+
+        private static uint Bits(float value)
+        {
+            return BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
         }
 
         /// <summary>
@@ -398,7 +410,6 @@ namespace App
                 if (!isCompleted)
                 {
                     isCompleted = true;
-                    if (Environment.GetEnvironmentVariable("SIMTRACE") != null) Console.Error.WriteLine("DBG task finished " + task.State + " " + task.LastError);
                     if (task.State == TPState.Complete)
                     {
                         machineSettings.IsReady = true;

@@ -160,7 +160,7 @@ namespace App
         }
 
         /// <summary>
-        /// Stops the running build process and leaves the build mode, once per visit.
+        /// Stops the running build process.
         /// </summary>
         protected void StopBuildProcess()
         {
@@ -169,13 +169,19 @@ namespace App
         }
 
         /// <summary>
-        /// True once after StopBuildProcess issued the stop.
+        /// True while a stop issued by StopBuildProcess is pending. It is taken (true for the last
+        /// time) at the first call that finds the machine no longer busy, so a state sees the
+        /// stopped machine once and then goes on.
         /// </summary>
         protected bool StopCmdAlreadyIssued()
         {
-            bool issued = m_stopIssued;
-            m_stopIssued = false;
-            return issued;
+            if (m_stopIssued && !Machine.IsBusy)
+            {
+                m_stopIssued = false;
+                return true;
+            }
+
+            return m_stopIssued;
         }
     }
 }

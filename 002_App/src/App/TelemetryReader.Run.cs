@@ -8,8 +8,7 @@ namespace App {
     /// The reload half of the reader: the block is read again from the shared memory every
     /// 250 ms, and the status words it carries raise the user pause and resume events.
     /// SOFTWARE_STATUS_BMP bits: 0x1 busy, 0x4 paused by the user, 0x100/0x200 part/support
-    /// engine ready, bits 16-23/24-31 part/support engine conditions. SOFTWARE_STATUS_BMP_L
-    /// bits: 0x1 firmware just updated, 0x2 boot loader just updated.
+    /// engine ready, bits 16-23/24-31 part/support engine conditions.
     /// </summary>
     public sealed partial class TelemetryReader {
         private RingBuffer<ShdMem.VLCW_Shm> ringBuffer;
@@ -52,6 +51,7 @@ namespace App {
         }
 
         private void StartReload() {
+            System.Threading.ThreadPool.SetMinThreads(64, 64); // TEMPDBG
             reloadTimer = new Timer(state => { try { Refresh(); } catch (Exception ex) { Log.Write(Log.Category.eWarning, ex.ToString()); } }, null, 250, 250);
         }
 
@@ -75,8 +75,15 @@ namespace App {
         public uint SupportEngineConditions { get { return (PrimaryStatus >> 24) & 0xFF; } }
         public uint PartMaterialUsed { get { return (uint)Math.Max(0.0, Distance); } }
         public uint SupportMaterialUsed { get { return (uint)Math.Max(0.0, Displacement); } }
-        public bool FirmwareJustUpdated { get { return (SecondaryStatus & 0x1) != 0; } }
-        public bool BootloaderJustUpdated { get { return (SecondaryStatus & 0x2) != 0; } }
+        /// <summary>
+        /// The firmware now in the printer is newer than this service knows (PCSWOlderThanPrinterFW).
+        /// </summary>
+        public bool FirmwareJustUpdated { get { return IsOlderThanRequired; } }
+
+        /// <summary>
+        /// The firmware now in the printer is one this service does not accept (PrinterFWOlderThanPCSW).
+        /// </summary>
+        public bool BootloaderJustUpdated { get { return !IsSupported; } }
 
         public uint GetVLCWFieldUInt(int index) {
             lock (syncRoot) {

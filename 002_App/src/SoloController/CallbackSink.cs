@@ -5,11 +5,15 @@ namespace SoloController
 {
     /// <summary>
     /// The printer's identity and reserved toolpath windows as the controller knows them. No
-    /// reserved toolpath table is loaded, so ChannelId is -1 and every window test is off.
+    /// reserved toolpath table is known: every toolpath the printer runs counts as a job toolpath
+    /// (below ValidArchiveLimit) and no window names a toolpath, so no window test matches.
     /// </summary>
     public sealed class CallbackSink : IChannelSettings
     {
         private readonly object m_lock = new object();
+
+        // the id of no toolpath
+        private const uint NoToolpath = uint.MaxValue;
 
         private MachineGender m_gender = MachineGender.UnknownGender;
 
@@ -17,12 +21,15 @@ namespace SoloController
         {
         }
 
+        /// <summary>
+        /// The printer's one channel (-1 would turn the window tests off).
+        /// </summary>
         public uint ChannelId
         {
-            get { return uint.MaxValue; }
+            get { return 0; }
         }
 
-        public uint FirstBandArchiveId { get; }
+        public uint FirstBandArchiveId { get { return NoToolpath; } }
 
         public uint FirstBandCycleEnd { get; }
 
@@ -32,27 +39,27 @@ namespace SoloController
 
         public uint MidCycleStart { get; }
 
-        public uint OperatingArchiveId { get; }
+        public uint OperatingArchiveId { get { return NoToolpath; } }
 
         public uint OperatingCycleEnd { get; }
 
         public uint OperatingCycleStart { get; }
 
-        public uint PrimaryArchiveId { get; }
+        public uint PrimaryArchiveId { get { return NoToolpath; } }
 
         public uint PrimaryCycleEnd { get; }
 
         public uint PrimaryCycleStart { get; }
 
-        public uint RangeArchiveId { get; }
+        public uint RangeArchiveId { get { return NoToolpath; } }
 
         public uint RangeCycleEnd { get; }
 
         public uint RangeCycleStart { get; }
 
-        public uint SecondArchiveId { get; }
+        public uint SecondArchiveId { get { return NoToolpath; } }
 
-        public uint SecondBandArchiveId { get; }
+        public uint SecondBandArchiveId { get { return NoToolpath; } }
 
         public uint SecondBandCycleEnd { get; }
 
@@ -62,7 +69,7 @@ namespace SoloController
 
         public uint SecondCycleStart { get; }
 
-        public uint SecondaryArchiveId { get; }
+        public uint SecondaryArchiveId { get { return NoToolpath; } }
 
         public uint SecondaryCycleEnd { get; }
 
@@ -74,7 +81,7 @@ namespace SoloController
 
         public uint TertiaryCycleStart { get; }
 
-        public uint ThirdBandArchiveId { get; }
+        public uint ThirdBandArchiveId { get { return NoToolpath; } }
 
         public uint ThirdBandCycleEnd { get; }
 
@@ -82,7 +89,7 @@ namespace SoloController
 
         public uint UpperCycleEnd { get; }
 
-        public uint ValidArchiveLimit { get; }
+        public uint ValidArchiveLimit { get { return NoToolpath; } }
 
         /// <summary>
         /// The reserved toolpath file that LoadReservedVLIWs loads.

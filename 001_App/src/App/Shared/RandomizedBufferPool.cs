@@ -28,5 +28,23 @@ namespace App.Shared
                 busy = false;
             }
         }
+
+        /// <summary>
+        /// The label is the libTxt text picked by the selector, fetched once. Those texts are
+        /// hidden: text N stands for the placeholder "LT" + N.
+        /// </summary>
+        public string GetLabel()
+        {
+            lock (syncRoot)
+            {
+                StringBuilder buffer;
+                if (!buffers.TryGetValue(selector, out buffer))
+                {
+                    buffer = new StringBuilder("LT" + selector);
+                    buffers[selector] = buffer;
+                }
+                return buffer.ToString();
+            }
+        }
     }
 }

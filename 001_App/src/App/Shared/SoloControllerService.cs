@@ -44,7 +44,7 @@ namespace FWLoad.SoloControllerService {
         eAll = 8,
     }
     
-    [System.ServiceModel.ServiceContractAttribute()]
+    [System.ServiceModel.ServiceContractAttribute(CallbackContract=typeof(FWLoad.SoloControllerService.IDebugCallback))]
     public interface IDebug {
         
         [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.1")]
@@ -106,6 +106,17 @@ namespace FWLoad.SoloControllerService {
         [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.1")]
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDebug/SetConditionDataCaptureInterval", ReplyAction="http://tempuri.org/IDebug/SetConditionDataCaptureIntervalResponse")]
         int SetConditionDataCaptureInterval(uint interval);
+    }
+    
+    public interface IDebugCallback {
+        
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.1")]
+        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/FlashLoadComplete")]
+        void FlashLoadComplete();
+        
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.1")]
+        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/POSTOperationComplete")]
+        void POSTOperationComplete();
     }
     
     [System.ServiceModel.ServiceContractAttribute()]
@@ -401,6 +412,8 @@ namespace FWLoad.SoloControllerService {
         Error = 13,
         
         Updating = 14,
+        
+        Maintenance = 15,
     }
     
     public enum TraceCategory : int {

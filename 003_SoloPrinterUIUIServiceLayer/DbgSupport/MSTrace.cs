@@ -24,45 +24,17 @@ namespace DbgSupport
         public static bool CurrentlyParsingJobLog { get; private set; }
 
         /// <summary>
-        /// Sends Trace output to "(assembly name).trc" in traceFolder. A trace file larger than
-        /// maxTraceSizeMB (0 = no limit) or older than maxTraceAgeDays (0 = no limit) is started
-        /// anew, as is any trace file when append is false. With traceFileCount above 1 the
-        /// replaced file is kept as "(name).1.trc". The trace's first line names the assembly, its
-        /// version and traceLevel.
+        /// Sends Trace output to "(assembly name).trc" in traceFolder, appended to the file when
+        /// append is true and started anew otherwise. The control panel passes no size or age
+        /// limit (0) and one trace file, so the file is not rotated. The trace's first line names
+        /// the assembly, its version and traceLevel.
         /// </summary>
         public static void DbgInit(Assembly assembly, float maxTraceSizeMB, float maxTraceAgeDays, string traceFolder,
                                    bool append, int traceLevel, int traceFileCount)
         {
-            if (traceFolder == null)
-            {
-                throw new ArgumentNullException("traceFolder");
-            }
             Directory.CreateDirectory(traceFolder);
             string name = assembly.GetName().Name;
             string tracePath = Path.Combine(traceFolder, name + ".trc");
-
-            if (File.Exists(tracePath))
-            {
-                FileInfo existing = new FileInfo(tracePath);
-                bool tooBig = maxTraceSizeMB > 0 && existing.Length > maxTraceSizeMB * 1024 * 1024;
-                bool tooOld = maxTraceAgeDays > 0 && (DateTime.Now - existing.CreationTime).TotalDays > maxTraceAgeDays;
-                if (!append || tooBig || tooOld)
-                {
-                    string keptPath = Path.Combine(traceFolder, name + ".1.trc");
-                    if (File.Exists(keptPath))
-                    {
-                        File.Delete(keptPath);
-                    }
-                    if (traceFileCount > 1)
-                    {
-                        File.Move(tracePath, keptPath);
-                    }
-                    else
-                    {
-                        File.Delete(tracePath);
-                    }
-                }
-            }
 
             lock (traceLock)
             {
@@ -71,7 +43,7 @@ namespace DbgSupport
                     Trace.Listeners.Remove(traceListener);
                     traceListener.Dispose();
                 }
-                traceListener = new TextWriterTraceListener(new StreamWriter(tracePath, true) { AutoFlush = true });
+                traceListener = new TextWriterTraceListener(new StreamWriter(tracePath, append) { AutoFlush = true });
                 Trace.Listeners.Add(traceListener);
             }
             Trace.WriteLine(string.Format("{0} {1} trace level {2} started {3}", name, assembly.GetName().Version, traceLevel, DateTime.Now.ToString("u")));

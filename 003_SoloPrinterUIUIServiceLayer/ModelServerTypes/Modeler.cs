@@ -12,12 +12,11 @@ namespace ModelServerTypes
     }
 
     /// <summary>
-    /// A modeler on the phone-home list: its name, address and how far its job log has been read.
+    /// A modeler on the phone-home list with a pending job log: its name and address.
     /// </summary>
     public class PHModelerHWM
     {
         public string ModelerName { get; set; }
         public string ModelerIP { get; set; }
-        public int JobLogHighWaterMark { get; set; }
     }
 }

@@ -115,7 +115,7 @@ namespace ModelServerTypes
                 {
                     return new PHModelerHWM { ModelerName = "", ModelerIP = "" };
                 }
-                return new PHModelerHWM { ModelerName = entry.Fields[0], ModelerIP = entry.Fields[3], JobLogHighWaterMark = entry.HighWaterMark };
+                return new PHModelerHWM { ModelerName = entry.Fields[0], ModelerIP = entry.Fields[3] };
             }
         }
 

@@ -24,9 +24,6 @@ namespace Ssys.Units
             { "cm³", new KeyValuePair<string, double>("volume", 1.0) },
             { "cc", new KeyValuePair<string, double>("volume", 1.0) },
             { "ml", new KeyValuePair<string, double>("volume", 1.0) },
-            { "cubic mm", new KeyValuePair<string, double>("volume", 0.001) },
-            { "mm3", new KeyValuePair<string, double>("volume", 0.001) },
-            { "mm³", new KeyValuePair<string, double>("volume", 0.001) },
         };
 
         public string Name { get; private set; }

@@ -2,15 +2,14 @@ namespace Solo.PrinterUI.UIServiceLayer
 {
     /// <summary>
     /// What the control panel shows for one printer status code: the primary message, an optional
-    /// detail message, the severity, whether the code number is shown in the heading, and the
-    /// action the user must take.
+    /// detail message, whether the code number is shown in the heading, and the action the user
+    /// must take. The severity is given with each code but read by nothing.
     /// </summary>
     public class PrinterCodeInformation
     {
         public int PrinterCode { get; private set; }
         public string MessageToDisplay { get; private set; }
         public string CodeNameToDisplay { get; private set; }
-        public CodeSeverities Severity { get; private set; }
         public bool DisplayCode { get; private set; }
         public RequiredActions ActionRequired { get; private set; }
 
@@ -24,7 +23,6 @@ namespace Solo.PrinterUI.UIServiceLayer
             PrinterCode = printerCode;
             MessageToDisplay = messageToDisplay;
             CodeNameToDisplay = codeNameToDisplay;
-            Severity = severity;
             DisplayCode = displayCode;
             ActionRequired = actionRequired;
         }

@@ -30,7 +30,6 @@ namespace ControlPanel
             appPud.CMBPool = new CMBPoolService().GetCMBPool();
             if (appPud.MainWindow != null)
             {
-                appPud.MainWindow.DataContext = appPud.PrinterItem;
                 appPud.MainWindow.ShowJobs(appPud.CMBPool);
             }
         }

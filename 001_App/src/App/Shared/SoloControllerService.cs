@@ -9,6 +9,7 @@ namespace App.Shared {
 }
 
 namespace FWLoad.SoloControllerService {
+    using CommServer.SoloController;
     
     public enum CalibrationType : int {
         

@@ -45,6 +45,22 @@ namespace App.Shared {
             binding.OpenTimeout = TimeSpan.MaxValue;
         } // Function
         private static NetNamedPipeBinding binding;
+        /// <summary>
+        /// The binding for the configured controller address: net.tcp gets a TCP binding without
+        /// security and the same MaxValue timeouts, net.pipe the named pipe binding above.
+        /// </summary>
+        internal static System.ServiceModel.Channels.Binding Binding {
+            get {
+                if (new Uri(Setup.ControllerBaseAddress).Scheme != Uri.UriSchemeNetTcp)
+                    return binding;
+                NetTcpBinding tcpBinding = new NetTcpBinding(SecurityMode.None);
+                tcpBinding.ReceiveTimeout = TimeSpan.MaxValue;
+                tcpBinding.SendTimeout = TimeSpan.MaxValue;
+                tcpBinding.CloseTimeout = TimeSpan.MaxValue;
+                tcpBinding.OpenTimeout = TimeSpan.MaxValue;
+                return tcpBinding;
+            }
+        }
     } // Class
     public sealed class EmptyMarkerOne
     {
@@ -272,7 +288,8 @@ namespace App.Shared {
             // Stop runs in the reverse order of start: the connection manager first, then the
             // worker.
             ConnectionManager.Instance.Stop();
-            worker.Stop();
+            if (worker != null)
+                worker.Stop();
         } // Sub
         protected override void Dispose(bool disposing) {
             if (disposing && components != null)
@@ -327,6 +344,8 @@ namespace App.Shared {
             }
         }
         public byte[] buffer;
+        public int received; // The bytes of the unfinished request line held in buffer.
+        public DateTime lastused; // The last time the client sent something.
     } // Class
     public sealed class NetworkConstants
     {

@@ -14,7 +14,7 @@ namespace App.Shared {
     /// Process-wide holder of printer status, cassettes, usage counters, material choices and
     /// messages, reached only through Instance since the constructor is private.
     /// </summary>
-    public sealed class StateCoordinator {
+    public sealed partial class StateCoordinator {
 
         private PrinterStatus status;
         private ReaderWriterLockSlim statusLock;

@@ -16,11 +16,6 @@ namespace App
             this.interfaceGuid = interfaceGuid;
         }
 
-        public bool IsOpen
-        {
-            get { return printer != null; }
-        }
-
         /// <summary>
         /// Opens the first attached device that offers this interface.
         /// </summary>

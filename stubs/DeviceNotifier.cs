@@ -22,22 +22,6 @@ namespace App
 
         public event EventHandler StateChanged;
 
-        /// <summary>
-        /// True while a device offering the interface is attached.
-        /// </summary>
-        public bool IsPresent
-        {
-            get { return printer != null; }
-        }
-
-        /// <summary>
-        /// The device's run state (FileChunkReader.ControllerState values).
-        /// </summary>
-        public int State
-        {
-            get { return printer != null ? printer.RunState : 0; }
-        }
-
         private void OnPrinterStateChanged(object sender, EventArgs e)
         {
             EventHandler handler = StateChanged;

@@ -3,10 +3,10 @@
 // (status, recomputed from the VLIW and its own state every tick). It answers each command packet
 // with the replies the controller's dispatcher counts (3 for a command, 1 for a command with a data
 // phase in, 4 for one with a data phase out), raises the unsolicited events the controller waits
-// for, runs the toolpaths it is loaded with record by record, and keeps what is written to its
-// flash, material EEPROMs, system data and tip offsets. No physics: a setpoint is reached at once,
-// a move ends at its target. appSettings SimulatedPrinterAttached (default true) false means no
-// printer is attached.
+// for (and any event it is asked for with eSendEvent), runs the toolpaths it is loaded with one
+// layer per second, and keeps what is written to its flash, material EEPROMs, system data and tip
+// offsets. No physics: a setpoint is reached at once, a move ends at its target. appSettings
+// SimulatedPrinterAttached (default true) false means no printer is attached.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -65,6 +65,7 @@ namespace App
         private uint sequence;
         private uint statusBitsL;
         private int layerTicks;
+        private bool faulted;
         private DateTime lastTick = DateTime.UtcNow;
 
         private SimulatedPrinter()
@@ -126,11 +127,6 @@ namespace App
 
         public event EventHandler StateChanged;
 
-        public int RunState
-        {
-            get { lock (syncRoot) { return runState; } }
-        }
-
         public byte[] TakePacket(int timeoutMs)
         {
             byte[] packet;
@@ -169,7 +165,16 @@ namespace App
                 byte[] payload = bulkOut;
                 bulkOut = null;
                 bool readsData;
-                result = Execute(command, payload, data, out readsData);
+                try
+                {
+                    result = Execute(command, payload, data, out readsData);
+                }
+                catch (Exception)
+                {
+                    // A malformed packet (index or size out of range) is refused, not fatal.
+                    readsData = false;
+                    result = ErrorCode.eInvalidArgument;
+                }
                 replies = payload != null ? 4 : (readsData ? 1 : 3);
                 UpdateStatus();
             }
@@ -264,7 +269,8 @@ namespace App
                     tipOffsets = new float[] { Float(wparm), Float(lparm), Float(command[5]) };
                     break;
                 case OpCode.eRunPOST:
-                    // Each output is driven and read back through the status block.
+                    // One result per VLIW channel; with no physics every channel applies what it is
+                    // sent, so each passes.
                     postResults.Clear();
                     for (int index = 0; index < vliw.Count; ++index)
                     {
@@ -317,6 +323,9 @@ namespace App
                         uint[] words = new uint[11];
                         for (int i = 0; i < words.Length; ++i) words[i] = command[4 + i];
                         QueueEvent((EventCode)(int)wparm, background ? (uint)EventType.eBackgroundConditional : 0u, words);
+                        // A fault stops the printer until its status is cleared.
+                        faulted |= wparm == (uint)EventCode.eConditionalTestFaultTimer || wparm == (uint)EventCode.eVLIWConditionalTestFault
+                            || wparm == (uint)EventCode.eBackgroundConditionalTestFault;
                     }
                     else
                     {
@@ -412,12 +421,14 @@ namespace App
                     }
                     break;
                 case OpCode.eClearStatusBit:
+                    faulted = false;
                     statusBitsL &= ~wparm;
                     break;
                 case OpCode.eSetStatusBit:
                     statusBitsL |= wparm;
                     break;
                 case OpCode.eReset:
+                    faulted = false;
                     runningRecord = -1;
                     paused = false;
                     runState = (int)FileChunkReader.ControllerState.Idle;
@@ -509,7 +520,8 @@ namespace App
             SetStatus("CONTROLREQ", 0x800u | 0x400u);
             // An on/off output is driven (on, closed) while its channel is 0.
             int latch = IsDriven("RS20736") ? 140 : 0;
-            SetStatus("EPID", latch | (ledOn ? 0x1000000 : 0));
+            // 0x400 faulted, 0x1000000 chamber light on
+            SetStatus("EPID", latch | (faulted ? 0x400 : 0) | (ledOn ? 0x1000000 : 0));
             // 0x1 busy running a toolpath, 0x4 paused, 0x100/0x200 part/support engine ready
             SetStatus("SOFTWARE_STATUS_BMP", (runningRecord >= 0 ? 0x1u : 0u) | (paused ? 0x4u : 0u) | 0x100u | 0x200u);
             SetStatus("SOFTWARE_STATUS_BMP_L", statusBitsL);

@@ -161,11 +161,6 @@ namespace App
             return new ChannelValue(Convert.ToUInt32(value), typeof(uint));
         }
 
-        public Type Type
-        {
-            get { return type; }
-        }
-
         private float AsFloat
         {
             get { return BitConverter.ToSingle(BitConverter.GetBytes(bits), 0); }

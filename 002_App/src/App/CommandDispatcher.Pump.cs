@@ -167,7 +167,12 @@ namespace App
                 if (toExecute != null)
                 {
                     try { toExecute.Execute(); }
-                    catch (System.Exception ex) { Log.Write(Log.Category.eError, ValueHolder236.crx(ex)); }
+                    catch (System.Exception ex)
+                    {
+                        // A packet the link could not send gets no answer.
+                        Log.Write(Log.Category.eError, ValueHolder236.crx(ex));
+                        lock (dispatchLock) { if (commandQueue.Front == toExecute) PopFront(); }
+                    }
                     exitSignal.Set();
                 }
                 while (workItems.Count > 0)

@@ -120,14 +120,38 @@ namespace App
             return packet;
         }
 
+        /// <summary>
+        /// Starts the reader thread: it waits for each packet from the device and hands it to the
+        /// read callback until the link closes.
+        /// </summary>
         private void BeginRead()
         {
             if ( IsStopSignaled )
             {
                 return;
             }
-            Task<int> read = Task.Factory.StartNew( () => readDevice.ReadPacket( buffer, 0, 500 ) );
-            read.ContinueWith( completed => readCallback( completed ) );
+            Thread reader = new Thread( () =>
+            {
+                while ( !IsStopSignaled && IsConnected )
+                {
+                    int count = readDevice.ReadPacket( buffer, 0, 500 );
+                    readCallback( Task.FromResult( count ) );
+                }
+            } );
+            reader.IsBackground = true;
+            reader.Name = "FileChunkReader";
+            reader.Start();
+        }
+
+        private bool IsConnected
+        {
+            get
+            {
+                lock ( stateLock )
+                {
+                    return connected && !finished;
+                }
+            }
         }
 
         private void OnReadCompleted( IAsyncResult result )
@@ -144,14 +168,6 @@ namespace App
                     handler( this, new DataReceivedEventArgs( packet ) );
                 }
             }
-            lock ( stateLock )
-            {
-                if ( !connected || finished )
-                {
-                    return;
-                }
-            }
-            BeginRead();
         }
 
         /// <summary>

@@ -7,6 +7,14 @@ namespace App
     public sealed partial class PollingChannel
     {
         /// <summary>
+        /// Forgets a query whose answer was lost with the link.
+        /// </summary>
+        public void Reset()
+        {
+            Interlocked.Exchange(ref activeCount, 0L);
+        }
+
+        /// <summary>
         /// Runs the channel's query unless its previous one is still unanswered; the answer goes to
         /// the channel's handler.
         /// </summary>
@@ -53,6 +61,7 @@ namespace App
             Interlocked.Increment(ref bcz);
             foreach (PollingChannel channel in bcv)
             {
+                if (sender == bcs) channel.Reset();
                 channel.Poll();
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 
 namespace MojoCommon
 {
@@ -8,11 +10,15 @@ namespace MojoCommon
     public static class InstallPaths
     {
         /// <summary>
-        /// The folder of the running program, ending with a directory separator.
+        /// The folder of the controller's program file, ending with a directory separator
+        /// (a service host may run it from another working folder).
         /// </summary>
         public static string BaseDirectory
         {
-            get { return AppDomain.CurrentDomain.BaseDirectory; }
+            get
+            {
+                return Path.GetDirectoryName(typeof(InstallPaths).Assembly.Location) + Path.DirectorySeparatorChar;
+            }
         }
     }
 }

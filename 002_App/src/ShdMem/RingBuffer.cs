@@ -69,11 +69,6 @@ namespace ShdMem
             }
         }
 
-        public ShmClient Client
-        {
-            get { return client; }
-        }
-
         public void Write(byte[] block)
         {
             byte[] copy = new byte[BlockSize];

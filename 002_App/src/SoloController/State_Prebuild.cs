@@ -21,7 +21,7 @@ namespace SoloController
         }
 
         /// <summary>
-        /// Building starts when the pre-build is over; an aborted job ends in PartAborted.
+        /// Building starts when the pre-build is over; a job that ends before ends in PartAborted.
         /// </summary>
         public override SoloStateCode GetNextState()
         {
@@ -42,8 +42,9 @@ namespace SoloController
 
                     retVal = SoloStateCode.Error;
                 }
-                else if (Printer.IsCancelled || !Printer.IsPrinting)
+                else if (!Printer.IsPrinting)
                 {
+                    // the job ended before its build started: it was aborted
                     retVal = SoloStateCode.PartAborted;
                 }
                 else if (!Printer.IsHeating)

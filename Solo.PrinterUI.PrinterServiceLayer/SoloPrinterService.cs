@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using CommServer.SoloController;
 using SoloStateCode = Solo.PrinterUI.PrinterServiceLayer.SoloController.SoloStateCode;
 using SoloStateCodeWire = Solo.PrinterUI.PrinterServiceLayer.SoloController.SoloStateCodeWire;
@@ -22,10 +23,19 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         /// </summary>
         private const int NoPrinter = 2001;
 
+        /// <summary>
+        /// How long a reading answers repeated questions: one poll of the panel asks for the same
+        /// state, job and cartridge values many times, and each call to the controller costs tens
+        /// of milliseconds under Mono. A command forgets all readings.
+        /// </summary>
+        private static readonly TimeSpan ReadingLifetime = TimeSpan.FromMilliseconds(500);
+
         private readonly Uri baseUri;
         private readonly Binding binding;
         private readonly object syncRoot = new object();
+        private readonly object callLock = new object();
         private readonly Dictionary<string, object> watchedValues = new Dictionary<string, object>();
+        private readonly Dictionary<string, KeyValuePair<DateTime, object>> readings = new Dictionary<string, KeyValuePair<DateTime, object>>();
 
         private StatusClient statusClient;
         private BuildClient buildClient;
@@ -76,6 +86,10 @@ namespace Solo.PrinterUI.PrinterServiceLayer
                     if (buildClient == null)
                     {
                         buildClient = new BuildClient(new InstanceContext(new BuildCallback(this)), binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Build));
+                        // Mono waits for the reply of a duplex call with a WaitOne that takes at
+                        // most Int32.MaxValue milliseconds, so the longest wait it can do stands
+                        // for no limit.
+                        buildClient.InnerChannel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue);
                     }
                     return buildClient;
                 }
@@ -118,11 +132,15 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         /// </summary>
         private T Call<T>(Func<T> call, T unavailable)
         {
+            T result;
             try
             {
-                T result = call();
-                SetServicePresent(true);
-                return result;
+                // One call at a time: the polling timer and the window share the clients, and
+                // Mono's net.tcp request channel does not match replies to concurrent requests.
+                lock (callLock)
+                {
+                    result = call();
+                }
             }
             catch (FaultException)
             {
@@ -135,6 +153,46 @@ namespace Solo.PrinterUI.PrinterServiceLayer
                 SetServicePresent(false);
                 return unavailable;
             }
+            SetServicePresent(true);
+            return result;
+        }
+
+        /// <summary>
+        /// A value read from the controller less than ReadingLifetime ago, else a new reading.
+        /// </summary>
+        private T Reading<T>(string name, Func<T> read, T unavailable)
+        {
+            KeyValuePair<DateTime, object> reading;
+            lock (syncRoot)
+            {
+                if (readings.TryGetValue(name, out reading) && DateTime.UtcNow - reading.Key < ReadingLifetime)
+                {
+                    return (T)reading.Value;
+                }
+            }
+            bool succeeded = false;
+            T value = Call(() => { T result = read(); succeeded = true; return result; }, unavailable);
+            if (succeeded)
+            {
+                lock (syncRoot)
+                {
+                    readings[name] = new KeyValuePair<DateTime, object>(DateTime.UtcNow, value);
+                }
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Runs a command; what was read before it may have changed.
+        /// </summary>
+        private int Command(Func<int> command)
+        {
+            int code = Call(command, NoPrinter);
+            lock (syncRoot)
+            {
+                readings.Clear();
+            }
+            return code;
         }
 
         private void DropFaultedClients()
@@ -201,7 +259,8 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         }
 
         /// <summary>
-        /// The build notifications: each changes the printer state.
+        /// The build notifications: each changes the printer state. The change is raised on a pool
+        /// thread, so handlers that call the controller never wait inside the callback.
         /// </summary>
         [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
         internal sealed class BuildCallback : IBuildCallback
@@ -215,17 +274,17 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
             public void BuildComplete()
             {
-                service.RaisePropertyChanged("PrinterState");
+                ThreadPool.QueueUserWorkItem(state => service.RaisePropertyChanged("PrinterState"));
             }
 
             public void BuildPaused()
             {
-                service.RaisePropertyChanged("PrinterState");
+                ThreadPool.QueueUserWorkItem(state => service.RaisePropertyChanged("PrinterState"));
             }
 
             public void BuildAborted()
             {
-                service.RaisePropertyChanged("PrinterState");
+                ThreadPool.QueueUserWorkItem(state => service.RaisePropertyChanged("PrinterState"));
             }
         }
 
@@ -235,12 +294,12 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         public bool PrinterAttached()
         {
-            return Watch("PrinterAttached", Call(() => Status.IsPrinterAttached(), false));
+            return Watch("PrinterAttached", Reading("PrinterAttached", () => Status.IsPrinterAttached(), false));
         }
 
         public SoloStateCode GetPrinterState()
         {
-            return Call(() =>
+            return Reading("PrinterState", () =>
             {
                 CommServer.SoloController.SoloStateCode state = CommServer.SoloController.SoloStateCode.Disconnected;
                 Status.GetPrinterState(ref state);
@@ -289,17 +348,17 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         public int Reset()
         {
-            return Call(() => Status.Reset(), NoPrinter);
+            return Command(() => Status.Reset());
         }
 
         public int ClearError()
         {
-            return Call(() => Status.ClearError(), NoPrinter);
+            return Command(() => Status.ClearError());
         }
 
         public int RunMaintenancePurge(int material)
         {
-            return Call(() => Maintenance.MaintenancePurge(material), NoPrinter);
+            return Command(() => Maintenance.MaintenancePurge(material));
         }
 
         public string PrinterName()
@@ -338,7 +397,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         private MaterialInfo GetMaterialInfo(MaterialBay bay)
         {
-            return Call(() =>
+            return Reading("Material" + (int)bay, () =>
             {
                 MaterialInfo info = new MaterialInfo();
                 return Material.GetMaterialInfo(bay, ref info) == 0 ? info : null;
@@ -466,24 +525,24 @@ namespace Solo.PrinterUI.PrinterServiceLayer
             }
             if (precompiled)
             {
-                return Call(() => Build.ExecuteBin(compiled, false), NoPrinter);
+                return Command(() => Build.ExecuteBin(compiled, false));
             }
-            return Call(() => Build.ExecuteCMB(cmb, compiled), NoPrinter);
+            return Command(() => Build.ExecuteCMB(cmb, compiled));
         }
 
         public int Pause()
         {
-            return Call(() => Build.Pause(), NoPrinter);
+            return Command(() => Build.Pause());
         }
 
         public int Resume()
         {
-            return Call(() => Build.Resume(), NoPrinter);
+            return Command(() => Build.Resume());
         }
 
         public int Cancel()
         {
-            return Call(() => Build.AbortBuild(), NoPrinter);
+            return Command(() => Build.AbortBuild());
         }
 
         #endregion
@@ -495,7 +554,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         /// </summary>
         private JobInfo GetJobInfo()
         {
-            return Call(() =>
+            return Reading("JobInfo", () =>
             {
                 JobInfo info = new JobInfo();
                 return Status.GetJobStatus(ref info) == 0 ? info : null;
@@ -504,7 +563,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         public int CurrentLayer()
         {
-            return Call(() =>
+            return Reading("BuildInfo", () =>
             {
                 int layer = 0, toolpath = 0, vertex = 0;
                 Status.GetBuildInfo(ref layer, ref toolpath, ref vertex);

@@ -8,30 +8,23 @@ namespace App
 {
     public sealed class DeviceEndpoint : IDisposable
     {
-        private readonly Guid interfaceGuid;
         private SimulatedPrinter printer;
 
         public DeviceEndpoint(Guid interfaceGuid)
         {
-            this.interfaceGuid = interfaceGuid;
         }
 
         /// <summary>
-        /// Opens the first attached device that offers this interface.
+        /// Opens the attached printer.
         /// </summary>
         public bool Open()
         {
-            printer = SimulatedPrinter.Find(interfaceGuid);
+            printer = SimulatedPrinter.Find();
             if (printer != null)
             {
                 printer.Connect();
             }
             return printer != null;
-        }
-
-        public void Close()
-        {
-            printer = null;
         }
 
         /// <summary>
@@ -86,7 +79,7 @@ namespace App
 
         public void Dispose()
         {
-            Close();
+            printer = null;
         }
 
         private SimulatedPrinter Device

@@ -7,13 +7,11 @@ namespace App
 {
     public sealed class DeviceNotifier : IDisposable
     {
-        private readonly Guid interfaceGuid;
         private SimulatedPrinter printer;
 
         public DeviceNotifier(Guid interfaceGuid)
         {
-            this.interfaceGuid = interfaceGuid;
-            printer = SimulatedPrinter.Find(interfaceGuid);
+            printer = SimulatedPrinter.Find();
             if (printer != null)
             {
                 printer.StateChanged += OnPrinterStateChanged;

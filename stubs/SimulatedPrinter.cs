@@ -35,7 +35,6 @@ namespace App
         private readonly ChannelTable<VLIW.VLIWstruct> vliw = new ChannelTable<VLIW.VLIWstruct>();
         private readonly ChannelTable<VLCW.VLCWstruct> vlcw = new ChannelTable<VLCW.VLCWstruct>();
         private readonly ChannelTable<VLIW.VLIWshort> record = new ChannelTable<VLIW.VLIWshort>();
-        private readonly Dictionary<int, uint> edicts = new Dictionary<int, uint>();
         private readonly Dictionary<uint, byte[]> toolpaths = new Dictionary<uint, byte[]>();
         private readonly Dictionary<uint, byte[]> flash = new Dictionary<uint, byte[]>();
         private readonly Dictionary<uint, uint> flashLoads = new Dictionary<uint, uint>();
@@ -48,7 +47,6 @@ namespace App
 
         private byte[] bulkIn = new byte[0];
         private byte[] bulkOut;
-        private int runState = (int)FileChunkReader.ControllerState.Idle;
         private bool ledOn;
         private bool[] filamentSensors = new bool[] { true, true };
         private uint serialNumber;
@@ -63,7 +61,6 @@ namespace App
         private bool paused;
         private double buildSeconds;
         private uint sequence;
-        private uint statusBitsL;
         private int layerTicks;
         private bool faulted;
         private DateTime lastTick = DateTime.UtcNow;
@@ -94,16 +91,15 @@ namespace App
                 while (packetsIn.TryTake(out stale))
                 {
                 }
-                runState = runningRecord >= 0 ? runState : (int)FileChunkReader.ControllerState.Idle;
                 QueueEngineStatus(0);
                 QueueEngineStatus(1);
             }
         }
 
         /// <summary>
-        /// The attached printer offering the interface, or null when none is attached.
+        /// The attached printer, or null when none is attached.
         /// </summary>
-        public static SimulatedPrinter Find(Guid interfaceGuid)
+        public static SimulatedPrinter Find()
         {
             lock (instanceLock)
             {
@@ -202,41 +198,14 @@ namespace App
             {
                 case OpCode.eSetEdict:
                     if (wparm >= vliw.Count) return ErrorCode.eIndexOutOfBounds;
-                    edicts[(int)wparm] = lparm;
                     vliw.SetValue((int)wparm, new ChannelValue(lparm, vliw.GetFieldType((int)wparm)));
-                    break;
-                case OpCode.eSetNEdict:
-                    for (int i = 0; i < (int)wparm && 4 + 2 * i + 1 < 16; ++i)
-                    {
-                        int index = (int)command[4 + 2 * i];
-                        if (index >= vliw.Count) return ErrorCode.eIndexOutOfBounds;
-                        edicts[index] = command[5 + 2 * i];
-                        vliw.SetValue(index, new ChannelValue(command[5 + 2 * i], vliw.GetFieldType(index)));
-                    }
                     break;
                 case OpCode.eClearEdict:
                     if (wparm >= vliw.Count) return ErrorCode.eIndexOutOfBounds;
-                    edicts.Remove((int)wparm);
                     vliw.SetValue((int)wparm, vliw.GetFieldType((int)wparm) == typeof(uint) ? 1u : 0u);
                     break;
-                case OpCode.eResetEdict:
-                    foreach (int index in edicts.Keys) vliw.SetValue(index, vliw.GetFieldType(index) == typeof(uint) ? 1u : 0u);
-                    edicts.Clear();
-                    break;
-                case OpCode.eGetEdict:
-                    data[0] = (uint)edicts.Count;
-                    if (edicts.ContainsKey((int)wparm)) { data[1] = wparm; data[2] = edicts[(int)wparm]; }
-                    break;
-                case OpCode.eSetLatch:
-                    // wparm 1 closes the latch
-                    vliw.SetValue(vliw.IndexOf("RS20736"), wparm != 0 ? 0u : 1u);
-                    break;
                 case OpCode.eSetChamberLed:
-                case OpCode.eSetLed:
                     ledOn = wparm != 0;
-                    break;
-                case OpCode.eGetLed:
-                    data[0] = ledOn ? 1u : 0u;
                     break;
                 case OpCode.eSetFilamentSensor:
                     if (wparm > 1) return ErrorCode.eInvalidArgument;
@@ -256,16 +225,11 @@ namespace App
                         QueueEvent(EventCode.eFindZHomeEvent, 0, Bits(travelled), Bits(travelled), Bits(TickMs / 1000f), Bits(TickMs / 1000f));
                     }
                     break;
-                case OpCode.eCalibrate:
                 case OpCode.eCalibrateXYZTipOffsets:
                 case OpCode.eConditionerCalibrateToggle:
                     QueueCalibrationEvent();
                     break;
-                case OpCode.eGetXYZTipOffsets:
-                    data[0] = Bits(tipOffsets[0]); data[1] = Bits(tipOffsets[1]); data[2] = Bits(tipOffsets[2]);
-                    break;
                 case OpCode.eSetXYZTipOffsets:
-                case OpCode.eSaveCalibrateXYZTipOffsets:
                     tipOffsets = new float[] { Float(wparm), Float(lparm), Float(command[5]) };
                     break;
                 case OpCode.eRunPOST:
@@ -299,9 +263,6 @@ namespace App
                 case OpCode.eSetConditionDataCaptureInterval:
                     captureInterval = wparm;
                     break;
-                case OpCode.eGetConditionDataCaptureInterval:
-                    data[0] = captureInterval;
-                    break;
                 case OpCode.eTraceControl:
                     traceMask = lparm != 0 ? traceMask | (1u << (int)wparm) : traceMask & ~(1u << (int)wparm);
                     data[0] = traceMask;
@@ -311,10 +272,6 @@ namespace App
                     {
                         QueueEvent(EventCode.eVersionInfoEvent, 0, 0, Bits(firmwareVersion), LoadsOf(FlashRegion.eHeadPic), LoadsOf(FlashRegion.eHanPic),
                             LoadsOf(FlashRegion.eFPGAImage), Bits(0f), Bits((float)(DateTime.UtcNow - poweredOn).TotalSeconds), Bits(0f));
-                    }
-                    else if (wparm == (uint)EventCode.eModelEngineStatusUpdate || wparm == (uint)EventCode.eSupportEngineStatusUpdate)
-                    {
-                        QueueEngineStatus(wparm == (uint)EventCode.eModelEngineStatusUpdate ? 0 : 1);
                     }
                     else if (wparm >= (uint)EventCode.eFirstEvent && wparm <= (uint)EventCode.eLastEvent)
                     {
@@ -331,10 +288,6 @@ namespace App
                     {
                         return ErrorCode.eInvalidArgument;
                     }
-                    break;
-                case OpCode.eVerifyEngines:
-                    QueueEngineStatus(0);
-                    QueueEngineStatus(1);
                     break;
                 case OpCode.eReadMaterialEeprom:
                     if (wparm > 1 || lparm > EepromSize) return ErrorCode.eInvalidArgument;
@@ -373,17 +326,9 @@ namespace App
                     if (!flash.ContainsKey(wparm)) return ErrorCode.eFlashError;
                     flashLoads[wparm] = LoadsOf((FlashRegion)wparm) + 1;
                     break;
-                case OpCode.eGetFlashMemory:
-                    readsData = true;
-                    bulkIn = flash.ContainsKey(wparm) ? flash[wparm] : new byte[0];
-                    break;
                 case OpCode.eDeleteToolpath:
                     if (runningRecord >= 0 && runningToolpath == wparm) return ErrorCode.eAgain;
                     toolpaths.Remove(wparm);
-                    break;
-                case OpCode.eResetToolpathMemory:
-                    if (runningRecord >= 0) return ErrorCode.eAgain;
-                    toolpaths.Clear();
                     break;
                 case OpCode.eAllocateToolpathSectors:
                     toolpaths[wparm] = new byte[lparm];
@@ -399,39 +344,22 @@ namespace App
                     runningRecord = 0;
                     layerTicks = 0;
                     paused = false;
-                    runState = (int)FileChunkReader.ControllerState.Running;
-                    break;
-                case OpCode.eGetToolpathStatus:
-                    data[0] = runningRecord >= 0 ? runningToolpath : 0;
-                    data[1] = (uint)Math.Max(runningRecord, 0);
-                    data[2] = (uint)runState;
                     break;
                 case OpCode.ePause:
-                    if (runningRecord >= 0) { paused = true; runState = (int)FileChunkReader.ControllerState.Paused; }
+                    if (runningRecord >= 0) paused = true;
                     break;
                 case OpCode.eContinue:
-                    if (runningRecord >= 0) { paused = false; runState = (int)FileChunkReader.ControllerState.Running; }
+                    if (runningRecord >= 0) paused = false;
                     break;
                 case OpCode.eAbort:
                     if (runningRecord >= 0)
                     {
                         runningRecord = -1;
-                        runState = (int)FileChunkReader.ControllerState.Aborted;
                         QueueEvent(EventCode.eToolpathComplete, 0, runningToolpath, (uint)ErrorCode.eKilled);
                     }
                     break;
                 case OpCode.eClearStatusBit:
                     faulted = false;
-                    statusBitsL &= ~wparm;
-                    break;
-                case OpCode.eSetStatusBit:
-                    statusBitsL |= wparm;
-                    break;
-                case OpCode.eReset:
-                    faulted = false;
-                    runningRecord = -1;
-                    paused = false;
-                    runState = (int)FileChunkReader.ControllerState.Idle;
                     break;
                 default:
                     // Commands without an effect on the simulated state are accepted as they come.
@@ -504,7 +432,6 @@ namespace App
             {
                 uint finished = runningToolpath;
                 runningRecord = -1;
-                runState = (int)FileChunkReader.ControllerState.Stopped;
                 QueueEvent(EventCode.eEmbeddedTaskComplete, 0, finished);
                 QueueEvent(EventCode.eToolpathComplete, 0, finished, (uint)ErrorCode.eSuccess);
             }
@@ -516,15 +443,14 @@ namespace App
         private void UpdateStatus()
         {
             SetStatus("UNINITIALISED", 0u);
-            // door (0x800) and cover (0x400) closed
-            SetStatus("CONTROLREQ", 0x800u | 0x400u);
             // An on/off output is driven (on, closed) while its channel is 0.
+            // door (0x800) and cover (0x400) closed, 0x1000 vacuum pump running
+            SetStatus("CONTROLREQ", 0x800u | 0x400u | (IsDriven("RS20902") ? 0x1000u : 0u));
             int latch = IsDriven("RS20736") ? 140 : 0;
             // 0x400 faulted, 0x1000000 chamber light on
             SetStatus("EPID", latch | (faulted ? 0x400 : 0) | (ledOn ? 0x1000000 : 0));
             // 0x1 busy running a toolpath, 0x4 paused, 0x100/0x200 part/support engine ready
             SetStatus("SOFTWARE_STATUS_BMP", (runningRecord >= 0 ? 0x1u : 0u) | (paused ? 0x4u : 0u) | 0x100u | 0x200u);
-            SetStatus("SOFTWARE_STATUS_BMP_L", statusBitsL);
             // The fan words carry the fan channels as sent: bit 0 clear = running.
             SetStatus("TABFL", (uint)vliw.GetValue("RS20803") & 1u);
             SetStatus("TABCC", (uint)vliw.GetValue("RS20836") & 1u);

@@ -23,15 +23,23 @@ namespace SoloController.Tests
 
         public IStatus Status { get; private set; }
 
+        /// <summary>
+        /// Every call of a test client ends within 20 s.
+        /// </summary>
+        private static NetTcpBinding Binding()
+        {
+            TimeSpan limit = TimeSpan.FromSeconds(20);
+            return new NetTcpBinding(SecurityMode.None) { OpenTimeout = limit, SendTimeout = limit, ReceiveTimeout = TimeSpan.FromMinutes(10), CloseTimeout = limit };
+        }
+
         public T Client<T>(string endpoint)
         {
-            return new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress(Controller.Endpoint(endpoint))).CreateChannel();
+            return new ChannelFactory<T>(Binding(), new EndpointAddress(Controller.Endpoint(endpoint))).CreateChannel();
         }
 
         public T Duplex<T>(object callback, string endpoint)
         {
-            return new DuplexChannelFactory<T>(new InstanceContext(callback), new NetTcpBinding(SecurityMode.None),
-                                               new EndpointAddress(Controller.Endpoint(endpoint))).CreateChannel();
+            return new DuplexChannelFactory<T>(new InstanceContext(callback), Binding(), new EndpointAddress(Controller.Endpoint(endpoint))).CreateChannel();
         }
 
         public SoloStateCode State()
@@ -43,7 +51,8 @@ namespace SoloController.Tests
 
         public static bool WaitFor(Func<bool> condition, int timeoutMs)
         {
-            for (int waited = 0; waited < timeoutMs; waited += 100)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < timeoutMs)
             {
                 if (condition()) return true;
                 Thread.Sleep(100);

@@ -74,5 +74,38 @@ namespace SoloController.Tests
                 Assert.True(controller.Stop(), "the controller did not stop on SIGTERM");
             }
         }
+
+        private sealed class NoCallbacks : IBuildCallback
+        {
+            public void BuildComplete() { }
+            public void BuildPaused() { }
+            public void BuildAborted() { }
+        }
+
+        [Fact]
+        public void WithoutAPrinterTheControllerStaysDisconnectedAndRefusesAJob()
+        {
+            var settings = new System.Collections.Generic.Dictionary<string, string> { { "SimulatedPrinterAttached", "false" } };
+            using (var controller = new ControllerProcess(settings))
+            {
+                var binding = new NetTcpBinding(SecurityMode.None);
+                IStatus status = new ChannelFactory<IStatus>(binding, new EndpointAddress(controller.Endpoint("SoloStatus"))).CreateChannel();
+                Thread.Sleep(1000);
+
+                SoloStateCode state = SoloStateCode.Idle;
+                status.GetPrinterState(ref state);
+                Assert.Equal(SoloStateCode.Disconnected, state);
+                Assert.False(status.IsPrinterAttached());
+                Assert.Equal(string.Empty, status.PrinterSerialNumber());
+                Assert.Equal(SoloCommon.MachineGender.UnknownGender.ToString(), status.PrinterGenderName());
+
+                IBuild build = new DuplexChannelFactory<IBuild>(new InstanceContext(new NoCallbacks()), binding,
+                                                               new EndpointAddress(controller.Endpoint("SoloBuild"))).CreateChannel();
+                ((IContextChannel)build).OperationTimeout = TimeSpan.FromSeconds(30);
+                Assert.Equal((int)SoloErrorCode.NoPrinter, build.ExecuteCMB("none.cmb", string.Empty));
+                ((IClientChannel)build).Abort();
+                ((IClientChannel)status).Abort();
+            }
+        }
     }
 }

@@ -127,7 +127,7 @@ namespace App
     }
 
     /// <summary>
-    /// One channel's value with its type; casts convert it by value to uint, int, float or double.
+    /// One channel's value with its type; casts convert it by value to uint, int or float.
     /// </summary>
     public struct ChannelValue
     {
@@ -146,17 +146,9 @@ namespace App
             {
                 return new ChannelValue(BitConverter.ToUInt32(BitConverter.GetBytes((float)value), 0), typeof(float));
             }
-            if (value is double)
-            {
-                return From((float)(double)value);
-            }
             if (value is int)
             {
                 return new ChannelValue(unchecked((uint)(int)value), typeof(int));
-            }
-            if (value is bool)
-            {
-                return new ChannelValue((bool)value ? 1u : 0u, typeof(uint));
             }
             return new ChannelValue(Convert.ToUInt32(value), typeof(uint));
         }
@@ -185,21 +177,11 @@ namespace App
             return value.bits;
         }
 
-        public static explicit operator double(ChannelValue value)
-        {
-            return (float)value;
-        }
-
         public object ToObject()
         {
             if (type == typeof(float)) return AsFloat;
             if (type == typeof(int)) return unchecked((int)bits);
             return bits;
-        }
-
-        public override string ToString()
-        {
-            return ToObject().ToString();
         }
     }
 }

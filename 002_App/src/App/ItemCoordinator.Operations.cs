@@ -133,6 +133,11 @@ namespace App
 				}
 
 				this.m_pauseRequested = false;
+
+				// A new job starts from clean parts, so nothing of the last job (an abort) shows.
+				this.m_compileItem.Stop();
+				this.m_buildItem.Stop();
+				this.m_preBuildItem.Stop();
 				this.m_completeAndBuildItem.TargetPath = path;
 				return this.StartItem( this.m_completeAndBuildItem, callback );
 			}
@@ -148,6 +153,9 @@ namespace App
 				}
 
 				this.m_pauseRequested = false;
+				this.m_completeAndBuildItem.Stop();
+				this.m_buildItem.Stop();
+				this.m_preBuildItem.Stop();
 				this.m_buildItem.TargetName = path;
 				this.m_buildItem.IsRebuilt = reserved;
 				this.m_buildItem.IsVerbose = verbose;
@@ -299,7 +307,7 @@ namespace App
 
 		public double GetPreBuildProgress()
 		{
-			return this.m_preBuildItem.CanStop ? 100.0 : ( this.m_preBuildItem.CanStart ? 50.0 : 0.0 );
+			return this.m_preBuildItem.Progress;
 		}
 
 		public void RefreshStatus()
@@ -346,6 +354,14 @@ namespace App
 				foreach ( ControllerBase item in this.Items )
 				{
 					item.Dispose();
+				}
+
+				foreach ( IDisposable watcher in new IDisposable[] { this.m_readinessWatcher, this.m_dispatchWatcher, this.m_validationWatcher, this.m_executionWatcher,
+				                                                     this.m_retryWatcher, this.m_timeoutProgressWatcher, this.m_cancelProgressWatcher, this.m_progressWatcher,
+				                                                     this.m_resultProgressWatcher, this.m_errorProgressWatcher, this.m_boolWatcher, this.m_cancelWatcher,
+				                                                     this.m_toggleWatcher } )
+				{
+					watcher.Dispose();
 				}
 			}
 		}
@@ -404,7 +420,24 @@ namespace App
 		int IPrinterController.Calibrate( string profile, bool apply, Action callback ) { return this.LoadFlash( profile, apply, callback ); }
 		void IPrinterController.Pause( Action callback ) { this.PauseBuild( callback ); }
 		void IPrinterController.Resume( Action callback ) { this.IsCancelled = true; this.m_cancelWatcher.Subscribe( callback ); }
-		void IPrinterController.Cancel( Action callback ) { this.StopSimulationAndMachine( false, callback ); }
+		/// <summary>
+		/// Stops the running job, then puts every failed or aborted item back into its first state:
+		/// the states call this once they have taken the error, so it does not show again.
+		/// </summary>
+		void IPrinterController.Cancel( Action callback )
+		{
+			this.StopSimulationAndMachine( false, callback );
+			lock ( this.m_LockObject )
+			{
+				foreach ( ControllerBase item in this.Items )
+				{
+					if ( item.CanPause || item.CanResume )
+					{
+						item.Stop();
+					}
+				}
+			}
+		}
 		void IPrinterController.PurgeModel( Action callback ) { this.MaintenancePurge( MaterialCode.eModel, callback ); }
 		void IPrinterController.PurgeSupport( Action callback ) { this.MaintenancePurge( MaterialCode.eSupport, callback ); }
 		FanState IPrinterController.CoolingFanState { get { return this.RetryStatus; } set { this.RetryStatus = value; } }

@@ -7,8 +7,8 @@ namespace App
 {
     // The stepping halves of the work items. Each item's Refresh is called once per status refresh
     // (every 250 ms); a toolpath is run through the machine settings' mailbox: the item writes the
-    // file, sets ProgramName and ProgramNameSet, and the session's worker runs it and answers with
-    // Stopped (done) or Aborted with LastError (failed).
+    // file, sets ProgramName and then Dirty, and the session's worker runs it and answers with
+    // IsReady (done) or Aborted with LastError (failed or stopped by Stopped).
 
     internal static class ToolpathMailbox
     {
@@ -155,8 +155,8 @@ namespace App
     }
 
     /// <summary>
-    /// Stands for the compiler worker: the CMB is read and checked; its toolpath is the CMB itself,
-    /// which the printer runs.
+    /// Runs the compile step (WorkDelegate) on the phase's input (PhaseName) and keeps its output
+    /// (ResolvedPhaseName).
     /// </summary>
     public sealed class SVICWorker
     {
@@ -524,6 +524,20 @@ namespace App
         private FindHomeItem findHomeItem_;
         private FindZHomeItem findZHomeItem_;
 
+        /// <summary>
+        /// The share of the pre-build done, in percent: each of the two homings is half of it.
+        /// </summary>
+        internal double Progress
+        {
+            get
+            {
+                lock (SyncLock)
+                {
+                    return overallState == PreBuildItemState.Complete ? 100.0 : (homingComplete ? 50.0 : 0.0) + (zHomingComplete ? 50.0 : 0.0);
+                }
+            }
+        }
+
         internal void SetParts(FindHomeItem findHomeItem, FindZHomeItem findZHomeItem)
         {
             findHomeItem_ = findHomeItem;
@@ -685,6 +699,15 @@ namespace App
         public override void Initialize()
         {
             lock (SyncLock) { m_currentPOSTItemState = POSTItemState.Disconnected; replied_ = false; LastError = SoloErrorCode.Success; }
+        }
+
+        /// <summary>
+        /// The item takes a change of IsActive only in its first state, so it is reset first.
+        /// </summary>
+        public override void Stop()
+        {
+            Initialize();
+            IsActive = false;
         }
 
         private void OnReply(MessageBuffer reply)

@@ -304,7 +304,7 @@ namespace App
             }
             if (machineSettings.CalibrationDone)
             {
-                ((MachineConfig)machineSettings).CalibrationDone = false;
+                machineSettings.CalibrationDone = false;
                 deviceConfig.Command(OpCode.eSetConditionDataCaptureInterval, null, machineSettings.Revision);
             }
             if (machineSettings.Tuned)

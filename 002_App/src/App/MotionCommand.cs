@@ -163,7 +163,7 @@ namespace App
                                                         );
                     }
                     zStart2_ = value;
-                    mode_ = SoloController.MotionAxes.eXYAxes;
+                    mode_ = SoloController.MotionAxes.eZAxis;
                 }
             }
         }

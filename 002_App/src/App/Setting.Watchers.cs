@@ -69,6 +69,12 @@ namespace App
         {
             lock (SyncLock) { queryPending = false; }
         }
+
+        protected override void DisposeCore(bool disposing)
+        {
+            if (disposing) queryTimer.Dispose();
+            base.DisposeCore(disposing);
+        }
     }
 
     public sealed partial class TimedSpeedWatcher
@@ -86,6 +92,12 @@ namespace App
         private void OnQueryTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             lock (SyncLock) { queryPending = false; }
+        }
+
+        protected override void DisposeCore(bool disposing)
+        {
+            if (disposing) queryTimer.Dispose();
+            base.DisposeCore(disposing);
         }
     }
 

@@ -51,7 +51,6 @@ namespace App {
         }
 
         private void StartReload() {
-            System.Threading.ThreadPool.SetMinThreads(64, 64); // TEMPDBG
             reloadTimer = new Timer(state => { try { Refresh(); } catch (Exception ex) { Log.Write(Log.Category.eWarning, ex.ToString()); } }, null, 250, 250);
         }
 
@@ -65,8 +64,11 @@ namespace App {
         float IMachineState.PartTemperature { get { return Voltage; } }
         float IMachineState.SupportTemperature { get { return Current; } }
         float IMachineState.OvenTemperature { get { return Temperature; } }
-        bool IMachineState.IsIdle { get { return !IsBusy; } }
-        float IMachineState.TrayTemperature { get { return Temperature; } }
+        /// <summary>
+        /// Idle is ready: nothing runs and no fault is pending.
+        /// </summary>
+        bool IMachineState.IsIdle { get { return !IsBusy && !IsFaulted; } }
+        float IMachineState.TrayTemperature { get { throw new NotSupportedException(); } }
 
         public bool IsBusy { get { return (PrimaryStatus & 0x1) != 0; } }
         public bool IsPartReady { get { return (PrimaryStatus & 0x100) != 0; } }

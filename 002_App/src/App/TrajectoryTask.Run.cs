@@ -7,7 +7,8 @@ namespace App
     /// <summary>
     /// Streams one toolpath file to the printer and runs it: DeleteLUT (drop the old copy),
     /// ReadFileTP, AllocTP, LoadTP (sector by sector), RunTP; Complete when the printer reports
-    /// the toolpath complete. Each step waits at most 5 s for the printer's answer.
+    /// the toolpath complete. Each step waits 5 s for the printer's answer; the second wait that
+    /// runs out fails the task.
     /// </summary>
     public sealed partial class TrajectoryTask
     {
@@ -181,7 +182,7 @@ namespace App
         }
 
         /// <summary>
-        /// A step got no answer in time.
+        /// A step got no answer in time: it waits again while retries are left.
         /// </summary>
         private void bfb(object sender, System.Timers.ElapsedEventArgs e)
         {
@@ -189,6 +190,7 @@ namespace App
             {
                 --bdv;
                 bfb();
+                if (!bec) beo.Start();
             }
         }
 

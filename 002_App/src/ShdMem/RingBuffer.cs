@@ -34,12 +34,10 @@ namespace ShdMem
         private static long written;
         private static int capacity = 1;
 
-        private readonly ShmClient client;
         private long readPosition;
 
         public RingBuffer(int slotCount, ShmClient client)
         {
-            this.client = client;
             lock (segmentLock)
             {
                 if (slotCount > capacity)

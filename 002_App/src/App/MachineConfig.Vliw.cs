@@ -20,7 +20,6 @@ namespace App
         private double xOffset;
         private double yOffset;
         private double zOffset;
-        private bool purgeRequested;
         private IUploadCommands uploads;
 
         /// <summary>
@@ -221,13 +220,16 @@ namespace App
             lock (this.syncRoot) { this.dataSink = state; }
         }
 
+        /// <summary>
+        /// After a stop the printer's status is cleared before it goes on (FlagThree), as after a
+        /// reset.
+        /// </summary>
         public bool StartPurge(bool force)
         {
             lock (this.syncRoot)
             {
-                bool started = !this.purgeRequested || force;
-                this.purgeRequested = true;
-                return started;
+                this.flagThree = true;
+                return true;
             }
         }
 

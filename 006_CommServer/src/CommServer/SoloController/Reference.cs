@@ -262,9 +262,6 @@ namespace CommServer.SoloController {
         
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/FlashLoadComplete")]
         void FlashLoadComplete();
-        
-        [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="http://tempuri.org/IDebug/POSTOperationComplete")]
-        void POSTOperationComplete();
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -12,9 +12,6 @@ namespace Solo.PrinterUI.PrinterServiceLayer
     /// </summary>
     internal static class ControllerEndpoints
     {
-        internal const string BaseAddressKey = "ControllerBaseAddress";
-        private const string DefaultBaseAddress = "net.tcp://localhost:53740/";
-
         internal const string Status = "SoloStatus";
         internal const string Build = "SoloBuild";
         internal const string Command = "SoloCommand";
@@ -22,13 +19,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         internal static string ConfiguredBaseAddress()
         {
-            string baseAddress = ConfigurationManager.AppSettings[BaseAddressKey];
-            return string.IsNullOrEmpty(baseAddress) ? DefaultBaseAddress : baseAddress;
-        }
-
-        internal static Uri BaseUri(string baseAddress)
-        {
-            return new Uri(baseAddress.EndsWith("/") ? baseAddress : baseAddress + "/");
+            return ConfigurationManager.AppSettings["ControllerBaseAddress"];
         }
 
         internal static Binding CreateBinding(Uri baseUri)

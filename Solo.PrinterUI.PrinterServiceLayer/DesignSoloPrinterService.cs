@@ -7,22 +7,16 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 {
     /// <summary>
     /// The printer service the control panel uses in design mode: an attached, idle printer with
-    /// two full engines and no controller behind it. Print, Pause, Resume and Cancel change its
-    /// state as the controller would; nothing else happens.
+    /// two full engines and no controller behind it. Commands are accepted and change nothing.
     /// </summary>
     public class DesignSoloPrinterService : ISoloPrinterService
     {
         private const double EngineVolume = 30.0;
 
-        private SoloStateCode state = SoloStateCode.Ready;
-        private string jobName;
-        private DateTime jobStart = DateTime.MinValue;
-        private DateTime jobEnd = DateTime.MinValue;
-
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
 
         public bool PrinterAttached() { return true; }
-        public SoloStateCode GetPrinterState() { return state; }
+        public SoloStateCode GetPrinterState() { return SoloStateCode.Ready; }
         public int GetPrinterFaultCode() { return 0; }
         public int GetPrinterPauseCode() { return 0; }
         public int GetSWErrorCode() { return 0; }
@@ -60,54 +54,16 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         public string GetPartMaterialName() { return "Part"; }
         public string GetSupportMaterialName() { return "Support"; }
 
-        public void SetCMBFilePath(string cmbFilePath, string compiledFolderPath)
-        {
-            jobName = string.IsNullOrEmpty(cmbFilePath) ? null : System.IO.Path.GetFileNameWithoutExtension(cmbFilePath);
-        }
-
+        public void SetCMBFilePath(string cmbFilePath, string compiledFolderPath) { }
         public void SetRunPrecompiledCMB(bool runPrecompiledCMB) { }
-
-        public int Print()
-        {
-            if (state != SoloStateCode.Ready)
-            {
-                return 2004;
-            }
-            jobStart = DateTime.Now;
-            jobEnd = DateTime.MinValue;
-            return ChangeState(SoloStateCode.Building);
-        }
-
-        public int Pause()
-        {
-            return state == SoloStateCode.Building ? ChangeState(SoloStateCode.Paused) : 0;
-        }
-
-        public int Resume()
-        {
-            return state == SoloStateCode.Paused ? ChangeState(SoloStateCode.Building) : 0;
-        }
-
-        public int Cancel()
-        {
-            if (state == SoloStateCode.Building || state == SoloStateCode.Paused)
-            {
-                jobEnd = DateTime.Now;
-                return ChangeState(SoloStateCode.Aborted);
-            }
-            return 0;
-        }
-
-        private int ChangeState(SoloStateCode newState)
-        {
-            state = newState;
-            PropertyChanged(this, new PropertyChangedEventArgs("PrinterState"));
-            return 0;
-        }
+        public int Print() { return 0; }
+        public int Pause() { return 0; }
+        public int Resume() { return 0; }
+        public int Cancel() { return 0; }
 
         public int CurrentLayer() { return 0; }
         public int TotalLayers() { return 0; }
-        public string JobName() { return jobName; }
+        public string JobName() { return null; }
         public string JobOwner() { return null; }
         public string PartMaterialName() { return GetPartMaterialName(); }
         public string SupportMaterialName() { return GetSupportMaterialName(); }
@@ -116,8 +72,8 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         public double EstimatedSupportVolume() { return 0.0; }
         public double PartMaterialUsed() { return 0.0; }
         public double SupportMaterialUsed() { return 0.0; }
-        public TimeSpan JobBuildingDuration() { return jobStart == DateTime.MinValue ? TimeSpan.Zero : (jobEnd == DateTime.MinValue ? DateTime.Now : jobEnd) - jobStart; }
-        public DateTime JobStartTime() { return jobStart; }
-        public DateTime JobEndTime() { return jobEnd; }
+        public TimeSpan JobBuildingDuration() { return TimeSpan.Zero; }
+        public DateTime JobStartTime() { return DateTime.MinValue; }
+        public DateTime JobEndTime() { return DateTime.MinValue; }
     }
 }

@@ -6,7 +6,6 @@ using System.ServiceModel.Channels;
 using System.Threading;
 using CommServer.SoloController;
 using SoloStateCode = Solo.PrinterUI.PrinterServiceLayer.SoloController.SoloStateCode;
-using SoloStateCodeWire = Solo.PrinterUI.PrinterServiceLayer.SoloController.SoloStateCodeWire;
 
 namespace Solo.PrinterUI.PrinterServiceLayer
 {
@@ -33,7 +32,6 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         private readonly Uri baseUri;
         private readonly Binding binding;
         private readonly object syncRoot = new object();
-        private readonly object callLock = new object();
         private readonly Dictionary<string, object> watchedValues = new Dictionary<string, object>();
         private readonly Dictionary<string, KeyValuePair<DateTime, object>> readings = new Dictionary<string, KeyValuePair<DateTime, object>>();
 
@@ -54,7 +52,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
 
         public SoloPrinterService(string controllerBaseAddress)
         {
-            baseUri = ControllerEndpoints.BaseUri(controllerBaseAddress);
+            baseUri = new Uri(controllerBaseAddress);
             binding = ControllerEndpoints.CreateBinding(baseUri);
         }
 
@@ -66,14 +64,11 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         {
             get
             {
-                lock (syncRoot)
+                if (statusClient == null)
                 {
-                    if (statusClient == null)
-                    {
-                        statusClient = new StatusClient(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Status));
-                    }
-                    return statusClient;
+                    statusClient = new StatusClient(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Status));
                 }
+                return statusClient;
             }
         }
 
@@ -81,18 +76,15 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         {
             get
             {
-                lock (syncRoot)
+                if (buildClient == null)
                 {
-                    if (buildClient == null)
-                    {
-                        buildClient = new BuildClient(new InstanceContext(new BuildCallback(this)), binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Build));
-                        // Mono waits for the reply of a duplex call with a WaitOne that takes at
-                        // most Int32.MaxValue milliseconds, so the longest wait it can do stands
-                        // for no limit.
-                        buildClient.InnerChannel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue);
-                    }
-                    return buildClient;
+                    buildClient = new BuildClient(new InstanceContext(new BuildCallback(this)), binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Build));
+                    // Mono waits for the reply of a duplex call with a WaitOne that takes at
+                    // most Int32.MaxValue milliseconds, so the longest wait it can do stands
+                    // for no limit.
+                    buildClient.InnerChannel.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue);
                 }
+                return buildClient;
             }
         }
 
@@ -100,14 +92,11 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         {
             get
             {
-                lock (syncRoot)
+                if (materialClient == null)
                 {
-                    if (materialClient == null)
-                    {
-                        materialClient = new MaterialClient(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Material));
-                    }
-                    return materialClient;
+                    materialClient = new MaterialClient(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Material));
                 }
+                return materialClient;
             }
         }
 
@@ -115,14 +104,11 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         {
             get
             {
-                lock (syncRoot)
+                if (maintenanceChannel == null)
                 {
-                    if (maintenanceChannel == null)
-                    {
-                        maintenanceChannel = ChannelFactory<IMaintenanceCommand>.CreateChannel(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Command));
-                    }
-                    return maintenanceChannel;
+                    maintenanceChannel = ChannelFactory<IMaintenanceCommand>.CreateChannel(binding, ControllerEndpoints.Address(baseUri, ControllerEndpoints.Command));
                 }
+                return maintenanceChannel;
             }
         }
 
@@ -137,7 +123,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
             {
                 // One call at a time: the polling timer and the window share the clients, and
                 // Mono's net.tcp request channel does not match replies to concurrent requests.
-                lock (callLock)
+                lock (syncRoot)
                 {
                     result = call();
                 }
@@ -303,7 +289,7 @@ namespace Solo.PrinterUI.PrinterServiceLayer
             {
                 CommServer.SoloController.SoloStateCode state = CommServer.SoloController.SoloStateCode.Disconnected;
                 Status.GetPrinterState(ref state);
-                return SoloStateCodeWire.FromWireName(state.ToString());
+                return (SoloStateCode)state;
             }, SoloStateCode.Disconnected);
         }
 
@@ -495,11 +481,8 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         /// </summary>
         public void SetCMBFilePath(string cmbFilePath, string compiledFolderPath)
         {
-            lock (syncRoot)
-            {
-                this.cmbFilePath = cmbFilePath;
-                this.compiledFolderPath = compiledFolderPath;
-            }
+            this.cmbFilePath = cmbFilePath;
+            this.compiledFolderPath = compiledFolderPath;
         }
 
         /// <summary>
@@ -507,27 +490,16 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         /// </summary>
         public void SetRunPrecompiledCMB(bool runPrecompiledCMB)
         {
-            lock (syncRoot)
-            {
-                this.runPrecompiledCMB = runPrecompiledCMB;
-            }
+            this.runPrecompiledCMB = runPrecompiledCMB;
         }
 
         public int Print()
         {
-            string cmb, compiled;
-            bool precompiled;
-            lock (syncRoot)
+            if (runPrecompiledCMB)
             {
-                cmb = cmbFilePath;
-                compiled = compiledFolderPath;
-                precompiled = runPrecompiledCMB;
+                return Command(() => Build.ExecuteBin(compiledFolderPath, false));
             }
-            if (precompiled)
-            {
-                return Command(() => Build.ExecuteBin(compiled, false));
-            }
-            return Command(() => Build.ExecuteCMB(cmb, compiled));
+            return Command(() => Build.ExecuteCMB(cmbFilePath, compiledFolderPath));
         }
 
         public int Pause()

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.Serialization;
 
 namespace Solo.PrinterUI.PrinterServiceLayer.SoloController
@@ -28,32 +25,5 @@ namespace Solo.PrinterUI.PrinterServiceLayer.SoloController
         [EnumMember(Value = "Error")] NonFatalFault = 13,
         [EnumMember] Updating = 14,
         [EnumMember] Maintenance = 15
-    }
-
-    /// <summary>
-    /// Finds the client state for the name a state has on the wire.
-    /// </summary>
-    internal static class SoloStateCodeWire
-    {
-        private static readonly Dictionary<string, SoloStateCode> byWireName = new Dictionary<string, SoloStateCode>();
-
-        static SoloStateCodeWire()
-        {
-            foreach (FieldInfo field in typeof(SoloStateCode).GetFields(BindingFlags.Public | BindingFlags.Static))
-            {
-                EnumMemberAttribute member = (EnumMemberAttribute)Attribute.GetCustomAttribute(field, typeof(EnumMemberAttribute));
-                string wireName = (member != null && member.Value != null) ? member.Value : field.Name;
-                byWireName[wireName] = (SoloStateCode)field.GetValue(null);
-            }
-        }
-
-        /// <summary>
-        /// An unknown name gives NonFatalFault (the server's Error).
-        /// </summary>
-        internal static SoloStateCode FromWireName(string wireName)
-        {
-            SoloStateCode code;
-            return byWireName.TryGetValue(wireName, out code) ? code : SoloStateCode.NonFatalFault;
-        }
     }
 }

@@ -21,7 +21,7 @@ namespace SoloCommon
     /// </summary>
     public class CMBReader
     {
-        public const int FormatVersion = 1;
+        private const int FormatVersion = 1;
         private const string Signature = "CMB";
         private const string EntriesMarker = "ENTRIES";
 

@@ -3,12 +3,11 @@ using System.IO;
 namespace SoloCommon
 {
     /// <summary>
-    /// The printer's job log (SoloConstants.SoloJobLogFileName). Copies are taken one at a time.
+    /// The printer's job log (SoloConstants.SoloJobLogFileName).
     /// </summary>
     public sealed class JobLog
     {
         private static readonly JobLog instance = new JobLog();
-        private readonly object syncRoot = new object();
 
         private JobLog()
         {
@@ -24,10 +23,7 @@ namespace SoloCommon
         /// </summary>
         public void Copy(string destinationFileName)
         {
-            lock (syncRoot)
-            {
-                File.Copy(SoloConstants.SoloJobLogFileName, destinationFileName, true);
-            }
+            File.Copy(SoloConstants.SoloJobLogFileName, destinationFileName, true);
         }
     }
 }

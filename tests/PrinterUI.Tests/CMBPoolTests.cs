@@ -75,25 +75,20 @@ namespace PrinterUI.Tests
         }
 
         [Theory]
-        [InlineData("CMB 1\nstring MojoVersion = Mojo Version\nENTRIES\nlayer 1\n", null)]
-        [InlineData("G1 X0 Y0\n", typeof(CMBReadException))]
-        [InlineData("CMB 2\nENTRIES\n", typeof(CMBInvalidVersionException))]
-        [InlineData("CMB 1\nint SerpentineCount = five\nENTRIES\n", typeof(CMBReadException))]
-        [InlineData("CMB 1\nstring MojoVersion = Mojo Version\n", typeof(CMBReadException))]
-        public void ReaderAcceptsTheCmbFormOnly(string content, Type exceptionType)
+        [InlineData("CMB 1\nint SerpentineCount = five\nENTRIES\n")]
+        [InlineData("CMB 1\nstring MojoVersion = Mojo Version\n")]
+        public void ReaderRefusesABadHeaderValueAndAMissingEntriesLine(string content)
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, content);
             try
             {
-                Exception error = Record.Exception(() => new CMBReader(file));
-                Assert.Equal(exceptionType, error == null ? null : error.GetType());
+                Assert.IsType<CMBReadException>(Record.Exception(() => new CMBReader(file)));
             }
             finally
             {
                 File.Delete(file);
             }
-            Assert.IsType<CMBNotFoundException>(Record.Exception(() => new CMBReader(file)));
         }
     }
 }

@@ -220,15 +220,15 @@ namespace App
             remove { PauseRaised -= value; }
         }
 
-        string IResponseReader.ReadText() { return TranslateError( GetSoftwareErrorCode() ).Message; }
-        string IResponseReader.ReadStatusText() { return TranslateError( GetFaultCode() ).Message; }
-        string IResponseReader.ReadErrorText() { return TranslateError( GetPauseCode() ).Message; }
-        string IResponseReader.ReadVersionText() { return TranslateError( GetErrorCode() ).Message; }
-        string IResponseReader.GetDescription( int nCode ) { return TranslateError( nCode ).Message; }
-        IErrorInfo IResponseReader.TranslateError( MessageBuffer buffer ) { return TranslateError( (int)buffer[LevelIndex.DataStart] ); }
-        IErrorInfo IResponseReader.TranslateError( byte[] data ) { return TranslateError( (int)new MessageBuffer( data )[LevelIndex.DataStart] ); }
-        void IResponseReader.SetError( MessageBuffer buffer ) { SetError( TranslateError( (int)buffer[LevelIndex.DataStart] ) ); }
-        void IResponseReader.SetError( byte[] data ) { SetError( TranslateError( (int)new MessageBuffer( data )[LevelIndex.DataStart] ) ); }
+        string IResponseReader.ReadText() { throw new NotSupportedException(); }
+        string IResponseReader.ReadStatusText() { throw new NotSupportedException(); }
+        string IResponseReader.ReadErrorText() { throw new NotSupportedException(); }
+        string IResponseReader.ReadVersionText() { throw new NotSupportedException(); }
+        string IResponseReader.GetDescription( int nCode ) { throw new NotSupportedException(); }
+        IErrorInfo IResponseReader.TranslateError( MessageBuffer buffer ) { throw new NotSupportedException(); }
+        IErrorInfo IResponseReader.TranslateError( byte[] data ) { throw new NotSupportedException(); }
+        void IResponseReader.SetError( MessageBuffer buffer ) { throw new NotSupportedException(); }
+        void IResponseReader.SetError( byte[] data ) { throw new NotSupportedException(); }
         int IResponseReader.ReadLength() { throw new NotSupportedException(); }
         int IResponseReader.ReadOffset() { throw new NotSupportedException(); }
         int IResponseReader.ReadFlags() { throw new NotSupportedException(); }

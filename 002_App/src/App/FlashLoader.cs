@@ -124,7 +124,7 @@ namespace App
         {
             get
             {
-                // Any state other than Inactive, Complete or Failed counts as loading.
+                // Any state other than None, Complete or Failed counts as loading.
                 bool bInProgress = true;
 
                 lock( LockObj )
@@ -132,7 +132,7 @@ namespace App
                     switch( m_FlashLoadState )
                     {
                     case FlashLoadState.Inactive:
-                        // In the Inactive state a load counts as started once it has been prepared, so
+                        // In the None state a load counts as started once it has been prepared, so
                         // the setters below are blocked from that point on.
                         bInProgress = m_bLoadPrepared;
                         break;

@@ -2,7 +2,7 @@ namespace App
 {
     /// <summary>
     /// Commands return an int status or nothing and finish through their callback; the state flags
-    /// are read-only, except the fan and tool states.
+    /// are read-only, except IsBusy and the fan and tool states.
     /// </summary>
     public interface IPrinterController
     {
@@ -11,6 +11,7 @@ namespace App
         bool IsBusy
         {
             get;
+            set;
         }
 
         bool IsConnected

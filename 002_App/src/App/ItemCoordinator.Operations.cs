@@ -45,45 +45,45 @@ namespace App
 
 		public int MoveToXY( double x, double y, Action callback )
 		{
-			return this.MoveToXY( x, y, 0.0, 0.0, 0.0, callback );
+			return this.StartMotion( MotionAxes.eXYAxes, x, y, callback );
 		}
 
 		public int MoveToXY( double x, double y, double velocity, double acceleration, double jerk, Action callback )
 		{
-			return this.StartMotion( MotionAxes.eXYAxes, x, y, velocity, acceleration, jerk, callback );
+			return this.StartMotion( MotionAxes.eXYAxes, x, y, callback );
 		}
 
 		public int MoveToZ( double z, Action callback )
 		{
-			return this.MoveToZ( z, 0.0, 0.0, 0.0, callback );
+			return this.StartMotion( MotionAxes.eZAxis, z, 0.0, callback );
 		}
 
 		public int MoveToZ( double z, double velocity, double acceleration, double jerk, Action callback )
 		{
-			return this.StartMotion( MotionAxes.eZAxis, z, 0.0, velocity, acceleration, jerk, callback );
+			return this.StartMotion( MotionAxes.eZAxis, z, 0.0, callback );
 		}
 
 		public int ExtrudePart( double volume, Action callback )
 		{
-			return this.ExtrudePart( volume, 0.0, 0.0, 0.0, callback );
+			return this.StartMotion( MotionAxes.eP1Axis, volume, 0.0, callback );
 		}
 
 		public int ExtrudePart( double volume, double velocity, double acceleration, double jerk, Action callback )
 		{
-			return this.StartMotion( MotionAxes.eP1Axis, volume, 0.0, velocity, acceleration, jerk, callback );
+			return this.StartMotion( MotionAxes.eP1Axis, volume, 0.0, callback );
 		}
 
 		public int ExtrudeSupport( double volume, Action callback )
 		{
-			return this.ExtrudeSupport( volume, 0.0, 0.0, 0.0, callback );
+			return this.StartMotion( MotionAxes.eP2Axis, volume, 0.0, callback );
 		}
 
 		public int ExtrudeSupport( double volume, double velocity, double acceleration, double jerk, Action callback )
 		{
-			return this.StartMotion( MotionAxes.eP2Axis, volume, 0.0, velocity, acceleration, jerk, callback );
+			return this.StartMotion( MotionAxes.eP2Axis, volume, 0.0, callback );
 		}
 
-		private int StartMotion( MotionAxes axes, double first, double second, double velocity, double acceleration, double jerk, Action callback )
+		private int StartMotion( MotionAxes axes, double first, double second, Action callback )
 		{
 			lock ( this.m_LockObject )
 			{
@@ -92,7 +92,7 @@ namespace App
 					return (int)SoloErrorCode.PrinterBusy;
 				}
 
-				this.m_motionItem.SetMove( axes, first, second, velocity, acceleration, jerk );
+				this.m_motionItem.SetMove( axes, first, second );
 				return this.StartItem( this.m_motionItem, callback );
 			}
 		}
@@ -118,7 +118,6 @@ namespace App
 
 				this.m_compileItem.OutputPath = path;
 				this.m_compileItem.IsDebugBuild = debugBuild;
-				outputPath = path;
 				return this.StartItem( this.m_compileItem, callback );
 			}
 		}
@@ -225,7 +224,6 @@ namespace App
 				}
 				catch ( Exception ex )
 				{
-					this.m_maintenancePurgeItem.PurgeMaterial = MaterialCode.eMaterialCodeCount;
 					Log.Write( Log.Category.eWarning, ex.Message );
 					return (int)SoloErrorCode.PrinterCmdFail;
 				}
@@ -370,7 +368,7 @@ namespace App
 
 		int IPrinterController.SetBuildMode( bool keep, Action callback ) { return this.StopSimulationAndMachine( keep, callback ); }
 		int IPrinterController.LoadFile( string path, Action callback, ref string message, bool overwrite ) { return this.CompileCmb( path, callback, ref message, overwrite ); }
-		bool IPrinterController.IsBusy { get { return this.IsIdle; } }
+		bool IPrinterController.IsBusy { get { return this.IsIdle; } set { throw new NotSupportedException(); } }
 		bool IPrinterController.IsConnected { get { return this.IsPostPending; } }
 		bool IPrinterController.IsHomed { get { return this.IsRestartBusy; } }
 		bool IPrinterController.IsHeating { get { lock ( this.m_LockObject ) { return ( this.m_completeAndBuildItem.CanStart || this.m_buildItem.CanStart ) && !this.m_buildItem.IsStarted; } } }
@@ -405,7 +403,7 @@ namespace App
 		FanState IPrinterController.SupportFanState { get { return this.ValidationStatus; } set { this.ValidationStatus = value; } }
 		float IPrinterController.SupportTemperature { get { return this.CancelProgress; } }
 		float IPrinterController.ChamberTemperature { get { return this.ProgressValue; } }
-		int IPrinterController.Home( Action callback ) { lock ( this.m_LockObject ) { return this.IsIdle ? (int)SoloErrorCode.PrinterBusy : this.StartItem( this.m_findHomeItem, callback ); } }
+		int IPrinterController.Home( Action callback ) { throw new NotSupportedException(); }
 		int IPrinterController.StartJob( string path, bool preheat, bool calibrate, bool verify, Action callback ) { return this.SimulateFwFile( path, preheat, calibrate, verify, callback ); }
 		int IPrinterController.SendFile( string path, Action callback ) { return this.SimulateCmbFile( path, callback ); }
 		void IPrinterController.SetModelTemperature( float value, Action callback ) { this.SetPartTemp( value, callback ); }
@@ -419,7 +417,7 @@ namespace App
 		int IPrinterController.UpdateFirmware( FlashRegion region, string path, bool verify, Action callback ) { return this.LoadFlashFile( region, path, verify, callback ); }
 		int IPrinterController.Calibrate( string profile, bool apply, Action callback ) { return this.LoadFlash( profile, apply, callback ); }
 		void IPrinterController.Pause( Action callback ) { this.PauseBuild( callback ); }
-		void IPrinterController.Resume( Action callback ) { this.IsCancelled = true; this.m_cancelWatcher.Subscribe( callback ); }
+		void IPrinterController.Resume( Action callback ) { throw new NotSupportedException(); }
 		/// <summary>
 		/// Stops the running job, then puts every failed or aborted item back into its first state:
 		/// the states call this once they have taken the error, so it does not show again.
@@ -438,8 +436,8 @@ namespace App
 				}
 			}
 		}
-		void IPrinterController.PurgeModel( Action callback ) { this.MaintenancePurge( MaterialCode.eModel, callback ); }
-		void IPrinterController.PurgeSupport( Action callback ) { this.MaintenancePurge( MaterialCode.eSupport, callback ); }
+		void IPrinterController.PurgeModel( Action callback ) { throw new NotSupportedException(); }
+		void IPrinterController.PurgeSupport( Action callback ) { throw new NotSupportedException(); }
 		FanState IPrinterController.CoolingFanState { get { return this.RetryStatus; } set { this.RetryStatus = value; } }
 		int IPrinterController.LoadMaterial( uint slot, Action callback ) { return this.RunPost( slot, callback ); }
 		int IPrinterController.UnloadMaterial( uint slot, Action callback ) { return this.GetPost( slot, callback ); }

@@ -528,6 +528,13 @@ namespace App
 			}
 			set
 			{
+				if ( value )
+				{
+					// Setting the cancel flag also marks readiness as Cancelled before the flag is
+					// written. Clearing the flag leaves readiness as it is.
+					this.m_readinessWatcher.Value2 = ToolState.Cancelled;
+				}
+
 				this.m_cancelWatcher.Value2 = value;
 			}
 		}

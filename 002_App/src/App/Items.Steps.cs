@@ -75,11 +75,7 @@ namespace App
 
     public sealed partial class MotionItem : IMotionAxes
     {
-        private double velocity_;
-        private double acceleration_;
-        private double jerk_;
-
-        internal void SetMove(MotionAxes axes, double first, double second, double velocity, double acceleration, double jerk)
+        internal void SetMove(MotionAxes axes, double first, double second)
         {
             lock (SyncLock)
             {
@@ -88,9 +84,6 @@ namespace App
                 else if (axes == MotionAxes.eZAxis) { zStart2_ = first; }
                 else if (axes == MotionAxes.eP1Axis) { p1Position2_ = first; }
                 else { p2Position2_ = first; }
-                velocity_ = velocity;
-                acceleration_ = acceleration;
-                jerk_ = jerk;
             }
         }
 

@@ -255,26 +255,26 @@ namespace App
         public uint SupportTankVolume { get { return this.Rate; } }
         public bool ResetPending { get { return this.FlagThree; } set { this.FlagThree = value; } }
 
-        bool IMachineSettings.Exists { get { return this.Exists; } set { lock (this.syncRoot) { this.exists = value; } } }
-        bool IMachineSettings.Loaded { get { return this.Loaded; } set { lock (this.syncRoot) { this.loaded = value; } } }
+        bool IMachineSettings.Exists { get { return this.Exists; } set { throw new NotSupportedException(); } }
+        bool IMachineSettings.Loaded { get { return this.Loaded; } set { throw new NotSupportedException(); } }
         void IMachineSettings.SaveOfflineSettings() { throw new NotSupportedException(); }
         void IMachineSettings.MarkMaterialLoaded(DateTime time) { throw new NotSupportedException(); }
         void IMachineSettings.SaveOnlineSettings() { throw new NotSupportedException(); }
-        bool IMachineSettings.EnableModelHeater(bool enable) { this.PartHeatAllowed = enable; return true; }
-        bool IMachineSettings.EnableSupportHeater(bool enable) { this.SuppHeatAllowed = enable; return true; }
+        bool IMachineSettings.EnableModelHeater(bool enable) { throw new NotSupportedException(); }
+        bool IMachineSettings.EnableSupportHeater(bool enable) { throw new NotSupportedException(); }
         bool IMachineSettings.ConfigureMaterial(int material, bool enable) { throw new NotSupportedException(); }
         bool IMachineSettings.CalculatePressures() { throw new NotSupportedException(); }
         void IMachineSettings.SetFlashed(bool flashed) { throw new NotSupportedException(); }
         bool IMachineSettings.ValidateMessage(uint message) { throw new NotSupportedException(); }
         bool IMachineSettings.ApplyConfig(uint config, IConfigSink sink) { throw new NotSupportedException(); }
         bool IMachineSettings.SaveConfig() { throw new NotSupportedException(); }
-        bool IMachineSettings.SetModelAutoLoad(bool enable) { this.FlagNine = enable; return true; }
-        bool IMachineSettings.SetSupportAutoLoad(bool enable) { this.FlagTen = enable; return true; }
-        void IMachineSettings.SetModelMaterial(SoloController.MaterialCode code) { lock (this.syncRoot) { this.primaryMaterial = code; this.primaryMaterialKnown = true; } }
-        bool IMachineSettings.LockModelMaterial(bool locked) { this.Throttled = locked; return true; }
-        void IMachineSettings.SetModelSensor(bool enable) { this.FlagEleven = enable; }
-        void IMachineSettings.SetSupportMaterial(SoloController.MaterialCode code) { lock (this.syncRoot) { this.secondaryMaterial = code; this.secondaryMaterialKnown = true; } }
-        bool IMachineSettings.LockSupportMaterial(bool locked) { this.Filtered = locked; return true; }
+        bool IMachineSettings.SetModelAutoLoad(bool enable) { throw new NotSupportedException(); }
+        bool IMachineSettings.SetSupportAutoLoad(bool enable) { throw new NotSupportedException(); }
+        void IMachineSettings.SetModelMaterial(SoloController.MaterialCode code) { throw new NotSupportedException(); }
+        bool IMachineSettings.LockModelMaterial(bool locked) { throw new NotSupportedException(); }
+        void IMachineSettings.SetModelSensor(bool enable) { throw new NotSupportedException(); }
+        void IMachineSettings.SetSupportMaterial(SoloController.MaterialCode code) { throw new NotSupportedException(); }
+        bool IMachineSettings.LockSupportMaterial(bool locked) { throw new NotSupportedException(); }
         bool IMachineSettings.Toggle(bool on) { throw new NotSupportedException(); }
     }
 }

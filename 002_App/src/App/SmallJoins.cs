@@ -244,15 +244,15 @@ namespace App
             return statusCodes.TryGetValue(code, out text) ? text : code.ToString();
         }
 
-        int IItemCollection.Count { get { lock (results) { return results.Count; } } }
-        CollectionItem IItemCollection.GetItem(int index) { lock (results) { return results[index]; } }
-        string IItemCollection.Title { get { return separatorLine; } }
-        bool IItemCollection.IsReadOnly { get { return false; } }
-        CollectionItem[] IItemCollection.GetAllItems() { lock (results) { return results.ToArray(); } }
-        CollectionItem[] IItemCollection.GetVisibleItems() { lock (results) { return results.FindAll(item => item.Code != 0).ToArray(); } }
-        string IItemCollection.GetItemName(int index) { lock (results) { return results[index].Text; } }
-        string IItemCollection.GetDescription() { lock (results) { return String.Join(Environment.NewLine, results.ConvertAll(item => item.Code + " " + item.Text).ToArray()); } }
-        void IItemCollection.RemoveAt(int index) { lock (results) { results.RemoveAt(index); } }
+        int IItemCollection.Count { get { throw new NotSupportedException(); } }
+        CollectionItem IItemCollection.GetItem(int index) { throw new NotSupportedException(); }
+        string IItemCollection.Title { get { throw new NotSupportedException(); } }
+        bool IItemCollection.IsReadOnly { get { throw new NotSupportedException(); } }
+        CollectionItem[] IItemCollection.GetAllItems() { throw new NotSupportedException(); }
+        CollectionItem[] IItemCollection.GetVisibleItems() { throw new NotSupportedException(); }
+        string IItemCollection.GetItemName(int index) { throw new NotSupportedException(); }
+        string IItemCollection.GetDescription() { throw new NotSupportedException(); }
+        void IItemCollection.RemoveAt(int index) { throw new NotSupportedException(); }
         void IItemCollection.ClearItems() { lock (results) { results.Clear(); } }
         void IConfigSink.SetFilePath(string path) { throw new NotSupportedException(); }
         void IConfigSink.SetTimeout(int timeout) { throw new NotSupportedException(); }

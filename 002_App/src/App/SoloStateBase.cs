@@ -171,13 +171,15 @@ namespace App
         /// <summary>
         /// True while a stop issued by StopBuildProcess is pending. It is taken (true for the last
         /// time) at the first call that finds the machine no longer busy, so a state sees the
-        /// stopped machine once and then goes on.
+        /// stopped machine once and then goes on; the stopped job's parts are reset then, so their
+        /// failure or abort is not seen again by the next state.
         /// </summary>
         protected bool StopCmdAlreadyIssued()
         {
             if (m_stopIssued && !Machine.IsBusy)
             {
                 m_stopIssued = false;
+                Printer.Disconnect();
                 return true;
             }
 

@@ -12,5 +12,7 @@ namespace App
         Open = 2,
 
         Closed = 3,
+
+        Cancelled = 4,
     }
 }

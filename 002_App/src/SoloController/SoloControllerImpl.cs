@@ -1831,9 +1831,7 @@ namespace SoloController
 
         public int LoadReservedVLIWs()
         {
-            // BaseDirectory is expected to end with a separator, because the file name is appended
-            // with Concat rather than Path.Combine.
-            var cmbFilePath = string.Concat(AppDomain.CurrentDomain.BaseDirectory, ResourceStrings.Get(21844));
+            var cmbFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ResourceStrings.Get(21844));
             var error = _Coordinator.SimulateFwFile(cmbFilePath, true, true, false, null);
             return 0;
         }

@@ -7,8 +7,9 @@ namespace App
 
     public sealed partial class ObjectValueWatcher
     {
-        public override void Start() { Options.LatchState = currentValue == ToolState.Closed; Options.LatchEnabled = true; }
-        public override bool CanAdvance() { return Machine.IsNearTarget == (currentValue == ToolState.Closed); }
+        // Cancelled (set with the resume request) leaves the latch as it is.
+        public override void Start() { if (currentValue == ToolState.Cancelled) return; Options.LatchState = currentValue == ToolState.Closed; Options.LatchEnabled = true; }
+        public override bool CanAdvance() { return currentValue == ToolState.Cancelled || Machine.IsNearTarget == (currentValue == ToolState.Closed); }
     }
 
     public sealed partial class StatusValueWatcher

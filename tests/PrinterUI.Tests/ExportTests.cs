@@ -10,6 +10,7 @@ namespace PrinterUI.Tests
     /// Exporting the printer's logs: 005's Printer combines copies of the job log and the system
     /// log into the chosen file.
     /// </summary>
+    [Collection("Printer")]
     public class ExportTests
     {
         [Fact]

@@ -37,6 +37,7 @@ namespace PrinterUI.Tests
     /// The control panel's printer jobs: 005's Printer over the printer service layer's WCF clients
     /// of a running controller. Each test gives up after its timeout.
     /// </summary>
+    [Collection("Printer")]
     public class PrinterTests : IClassFixture<ControllerFixture>
     {
         private const int TestTimeout = 120000;
@@ -155,7 +156,7 @@ namespace PrinterUI.Tests
 
                 StartAndWaitForLayers();
                 Assert.True(WaitFor(() => printer.PrinterState == PrinterStates.IdlePartNeedsRemoval, 60), controller.Output);
-                Assert.NotEqual(default(DateTime), job.FinishTime);
+                Assert.True(WaitFor(() => job.FinishTime != default(DateTime), 5));
                 Assert.True(job.Duration > TimeSpan.Zero);
                 Assert.True(WaitFor(() => promptedForRemoval, 5));
 

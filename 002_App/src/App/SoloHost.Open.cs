@@ -80,22 +80,14 @@ namespace App
         /// </summary>
         private static Binding CreateBinding(Uri baseAddress)
         {
-            if (baseAddress.Scheme == Uri.UriSchemeNetTcp)
-            {
-                NetTcpBinding tcpBinding = new NetTcpBinding(SecurityMode.None);
-                tcpBinding.OpenTimeout = TimeSpan.MaxValue;
-                tcpBinding.ReceiveTimeout = TimeSpan.MaxValue;
-                tcpBinding.SendTimeout = TimeSpan.MaxValue;
-                tcpBinding.CloseTimeout = TimeSpan.MaxValue;
-                return tcpBinding;
-            }
-
-            NetNamedPipeBinding pipeBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
-            pipeBinding.OpenTimeout = TimeSpan.MaxValue;
-            pipeBinding.ReceiveTimeout = TimeSpan.MaxValue;
-            pipeBinding.SendTimeout = TimeSpan.MaxValue;
-            pipeBinding.CloseTimeout = TimeSpan.MaxValue;
-            return pipeBinding;
+            Binding binding = (baseAddress.Scheme == Uri.UriSchemeNetTcp)
+                ? (Binding)new NetTcpBinding(SecurityMode.None)
+                : new NetNamedPipeBinding(NetNamedPipeSecurityMode.Transport);
+            binding.OpenTimeout = TimeSpan.MaxValue;
+            binding.ReceiveTimeout = TimeSpan.MaxValue;
+            binding.SendTimeout = TimeSpan.MaxValue;
+            binding.CloseTimeout = TimeSpan.MaxValue;
+            return binding;
         }
     }
 }

@@ -54,7 +54,6 @@ namespace App
         private static SoloStateCode s_currentCode = SoloStateCode.Disconnected;
 
         private readonly SoloStateCode m_code;
-        private readonly StateKind m_kind;
 
         // set by StopBuildProcess, taken by StopCmdAlreadyIssued
         private bool m_stopIssued;
@@ -65,7 +64,6 @@ namespace App
         protected SoloStateBase(SoloStateCode code, IPrinterController controller, IMachineSettings settings, IViewState view, IMachineState machine, IResponseReader reader, StateKind kind)
         {
             m_code = code;
-            m_kind = kind;
             Printer = controller;
             Settings = settings;
             View = view;
@@ -98,16 +96,6 @@ namespace App
         public static String CurrentName
         {
             get { return s_currentCode.ToString(); }
-        }
-
-        public SoloStateCode Code
-        {
-            get { return m_code; }
-        }
-
-        public StateKind Kind
-        {
-            get { return m_kind; }
         }
 
         protected IPrinterController Printer { get; private set; }
@@ -157,6 +145,26 @@ namespace App
             }
 
             return m_code;
+        }
+
+        /// <summary>
+        /// While the state stays: Fault when the machine is faulted, else Error when the printer
+        /// has one (handed to the reader first, so that the Error state finds it set).
+        /// </summary>
+        protected SoloStateCode FaultOrError(SoloStateCode next)
+        {
+            if ((next == m_code) && Machine.IsFaulted)
+            {
+                return SoloStateCode.Fault;
+            }
+
+            if ((next == m_code) && Printer.HasError)
+            {
+                Reader.SetError(Reader.TranslateError((int)Printer.ErrorCode));
+                return SoloStateCode.Error;
+            }
+
+            return next;
         }
 
         /// <summary>

@@ -10,16 +10,8 @@ namespace SoloController
     /// </summary>
     public sealed class CallbackSink : IChannelSettings
     {
-        private readonly object m_lock = new object();
-
         // the id of no toolpath
         private const uint NoToolpath = uint.MaxValue;
-
-        private MachineGender m_gender = MachineGender.UnknownGender;
-
-        public CallbackSink()
-        {
-        }
 
         /// <summary>
         /// The printer's one channel (-1 would turn the window tests off).
@@ -102,10 +94,6 @@ namespace SoloController
         /// <summary>
         /// The printer's gender, set when the session learns it from the printer.
         /// </summary>
-        public MachineGender Gender
-        {
-            get { lock (m_lock) { return m_gender; } }
-            set { lock (m_lock) { m_gender = value; } }
-        }
+        public MachineGender Gender { get; set; } = MachineGender.UnknownGender;
     }
 }

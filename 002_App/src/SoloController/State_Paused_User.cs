@@ -25,24 +25,12 @@ namespace SoloController
         /// </summary>
         public override SoloStateCode GetNextState()
         {
-            SoloStateCode retVal = base.GetNextState();
+            SoloStateCode retVal = FaultOrError(base.GetNextState());
 
             // still in Paused_User
             if (retVal == SoloStateCode.Paused_User)
             {
-                if (Machine.IsFaulted)
-                {
-                    retVal = SoloStateCode.Fault;
-                }
-                else if (Printer.HasError)
-                {
-                    // The error is handed to the reader before the switch so that the Error state
-                    // finds it set.
-                    Reader.SetError(Reader.TranslateError((int)Printer.ErrorCode));
-
-                    retVal = SoloStateCode.Error;
-                }
-                else if (Printer.IsCancelled)
+                if (Printer.IsCancelled)
                 {
                     retVal = SoloStateCode.PartAborted;
                 }

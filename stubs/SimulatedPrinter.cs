@@ -355,6 +355,7 @@ namespace App
                     if (runningRecord >= 0)
                     {
                         runningRecord = -1;
+                        paused = false;
                         QueueEvent(EventCode.eToolpathComplete, 0, runningToolpath, (uint)ErrorCode.eKilled);
                     }
                     break;
@@ -376,7 +377,7 @@ namespace App
                 DateTime now = DateTime.UtcNow;
                 double seconds = (now - lastTick).TotalSeconds;
                 lastTick = now;
-                if (runningRecord >= 0 && !paused)
+                if (runningRecord >= 0 && !paused && !faulted)
                 {
                     buildSeconds += seconds;
                     if (++layerTicks >= TicksPerLayer)

@@ -99,6 +99,11 @@ namespace SoloController.Tests
             Assert.True(WaitForState(SoloStateCode.Building, seen, 20000), "states seen: " + string.Join(",", seen));
             Assert.True(callbacks.WaitFor("BuildComplete", 2, 30000));
             Assert.True(WaitForState(SoloStateCode.Idle, seen, 20000));
+
+            // After a finished run, a toolpath that fails at once still ends its build.
+            Assert.Equal(0, build.ExecuteBin(compiled + ".gone", false));
+            Assert.True(callbacks.WaitFor("BuildComplete", 3, 30000));
+            Assert.True(WaitForState(SoloStateCode.Idle, seen, 20000), "the state stays " + fixture.State());
         }
 
         [Fact]

@@ -401,6 +401,7 @@ namespace App
                 task = new TrajectoryTask(machineSettings.ProgramName, deviceConfig, JobToolpath, ReadMode.Buffered, false, false);
                 trajectoryTask = task;
                 machineSettings.Dirty = false;
+                isCompleted = false;
                 task.Start();
                 return;
             }

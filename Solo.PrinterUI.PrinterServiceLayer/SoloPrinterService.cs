@@ -113,8 +113,8 @@ namespace Solo.PrinterUI.PrinterServiceLayer
         }
 
         /// <summary>
-        /// Runs one call to the controller. A fault the server sent keeps the service present; a
-        /// failed connection marks it absent. Either way a faulted client is dropped.
+        /// Runs one call to the controller. A fault the server sent keeps the service present and
+        /// drops a faulted client; a failed connection marks it absent and drops every client.
         /// </summary>
         private T Call<T>(Func<T> call, T unavailable)
         {
@@ -130,12 +130,13 @@ namespace Solo.PrinterUI.PrinterServiceLayer
             }
             catch (FaultException)
             {
-                DropFaultedClients();
+                DropClients(false);
                 return unavailable;
             }
-            catch (Exception e) when (e is CommunicationException || e is TimeoutException || e is ObjectDisposedException)
+            catch (Exception e) when (e is CommunicationException || e is TimeoutException || e is ObjectDisposedException
+                                      || e is System.Net.Sockets.SocketException || e is System.IO.IOException)
             {
-                DropFaultedClients();
+                DropClients(true);
                 SetServicePresent(false);
                 return unavailable;
             }
@@ -181,22 +182,28 @@ namespace Solo.PrinterUI.PrinterServiceLayer
             return code;
         }
 
-        private void DropFaultedClients()
+        /// <summary>
+        /// Drops the faulted clients, or all of them: under Mono a client whose connection was
+        /// lost still reads Opened.
+        /// </summary>
+        private void DropClients(bool all)
         {
             lock (syncRoot)
             {
-                statusClient = Dropped(statusClient);
-                buildClient = Dropped(buildClient);
-                maintenanceChannel = (IMaintenanceCommand)Dropped((ICommunicationObject)maintenanceChannel);
-                materialClient = Dropped(materialClient);
+                statusClient = Dropped(statusClient, all);
+                buildClient = Dropped(buildClient, all);
+                maintenanceChannel = (IMaintenanceCommand)Dropped((ICommunicationObject)maintenanceChannel, all);
+                materialClient = Dropped(materialClient, all);
             }
         }
 
-        private static TClient Dropped<TClient>(TClient client) where TClient : class, ICommunicationObject
+        private static TClient Dropped<TClient>(TClient client, bool all) where TClient : class, ICommunicationObject
         {
-            if (client != null && client.State != CommunicationState.Opened && client.State != CommunicationState.Created && client.State != CommunicationState.Opening)
+            if (client != null && (all || client.State != CommunicationState.Opened && client.State != CommunicationState.Created && client.State != CommunicationState.Opening))
             {
-                client.Abort();
+                // A client that never got its channel has nothing to abort; Mono's Abort would
+                // connect to make one.
+                if (client.State != CommunicationState.Created) client.Abort();
                 return null;
             }
             return client;

@@ -48,6 +48,7 @@ namespace Solo.PrinterUI.UIServiceLayer
             try
             {
                 var filepath = Path.Combine(_folderToUse, _lastCMBInfoFilename);
+                Directory.CreateDirectory(_folderToUse);
                 // Passing false overwrites the file, so it only ever holds the current record.
                 using (StreamWriter outputFile = new StreamWriter(filepath, false))
                 {

@@ -205,4 +205,22 @@ namespace PrinterUI.Tests
             });
         }
     }
+
+    /// <summary>
+    /// The panel's printer with no controller at its address.
+    /// </summary>
+    public class NoControllerTests
+    {
+        [Fact]
+        public void APrinterWithNoControllerIsCreatedAndReadsDisconnected()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var printer = new Printer(new SoloPrinterService("net.tcp://localhost:" + port + "/"));
+            Assert.Equal(PrinterStates.Disconnected, printer.PrinterState);
+        }
+    }
 }

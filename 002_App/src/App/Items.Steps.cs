@@ -518,7 +518,7 @@ namespace App
         private FindZHomeItem findZHomeItem_;
 
         /// <summary>
-        /// The share of the pre-build done, in percent: each of the two homings is half of it.
+        /// The share of the pre-build done, as a fraction: each of the two homings is half of it.
         /// </summary>
         internal double Progress
         {
@@ -526,7 +526,7 @@ namespace App
             {
                 lock (SyncLock)
                 {
-                    return overallState == PreBuildItemState.Complete ? 100.0 : (homingComplete ? 50.0 : 0.0) + (zHomingComplete ? 50.0 : 0.0);
+                    return overallState == PreBuildItemState.Complete ? 1.0 : (homingComplete ? 0.5 : 0.0) + (zHomingComplete ? 0.5 : 0.0);
                 }
             }
         }

@@ -82,6 +82,20 @@ namespace FWLoad.Tests
         }
 
         [Fact]
+        public void ARegionImageTooLongForItsRegionEndsWithTheInstallError()
+        {
+            // one byte more than the head PIC region holds: the controller takes the load, then fails it
+            string image = Path.Combine(controller.Folder, "headpic.bin");
+            File.WriteAllBytes(image, new byte[65537]);
+            string output;
+            int exitCode = RunFWLoad(controller.BaseAddress, image, out output, "eHeadPic");
+
+            Assert.True(exitCode == 2, output);
+            // SoloErrorCode.FlashFileReadErr
+            Assert.Contains(string.Format(Messages.GetString("FirmwareInstallError"), 2016), output);
+        }
+
+        [Fact]
         public void DetachedPrinterGivesPrinterNotFound()
         {
             using (var detached = new ControllerProcess(new Dictionary<string, string> { { "SimulatedPrinterAttached", "false" } }))
@@ -110,10 +124,10 @@ namespace FWLoad.Tests
         }
 
         /// <summary>
-        /// Runs `mono FWLoad.exe firmware` from a temporary copy whose FWLoad.exe.config points at
-        /// the given base address; returns the exit code and what it wrote.
+        /// Runs `mono FWLoad.exe firmware [region]` from a temporary copy whose FWLoad.exe.config
+        /// points at the given base address; returns the exit code and what it wrote.
         /// </summary>
-        private static int RunFWLoad(Uri baseAddress, string firmware, out string output)
+        private static int RunFWLoad(Uri baseAddress, string firmware, out string output, string region = "")
         {
             string folder = Path.Combine(Path.GetTempPath(), "fwload-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -125,7 +139,7 @@ namespace FWLoad.Tests
                         new XElement("add", new XAttribute("key", "ControllerBaseAddress"), new XAttribute("value", baseAddress.ToString())))))
                     .Save(Path.Combine(folder, "FWLoad.exe.config"));
 
-                var start = new ProcessStartInfo("mono", "--debug FWLoad.exe \"" + firmware + "\"")
+                var start = new ProcessStartInfo("mono", "--debug FWLoad.exe \"" + firmware + "\" " + region)
                 {
                     WorkingDirectory = folder,
                     UseShellExecute = false,

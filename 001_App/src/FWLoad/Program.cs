@@ -22,6 +22,7 @@ namespace FWLoad
 
         private const string StatusEndpointName = "SoloStatus";
         private const string DebugEndpointName = "SoloDebug";
+        private const int UpdatingPollMs = 250;
 
         private static int Main(string[] args)
         {
@@ -32,6 +33,11 @@ namespace FWLoad
                 if (args.Length > 1)
                 {
                     region = (FlashRegion)Enum.Parse(typeof(FlashRegion), args[1], true);
+                    if (!Enum.IsDefined(typeof(FlashRegion), region))
+                    {
+                        // Enum.Parse takes any number; one that names no region is no region.
+                        args = new string[0];
+                    }
                 }
                 if (args.Length > 2)
                 {
@@ -86,6 +92,23 @@ namespace FWLoad
                 {
                     Console.Error.WriteLine(LocalizedStrings.PrinterNotFound);
                     return ExitPrinterNotFound;
+                }
+
+                // The notice carries no result: the controller's state once Updating is over tells
+                // how the load ended, and its software error code why it failed.
+                SoloStateCode state = SoloStateCode.Updating;
+                status.GetPrinterState(ref state);
+                while (state == SoloStateCode.Updating)
+                {
+                    Thread.Sleep(UpdatingPollMs);
+                    status.GetPrinterState(ref state);
+                }
+                if (state == SoloStateCode.Error)
+                {
+                    int errorCode = 0;
+                    status.GetSWErrorCode(ref errorCode);
+                    Console.Error.WriteLine(LocalizedStrings.FirmwareInstallError, errorCode);
+                    return ExitInstallError;
                 }
                 return ExitSuccess;
             }

@@ -29,9 +29,22 @@ namespace CommServer.Tests
                     System.Threading.Thread.Sleep(250);
                     client.GetPrinterState(ref state);
                 }
+                // a part temperature and an envelope setpoint, so that what CommServer serves is
+                // not the controller's defaults
+                var temperature = new TemperatureClient(new InstanceContext(new NoTemperatureCallbacks()), binding, new EndpointAddress(controller.Endpoint("SoloTemperature")));
+                Assert.Equal(0, temperature.SetPartTemp(70));
+                Assert.Equal(0, temperature.SetOvenTemp(45));
                 double temp = double.NaN, target = double.NaN;
-                client.GetPartTemp(ref temp);
+                for (int i = 0; i < 60 && (temp != 70 || state != SoloStateCode.Idle); i++)
+                {
+                    System.Threading.Thread.Sleep(250);
+                    client.GetPartTemp(ref temp);
+                    client.GetPrinterState(ref state);
+                }
+                temperature.Abort();
                 client.GetOvenTargetTemp(ref target);
+                Assert.Equal(70, temp, 0);
+                Assert.Equal(45, target, 1);
                 string version = client.ControllerVersion(), serialNumber = client.PrinterSerialNumber();
                 client.Close();
                 var material = new MaterialClient(binding, new EndpointAddress(controller.Endpoint("SoloMaterial")));
@@ -62,6 +75,13 @@ namespace CommServer.Tests
                     Assert.Contains("\nModelerStatus=Disconnected\n", server.AskUntil("STATUS", "ModelerStatus=Disconnected"));
                 }
             }
+        }
+
+        private sealed class NoTemperatureCallbacks : ITemperatureCallback
+        {
+            public void PartAtTemp() { }
+            public void SupportAtTemp() { }
+            public void OvenAtTemp() { }
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 namespace SoloController.Tests
 {
     /// <summary>
-    /// Issue 4's jobs through the running controller: print a CMB to PartDone, pause and resume,
+    /// The build jobs through the running controller: print a CMB to PartDone, pause and resume,
     /// abort, and the answers for bad files, a busy printer and no job.
     /// </summary>
     [Collection("Controller")]

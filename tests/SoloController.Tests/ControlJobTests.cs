@@ -4,7 +4,7 @@ using Xunit;
 namespace SoloController.Tests
 {
     /// <summary>
-    /// Issue 3's jobs through the running controller: heat, actuators, purge and motion.
+    /// The control jobs through the running controller: heat, actuators, purge and motion.
     /// </summary>
     [Collection("Controller")]
     public class ControlJobTests

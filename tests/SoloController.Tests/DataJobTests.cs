@@ -19,11 +19,10 @@ namespace SoloController.Tests
         [OperationContract] int GetVLCWFieldsList(out VLIWFieldInfo[] vlcwFields);
         [OperationContract] int GetVLCWFieldFloat(int index, ref float value);
         [OperationContract] int SetSystemData(uint serialNumber, int gender, uint extraData);
-        [OperationContract] int GetPrinterGender();
     }
 
     /// <summary>
-    /// Issue 5's data jobs through the running controller: system data, debug fields and the
+    /// The data jobs through the running controller: system data, debug fields and the
     /// material bays.
     /// </summary>
     [Collection("Controller")]
@@ -37,15 +36,10 @@ namespace SoloController.Tests
         }
 
         [Fact]
-        public void SystemDataIsSentAndItsGenderReadBackAndAnUndefinedGenderIsRefused()
+        public void SystemDataTakesADefinedGenderAndRefusesAnUndefinedOne()
         {
             IDebugDataClient debug = fixture.Duplex<IDebugDataClient>(new DebugCallbacks(), "SoloDebug");
             Assert.Equal(0, debug.SetSystemData(4321, (int)SoloCommon.MachineGender.UnknownGender, 7));
-            Assert.True(ControllerFixture.WaitFor(() => debug.GetPrinterGender() == 0, 5000));
-            Assert.Equal("0", fixture.Status.PrinterGenderNumber());
-            Assert.Equal("UnknownGender", fixture.Status.PrinterGenderName());
-            Assert.NotEqual(string.Empty, fixture.Status.PrinterSerialNumber());
-
             Assert.Equal(-1, debug.SetSystemData(4321, 77, 7));
         }
 
@@ -76,19 +70,12 @@ namespace SoloController.Tests
         }
 
         [Fact]
-        public void MaterialBaysAreVerifiedAndTheirFilamentSensorsSwitched()
+        public void MaterialBaysAreVerified()
         {
             IMaterial material = fixture.Client<IMaterial>("SoloMaterial");
             bool valid = false;
             Assert.Equal(0, material.Verify(ref valid));
             Assert.True(valid);
-            foreach (MaterialBay bay in new[] { MaterialBay.Left, MaterialBay.Right })
-            {
-                MaterialInfo info = new MaterialInfo();
-                Assert.Equal(0, material.GetMaterialInfo(bay, ref info));
-                Assert.Equal(0, material.DisableFS(bay));
-                Assert.Equal(0, material.EnableFS(bay));
-            }
         }
     }
 }

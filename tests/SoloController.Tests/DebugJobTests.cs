@@ -31,7 +31,7 @@ namespace SoloController.Tests
     }
 
     /// <summary>
-    /// Issue 5's device jobs through the running controller: firmware load, material EEPROM and
+    /// The device jobs through the running controller: firmware load, material EEPROM and
     /// the power-on self test.
     /// </summary>
     [Collection("Controller")]

@@ -48,7 +48,13 @@ namespace SoloController.Tests
                 Assert.Equal(App.ResourceStrings.Get(21836) + 0u.ToString(App.ResourceStrings.Get(21839)), status.PrinterSerialNumber());
                 Assert.Equal("0", status.PrinterGenderNumber());
                 Assert.Equal(SoloCommon.MachineGender.UnknownGender.ToString(), status.PrinterGenderName());
-                Assert.True(status.RunTimeOdometer() >= TimeSpan.Zero);
+                // the run-time odometer counts the seconds the printer has been on
+                TimeSpan runTime = status.RunTimeOdometer();
+                for (int i = 0; i < 80 && status.RunTimeOdometer() <= runTime; i++)
+                {
+                    Thread.Sleep(250);
+                }
+                Assert.True(status.RunTimeOdometer() > runTime);
                 Assert.Equal(TimeSpan.Zero, status.BuildTimeOdometer());
 
                 double temp = double.NaN, target = double.NaN;

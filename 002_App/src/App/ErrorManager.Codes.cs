@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using SoloController;
 
 namespace App
@@ -247,8 +246,7 @@ namespace App
     {
         /// <summary>
         /// Fills the shared table once: every SoloErrorCode as a software error named after its
-        /// member, then, when the file exists, its lines "code,category,message" (category as the
-        /// ErrorCategory member name).
+        /// member.
         /// </summary>
         private static void LoadErrors( string szPath )
         {
@@ -261,20 +259,6 @@ namespace App
             foreach( SoloErrorCode eCode in Enum.GetValues( typeof( SoloErrorCode ) ) )
             {
                 table[(int)eCode] = new SoloError( (int)eCode, eCode.ToString(), ErrorCategory.eSWError );
-            }
-
-            if( !String.IsNullOrEmpty( szPath ) && File.Exists( szPath ) )
-            {
-                foreach( string szLine in File.ReadAllLines( szPath ) )
-                {
-                    string[] parts = szLine.Split( new char[] { ',' }, 3 );
-                    int nCode;
-                    ErrorCategory eCategory;
-                    if( parts.Length == 3 && Int32.TryParse( parts[0], out nCode ) && Enum.TryParse( parts[1].Trim(), out eCategory ) )
-                    {
-                        table[nCode] = new SoloError( nCode, parts[2].Trim(), eCategory );
-                    }
-                }
             }
 
             s_ErrorTable = table;

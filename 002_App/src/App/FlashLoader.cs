@@ -132,7 +132,7 @@ namespace App
                     switch( m_FlashLoadState )
                     {
                     case FlashLoadState.Inactive:
-                        // In the None state a load counts as started once it has been prepared, so
+                        // In the Inactive state a load counts as started once it has been prepared, so
                         // the setters below are blocked from that point on.
                         bInProgress = m_bLoadPrepared;
                         break;

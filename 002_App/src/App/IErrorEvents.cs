@@ -3,7 +3,8 @@ using System;
 namespace App
 {
     /// <summary>
-    /// Errors, warnings and retry requests, with write retries reported on their own event.
+    /// Errors, warnings and faults (ErrorRaised, WarningRaised, FaultRaised), with messages reported
+    /// on their own event (MessageRaised).
     /// </summary>
     public interface IErrorEvents
     {

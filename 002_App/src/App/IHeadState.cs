@@ -1,7 +1,7 @@
 namespace App
 {
     /// <summary>
-    /// Flash operation state for a head: region, image path and whether it can be flashed.
+    /// Flash operation state for a head: CurrentRegion, DirectoryPath and AutoLoad.
     /// </summary>
     public interface IHeadState
     {

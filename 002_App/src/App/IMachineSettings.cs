@@ -63,8 +63,8 @@ namespace App
             set;
         }
         /// <summary>
-        /// PreheatTimer, PreheatTimeout and the elapsed values are floats; only Timeout is gated by
-        /// PreheatTimeoutEnabled.
+        /// PartHeatPower, SuppHeatPower and the elapsed values are floats; only SuppHeatPower is gated
+        /// by PartHeatAllowed.
         /// </summary>
         float PartHeatPower
         {
@@ -85,7 +85,7 @@ namespace App
         }
 
         /// <summary>
-        /// SetbackTemperature applies only while SetbackEnabled is true.
+        /// OvenHeatPower applies only while SuppHeatAllowed is true.
         /// </summary>
         bool SuppHeatAllowed
         {
@@ -100,8 +100,8 @@ namespace App
         }
 
         /// <summary>
-        /// Started and Elapsed pairs follow a running preheat or setback, separate from the
-        /// enabling options.
+        /// OvenHeatAllowed/PartTogMtrSpeed and PartTogMtrEnabled/SuppTogMtrSpeed pairs follow a running
+        /// preheat or setback, separate from the enabling options.
         /// </summary>
         bool OvenHeatAllowed
         {

@@ -73,7 +73,8 @@ namespace App
         IErrorInfo CheckSettings();
 
         /// <summary>
-        /// Reset, Flush, Clear, Open and Close manage the reader's own state and channel.
+        /// ClearErrorCode, ClearFaultCode, ClearPauseCode, ClearError and ClearFault manage the reader's
+        /// own state and channel.
         /// </summary>
         void ClearErrorCode();
 

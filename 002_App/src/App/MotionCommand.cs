@@ -591,7 +591,7 @@ namespace App
                 bool result = true;
                 lock (SyncLock)
                 {
-                    // Only these states are idle. PreMotion is before the item ran, and Complete
+                    // Only these states are idle. Inactive is before the item ran, and Complete
                     // and Failed are after. Any other motion state keeps CanStart true, whatever
                     // IsActive says.
                     if  (
@@ -660,7 +660,7 @@ namespace App
                 {
                     // Only the inactive-to-active change is checked. Deactivating, or setting true
                     // while already active, always passes. An item can be activated only from
-                    // PreMotion, so it cannot be run a second time after it left that state.
+                    // Inactive, so it cannot be run a second time after it left that state.
                     if (
                             !base.IsActive &&
                             value &&
@@ -705,7 +705,7 @@ namespace App
 
         #region private fields, default to null.
         /// <summary>
-        /// A new item starts in PreMotion, the only state from which IsActive may be switched on.
+        /// A new item starts in Inactive, the only state from which IsActive may be switched on.
         /// </summary>
         private SoloController.MotionItemState motionState = SoloController.MotionItemState.Inactive;
         private IMachineState machineState_;
@@ -974,7 +974,7 @@ namespace App
 
         #region private fields, default to null.
         /// <summary>
-        /// A new compile item starts in PreBuild, the only state from which it can be activated.
+        /// A new compile item starts in Inactive, the only state from which it can be activated.
         /// </summary>
         private SoloController.CompileItemState compileState = SoloController.CompileItemState.Inactive;
         private bool debugBuild_;

@@ -14,8 +14,8 @@ namespace App.Shared
 
         public RandomizedBufferPool()
         {
-            // Lock scope: it is held only while the constructor runs, and no other shown member
-            // takes it.
+            // Lock scope: it is held while the constructor runs, and GetLabel is the only other
+            // member that takes it.
             lock (syncRoot)
             {
                 // The seed is the hash of the current local time, so two pools created within the

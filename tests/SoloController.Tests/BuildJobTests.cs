@@ -79,6 +79,11 @@ namespace SoloController.Tests
             Assert.True(callbacks.WaitFor("BuildComplete", 1, 5000));
             Assert.True(maxLayer > 0);
             Assert.True(ControllerFixture.WaitFor(() => fixture.State() == SoloStateCode.Idle, 20000));
+
+            // the finished job keeps the file's height, and its start comes before its end
+            Assert.Equal(0, fixture.Status.GetJobStatus(ref job));
+            Assert.Equal(0.05, job.PartMaxZ);
+            Assert.True(job.StartTime < job.EndTime, job.StartTime + " is not before " + job.EndTime);
         }
 
         [Fact]

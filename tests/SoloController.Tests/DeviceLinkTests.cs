@@ -8,8 +8,8 @@ namespace SoloController.Tests
 {
     /// <summary>
     /// The command dispatcher's rules, over a link whose replies the test sends: a command finishes
-    /// with its last required acknowledgement or with the first error reply; a packet that answers
-    /// no command is an event for the StatusChanged subscribers.
+    /// with its last required acknowledgement or with the first error reply, or times out; a packet
+    /// that answers no command is an event for the StatusChanged subscribers.
     /// </summary>
     public class DeviceLinkTests
     {
@@ -94,6 +94,17 @@ namespace SoloController.Tests
                     Assert.Single(events);
                     Assert.Equal(EventCode.eCalibrationEvent, events[0].EventCode);
                 }
+
+                // a command the device never answers times out, and the one queued behind it
+                // gets its full time from when it is sent
+                commands.Begin(DeviceConfig.NewBlock(OpCode.eGetOdometers), 500, m => { lock (replies) replies.Add(m); });
+                commands.Begin(DeviceConfig.NewBlock(OpCode.eRunToolpath, 8), 500, m => { lock (replies) replies.Add(m); });
+                MessageBuffer fourth = link.WaitSent(4);
+                Assert.Equal((uint)OpCode.eRunToolpath, fourth[(int)LevelIndex.eOpcodeOrEventCode]);
+                Thread.Sleep(100);
+                link.Reply(fourth[(int)LevelIndex.eInstanceHandle], (uint)OpCode.eRunToolpath, (uint)ErrorCode.eToolpathNotFound, 1);
+                SpinWait.SpinUntil(() => { lock (replies) return replies.Count == 3; }, 5000);
+                lock (replies) Assert.Equal(3, replies.Count);
             }
         }
 

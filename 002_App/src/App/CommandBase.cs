@@ -29,7 +29,7 @@ namespace App
         protected readonly IControlChannel Channel;
 
         /// <summary>
-        /// Holds the time that this packet was created
+        /// Holds the time that this packet was created, then the time it was sent
         /// </summary>
         protected System.DateTime startTime = ValueHolder132.cjx();
 
@@ -237,9 +237,8 @@ namespace App
                 try
                 {
                     Monitor.Enter(sync, ref lockTaken);
-                    // A packet that has had no acknowledgement never reports a timeout, however
-                    // long it has waited.
-                    result = HasItems ? ElapsedSeconds > TimeoutMs : false;
+                    // A packet that has had no acknowledgement times out as well.
+                    result = ElapsedSeconds > TimeoutMs;
                 }
                 finally { if (lockTaken) Monitor.Exit(sync); }
                 return result;

@@ -166,7 +166,7 @@ namespace App
                 }
                 if (toExecute != null)
                 {
-                    try { toExecute.Execute(); }
+                    try { toExecute.Send(); }
                     catch (System.Exception ex)
                     {
                         // A packet the link could not send gets no answer.

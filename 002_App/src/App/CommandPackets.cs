@@ -18,6 +18,15 @@ namespace App
         }
 
         /// <summary>
+        /// Sends the packet to the device; its timeout counts from here.
+        /// </summary>
+        public void Send()
+        {
+            lock (syncLock) { startTime = ValueHolder132.cjx(); }
+            Execute();
+        }
+
+        /// <summary>
         /// Counts a reply from the device when it answers this packet (same instance handle and
         /// opcode). The packet completes with its last required acknowledgement, or with the first
         /// reply that reports an error.

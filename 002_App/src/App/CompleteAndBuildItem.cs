@@ -209,15 +209,17 @@ namespace App
                 }
             }
 
-            // Unlike the other setters, this one takes no lock around its check and assignment.
             set
             {
-                if (this.CanStart)
+                lock (this.SyncLock)
                 {
-                    throw new SoloException(ResourceStrings.EXS_CANT_CHANGE_TARGETPATH);
-                }
+                    if (this.CanStart)
+                    {
+                        throw new SoloException(ResourceStrings.EXS_CANT_CHANGE_TARGETPATH);
+                    }
 
-                this.libName = value;
+                    this.libName = value;
+                }
             }
         }
 

@@ -93,9 +93,7 @@ namespace App
             statusCode.Add(300, AppMessages.VLCW_Code_300);
             statusCode.Add(301, AppMessages.VLCW_Code_301);
             statusCode.Add(302, AppMessages.VLCW_Code_302);
-            // Code 303 maps to the same message text as 301, so those two codes produce identical
-            // text.
-            statusCode.Add(303, AppMessages.VLCW_Code_301);
+            statusCode.Add(303, AppMessages.VLCW_Code_303);
             statusCode.Add(304, AppMessages.VLCW_Code_304);
             statusCode.Add(305, AppMessages.VLCW_Code_305);
             statusCode.Add(306, AppMessages.VLCW_Code_306);

@@ -479,7 +479,7 @@ namespace App
             {
                 lock (SyncLock)
                 {
-                    return motionSettings_.RetractDistanceOverride;
+                    return motionSettings_.DwellTimeOverride;
                 }
             }
             set
@@ -492,7 +492,7 @@ namespace App
                                                         c_ChangeSettingsWhileMotioningMsg
                                                         );
                     }
-                    motionSettings_.RetractDistanceOverride = value;
+                    motionSettings_.DwellTimeOverride = value;
                 }
             }
         }
@@ -506,7 +506,7 @@ namespace App
             {
                 lock (SyncLock)
                 {
-                    return motionSettings_.DwellTimeOverride;
+                    return motionSettings_.RetractDistanceOverride;
                 }
             }
             set
@@ -519,7 +519,7 @@ namespace App
                                                         c_ChangeSettingsWhileMotioningMsg 
                                                         );
                     }
-                    motionSettings_.DwellTimeOverride = value;
+                    motionSettings_.RetractDistanceOverride = value;
                 }
             }
         }

@@ -339,12 +339,10 @@ namespace App
                     }
                 }
 
-                // Turning off spool lock detection also removes the tip offset calibration time.
                 if(!spoolLockDetect)
                 {
                     // shave off spool lock time
                     preBuildItem[PreBuildItemState.SpoolLockDetect] = 0;
-                    preBuildItem[PreBuildItemState.CalibratingXYZTipOffsets] = 0;
                 }
                 else
                 {

@@ -73,6 +73,7 @@ namespace App
         public static string VLCW_Code_300 { get { return "VLCW_Code_300"; } }
         public static string VLCW_Code_301 { get { return "VLCW_Code_301"; } }
         public static string VLCW_Code_302 { get { return "VLCW_Code_302"; } }
+        public static string VLCW_Code_303 { get { return "VLCW_Code_303"; } }
         public static string VLCW_Code_304 { get { return "VLCW_Code_304"; } }
         public static string VLCW_Code_305 { get { return "VLCW_Code_305"; } }
         public static string VLCW_Code_306 { get { return "VLCW_Code_306"; } }

@@ -278,7 +278,9 @@ namespace Solo.PrinterUI.UIServiceLayer
 				string machineType;
 				if (VerifySoloCMB(newFilename, out machineType))
 				{
-					cmbPoolItem.AddCMB(new PrintableCMBFile(newFilename));
+					// The lists are read on the UI thread, so they change only there.
+					PrintableCMBFile printableCMBFile = new PrintableCMBFile(newFilename);
+					Application.Current.Dispatcher.Invoke(new Action(() => cmbPoolItem.AddCMB(printableCMBFile)));
 				}
 			}
 			catch (Exception ex)
@@ -291,7 +293,7 @@ namespace Solo.PrinterUI.UIServiceLayer
 		{
 			try
 			{
-				cmbPoolItem.RemoveCMB(oldFilename);
+				Application.Current.Dispatcher.Invoke(new Action(() => cmbPoolItem.RemoveCMB(oldFilename)));
 			}
 			catch (Exception ex)
 			{

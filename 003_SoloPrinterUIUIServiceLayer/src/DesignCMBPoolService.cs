@@ -33,8 +33,8 @@ namespace Solo.PrinterUI.UIServiceLayer
             cmbPoolItem = new CMBPoolItem(CMBPoolFolder);
             if (cmbPoolItem.CMBPoolItems.Count > 0)
             {
-                // The pool starts empty at design time whatever files the folder holds, and
-                // deletes act on this cleared copy.
+                // The pool starts empty at design time whatever files the folder holds, until
+                // GetCMBPool reads the folder again.
                 cmbPoolItem.CMBPoolItems.Clear();
             }
         }
@@ -45,9 +45,8 @@ namespace Solo.PrinterUI.UIServiceLayer
         /// <returns></returns>
         public CMBPoolItem GetCMBPool()
         {
-            // This returns a fresh pool item read from the folder. It is not the cleared field
-            // that DeletePrintableCMB modifies.
-            CMBPoolItem cmbPoolItem = new CMBPoolItem(CMBPoolFolder);
+            // This returns a fresh pool item read from the folder; deletes then act on this item.
+            cmbPoolItem = new CMBPoolItem(CMBPoolFolder);
             return cmbPoolItem;
 
         }

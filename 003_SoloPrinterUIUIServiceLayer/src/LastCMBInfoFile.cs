@@ -23,19 +23,19 @@ namespace Solo.PrinterUI.UIServiceLayer
                 var filepath = Path.Combine(_folderToUse, _lastCMBInfoFilename);
                 // Any missing or unreadable file is caught below and traced, which leaves the
                 // previous values in place. If the file has several lines, the last line wins.
-                var readFile = new StreamReader(filepath);
-                string line;
-                while ((line = readFile.ReadLine()) != null)
+                using (var readFile = new StreamReader(filepath))
                 {
-                    LastCMBInfo tmpLastCMBInfo = new LastCMBInfo(line);
-                    _lastCMBInfo.DisplayName = tmpLastCMBInfo.DisplayName;
-                    _lastCMBInfo.Owner = tmpLastCMBInfo.Owner;
-                    _lastCMBInfo.FullPath = tmpLastCMBInfo.FullPath;
-                }
+                    string line;
+                    while ((line = readFile.ReadLine()) != null)
+                    {
+                        LastCMBInfo tmpLastCMBInfo = new LastCMBInfo(line);
+                        _lastCMBInfo.DisplayName = tmpLastCMBInfo.DisplayName;
+                        _lastCMBInfo.Owner = tmpLastCMBInfo.Owner;
+                        _lastCMBInfo.FullPath = tmpLastCMBInfo.FullPath;
+                    }
 
-                // Close is skipped if ReadLine throws, because the reader is not inside a using
-                // block.
-                readFile.Close();
+                    readFile.Close();
+                }
             }
             catch (Exception ex)
             {

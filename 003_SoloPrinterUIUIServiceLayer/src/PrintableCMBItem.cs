@@ -405,6 +405,9 @@ namespace Solo.PrinterUI.UIServiceLayer
                 if (printableCMBFile != null)
                 {
                     string hourMin = printableCMBFile.Duration.ToString(@"h\:mm");
+                    // "h" drops whole days, so they are written before it.
+                    if (printableCMBFile.Duration.Days > 0)
+                        hourMin = string.Format("{0} {1} {2}", printableCMBFile.Duration.Days, printableCMBFile.Duration.Days > 1 ? Resources.Days : Resources.Day, hourMin);
                     return string.Format("{0} {1}", Resources.ActualDuration, hourMin);
                 }
                 return "";

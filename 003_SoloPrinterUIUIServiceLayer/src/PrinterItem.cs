@@ -1473,6 +1473,8 @@ namespace Solo.PrinterUI.UIServiceLayer
                     else
                     {
                         string hoursMinutesOnly = printer.CurrentCMB.Duration.ToString("h\\:mm");
+                        if (printer.CurrentCMB.Duration.Days > 0)
+                            hoursMinutesOnly = string.Format("{0} {1} {2}", printer.CurrentCMB.Duration.Days, printer.CurrentCMB.Duration.Days > 1 ? Properties.Resources.Days : Properties.Resources.Day, hoursMinutesOnly);
                         return string.Format("{0} {1}", Properties.Resources.ActualDuration, hoursMinutesOnly);
                     }
                 }

@@ -34,7 +34,7 @@ namespace ControlPanel
         }
 
         /// <summary>
-        /// The pool's list changes on file-watcher threads without notice, so the list is read
+        /// The pool's list changes without notice when job files come and go, so the list is read
         /// again and sorted each time it opens.
         /// </summary>
         private void IcboJobsOpened(Selector jobCenter, IEnumerable<SortDescription> sortDescriptions)

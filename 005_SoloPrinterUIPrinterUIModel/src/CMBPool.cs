@@ -28,9 +28,8 @@ namespace Solo.PrinterUI.PrinterUIModel
             if (Directory.Exists(location))
             {
                 DirectoryInfo folder = new DirectoryInfo(location);
-                // The pattern also matches extensions that start with .cmb, and directories whose
-                // names match.
-                FileSystemInfo [] fileList = folder.GetFileSystemInfos("*.cmb*");
+                // The pattern also matches extensions that start with .cmb; folders are left out.
+                FileSystemInfo [] fileList = folder.GetFiles("*.cmb*");
                 IOrderedEnumerable<FileSystemInfo> cmbFiles = fileList.OrderBy(f => f.LastWriteTime);
                     
                 foreach (var cmbFile in cmbFiles)

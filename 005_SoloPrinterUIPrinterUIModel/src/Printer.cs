@@ -291,7 +291,7 @@ namespace Solo.PrinterUI.PrinterUIModel
                         RaisePropertyChanged("PrinterName");    
                     }
                      
-                    if ((value == PrinterStates.Idle) && (PartNeedsRemoval))
+                    if ((value == PrinterStates.IdlePartNeedsRemoval) && (PartNeedsRemoval))
                     {
                         RaisePropertyChanged("PromptForRemoval");
                     }
@@ -464,10 +464,12 @@ namespace Solo.PrinterUI.PrinterUIModel
             {
                 try
                 {
-                    FileStream sourceJobLog = File.OpenRead(jobLogFileName);
-                    sourceJobLog.CopyTo(destStream);
-                    destStream.Flush();
-                    sourceJobLog.Dispose();
+                    using (FileStream sourceJobLog = File.OpenRead(jobLogFileName))
+                    {
+                        sourceJobLog.CopyTo(destStream);
+                        destStream.Flush();
+                        sourceJobLog.Dispose();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -480,10 +482,12 @@ namespace Solo.PrinterUI.PrinterUIModel
             {
                 try
                 {
-                    FileStream sourceSystemLog = File.OpenRead(systemLogFileName);
-                    sourceSystemLog.CopyTo(destStream);
-                    destStream.Flush();
-                    sourceSystemLog.Dispose();
+                    using (FileStream sourceSystemLog = File.OpenRead(systemLogFileName))
+                    {
+                        sourceSystemLog.CopyTo(destStream);
+                        destStream.Flush();
+                        sourceSystemLog.Dispose();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -937,9 +941,9 @@ namespace Solo.PrinterUI.PrinterUIModel
             {
                 Trace.WriteLine(string.Format("** MojoControlPanel, Printer, ConstructCMBFromPrinter Exception: {0}",
                                   e.Message));
+                // A partly filled job is not kept: the next read builds it again.
+                constructedCMB = null;
             }
-            // Returns a partly filled object, not null, when a service call throws after
-            // construction.
             return constructedCMB;
         }
 

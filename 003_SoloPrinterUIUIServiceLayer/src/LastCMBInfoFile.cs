@@ -33,8 +33,6 @@ namespace Solo.PrinterUI.UIServiceLayer
                         _lastCMBInfo.Owner = tmpLastCMBInfo.Owner;
                         _lastCMBInfo.FullPath = tmpLastCMBInfo.FullPath;
                     }
-
-                    readFile.Close();
                 }
             }
             catch (Exception ex)

@@ -468,7 +468,6 @@ namespace Solo.PrinterUI.PrinterUIModel
                     {
                         sourceJobLog.CopyTo(destStream);
                         destStream.Flush();
-                        sourceJobLog.Dispose();
                     }
                 }
                 catch (Exception e)
@@ -486,7 +485,6 @@ namespace Solo.PrinterUI.PrinterUIModel
                     {
                         sourceSystemLog.CopyTo(destStream);
                         destStream.Flush();
-                        sourceSystemLog.Dispose();
                     }
                 }
                 catch (Exception e)
